@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using AspenPimsDataSource;
 using MFCViewEmbedShare;
-using PimsDoctor;
 
 namespace FeedstockRanging
 {

@@ -4,15 +4,8 @@ using System.Collections;
 
 
 using AspenPimsDataSource;
-using AspenPimsDataSource.Engine;
-using AspenPims;
-using AspenPims.Engine;
-using AspenPims.DataSrc.Engine;
-using AspenPims.DataView;
-using AspenPims.DataView.Engine;
 
 using SimpleCharting;
-using SimpleCharting.Engine;
 
 //**********************************************************************************
 //

@@ -3,8 +3,6 @@ using System.Text;
 
 
 using AspenPimsDataSource;
-using AspenPimsDataSource.Engine;
-using AspenPims.DataSrc.Engine;
 
 //**********************************************************************************
 //

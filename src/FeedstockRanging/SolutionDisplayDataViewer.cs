@@ -5,18 +5,9 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using AspenPimsDataSource;
-using AspenPimsDataSource.Engine;
-using AspenPims;
-using AspenPims.Engine;
-using AspenPims.DataSrc.Engine;
-using AspenPims.DataView;
-using AspenPims.DataView.Engine;
 
 using SimpleCharting;
-using SimpleCharting.Engine;
 
-using PimsDoctor;
-using PimsDoctor.Engine;
 
 //**********************************************************************************
 //
