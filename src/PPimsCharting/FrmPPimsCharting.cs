@@ -95,7 +95,7 @@ namespace PPimsCharting
 		/// IDs parallel to chkLstProduct's items, set by LoadProductData.
 		/// </summary>
 		private int[]						streamIDArr = null;
-		private System.Data.OleDb.OleDbConnection		dbConnection;
+		private System.Data.IDbConnection		dbConnection;
 		private OleDbDataObjectFactory		dataObjectFactory;
 		
 		/// <summary>
@@ -189,7 +189,7 @@ namespace PPimsCharting
 				settingFile.Close();
 				this.mySetting				= new PPimsChartSetting();
 			}
-			this.dbConnection = (System.Data.OleDb.OleDbConnection)dbConnection;
+			this.dbConnection = dbConnection;
 			this.dataObjectFactory = dataObjectFactory;
 			//
 			// Required for Windows Form Designer support
