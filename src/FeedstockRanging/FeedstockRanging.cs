@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 using AspenPimsDataSource;
 using SimpleCharting;
-using PimsDoctor;
 using System.Reflection;
 
 namespace FeedstockRanging {
@@ -11,7 +10,7 @@ namespace FeedstockRanging {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
-    internal class Strings {
+    internal partial class Strings {
         private static global::System.Resources.ResourceManager resourceMan;
         private static global::System.Globalization.CultureInfo resourceCulture;
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]

@@ -6,12 +6,8 @@ namespace FeedstockRanging
 	/// <summary>
 	/// The ResourceStrings class contains the strings used for UI that are resources defined in the assembly.
 	/// </summary>
-	public class Strings
+	internal partial class Strings
 	{
-		/// <summary>
-		/// Protected so the class is not created; all members are static.
-		/// </summary>
-		protected Strings() {}
 	    #region Legend commands
 
 		/// <summary>
@@ -21,9 +17,9 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				// Each getter looks up its key through Localizer on every call, so a culture
+				// Each getter looks up its key through ResourceManager on every call, so a culture
 				// change shows up on the next read.
-				return Localizer.GetString("ShowLegendBase");
+				return ResourceManager.GetString("ShowLegendBase", resourceCulture);
 			}
 		}
 
@@ -34,7 +30,7 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return Localizer.GetString("ShowLegendImprovements");
+				return ResourceManager.GetString("ShowLegendImprovements", resourceCulture);
 			}
 		}
 
@@ -45,7 +41,7 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return Localizer.GetString("ShowLegendReductions");
+				return ResourceManager.GetString("ShowLegendReductions", resourceCulture);
 			}
 		}
 
@@ -56,7 +52,7 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return Localizer.GetString("ShowLegendExtremes");
+				return ResourceManager.GetString("ShowLegendExtremes", resourceCulture);
 			}
 		}
 
@@ -67,7 +63,7 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return Localizer.GetString("ShowLegendNone");
+				return ResourceManager.GetString("ShowLegendNone", resourceCulture);
 			}
 		}
 		#endregion
@@ -81,7 +77,7 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return Localizer.GetString("Ranging");
+				return ResourceManager.GetString("Ranging", resourceCulture);
 			}
 		}
 		#endregion
@@ -95,7 +91,7 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return Localizer.GetString("Dash");
+				return ResourceManager.GetString("Dash", resourceCulture);
 			}
 		}
 		#endregion
@@ -109,21 +105,7 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return Localizer.GetString("Percent");
-			}
-		}
-		#endregion
-
-		#region Total
-
-		/// <summary>
-		/// Gets the Total string.
-		/// </summary>
-		public static string Total
-		{
-			get
-			{
-				return Localizer.GetString("Total");
+				return ResourceManager.GetString("Percent", resourceCulture);
 			}
 		}
 		#endregion
@@ -138,7 +120,7 @@ namespace FeedstockRanging
 			get
 			{
 				// This key has spaces, unlike the others; resource names must match it exactly.
-				return Localizer.GetString("Rotate X Label Text");
+				return ResourceManager.GetString("Rotate X Label Text", resourceCulture);
 			}
 		}
 		#endregion
