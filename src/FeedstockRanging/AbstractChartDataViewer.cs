@@ -58,7 +58,7 @@ namespace FeedstockRanging
 			this.sChartDisplay.PrinterLegendOption=SimpleCharting.LegendOptionType.Four;
 			// Only the dynamic option turns on the control's data label at creation; the always
 			// option is applied through marker text instead.
-			if(PPimsCharting.SettingHandle.FeedStockFormSetting.ShowDataLabelOption==PPimsCharting.ShowDataLabelOption.ShowDataDynamic)
+			if(FeedstockRanging.SettingHandle.FeedStockFormSetting.ShowDataLabelOption==PPimsCharting.ShowDataLabelOption.ShowDataDynamic)
 			{
 				this.sChartDisplay.ShowDataLabel=true;
 			}
@@ -71,7 +71,7 @@ namespace FeedstockRanging
 			this.sChartDisplay.TabIndex=10;
 			this.sChartDisplay.Title="";
 			// The view opens at the last saved zoom, which the ZoomRate setter stores.
-			this.sChartDisplay.ZoomRate=PPimsCharting.SettingHandle.FeedStockFormSetting.ChartZoomRate;
+			this.sChartDisplay.ZoomRate=FeedstockRanging.SettingHandle.FeedStockFormSetting.ChartZoomRate;
 
 			return this.sChartDisplay;
 		}
@@ -126,15 +126,15 @@ namespace FeedstockRanging
 				this.sChartDisplay.ChangeLegendOption();
 				// Reads the options back after the control changes them, so the saved setting
 				// matches whatever the control chose.
-				PPimsCharting.SettingHandle.FeedStockFormSetting.LegendOptionList[(int)this.ChartOption]=this.sChartDisplay.LegendOption;
-				PPimsCharting.SettingHandle.FeedStockFormSetting.PrinterLegendOptionList[(int)this.ChartOption]=this.sChartDisplay.PrinterLegendOption;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.LegendOptionList[(int)this.ChartOption]=this.sChartDisplay.LegendOption;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.PrinterLegendOptionList[(int)this.ChartOption]=this.sChartDisplay.PrinterLegendOption;
 			}
 		}
 		public void Change2DBarChartHatch(int chartIndex)
 		{
 			if(this.sChartDisplay!=null)
 			{
-				HatchPattern2D[] hatchPatterns=PPimsCharting.SettingHandle.FeedStockFormSetting.BarchartHatchPattern2D[(int)this.ChartOption];
+				HatchPattern2D[] hatchPatterns=FeedstockRanging.SettingHandle.FeedStockFormSetting.BarchartHatchPattern2D[(int)this.ChartOption];
 				// Settings change only when the control reports a hatch change, and only for a
 				// combo bar chart in the first position.
 				if(this.sChartDisplay.Change2DBarChartHatch(chartIndex)==true)
@@ -169,7 +169,7 @@ namespace FeedstockRanging
 									hatchPatterns[i]=null;
 									}
 								}
-								PPimsCharting.SettingHandle.FeedStockFormSetting.BarchartHatchPattern2D[(int)ChartOption]=hatchPatterns;
+								FeedstockRanging.SettingHandle.FeedStockFormSetting.BarchartHatchPattern2D[(int)ChartOption]=hatchPatterns;
 							}
 						}					
 					}					
@@ -194,7 +194,7 @@ namespace FeedstockRanging
 			{
 				// Saved before the null check, so a zoom set before the control exists still
 				// applies when it is created.
-				PPimsCharting.SettingHandle.FeedStockFormSetting.ChartZoomRate=value;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.ChartZoomRate=value;
 				if(this.sChartDisplay==null)
 				{
 					return;
@@ -206,7 +206,7 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				if(PPimsCharting.SettingHandle.FeedStockFormSetting.ShowDataLabelOption==PPimsCharting.ShowDataLabelOption.ShowDataDynamic)
+				if(FeedstockRanging.SettingHandle.FeedStockFormSetting.ShowDataLabelOption==PPimsCharting.ShowDataLabelOption.ShowDataDynamic)
 				{
 					return true;
 				}
@@ -225,7 +225,7 @@ namespace FeedstockRanging
 				// was.
 				if(value==true)
 				{
-					PPimsCharting.SettingHandle.FeedStockFormSetting.ShowDataLabelOption=PPimsCharting.ShowDataLabelOption.ShowDataDynamic;
+					FeedstockRanging.SettingHandle.FeedStockFormSetting.ShowDataLabelOption=PPimsCharting.ShowDataLabelOption.ShowDataDynamic;
 				}
 			}
 		}
@@ -233,7 +233,7 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				if(PPimsCharting.SettingHandle.FeedStockFormSetting.ShowDataLabelOption==PPimsCharting.ShowDataLabelOption.ShowDataAlways)
+				if(FeedstockRanging.SettingHandle.FeedStockFormSetting.ShowDataLabelOption==PPimsCharting.ShowDataLabelOption.ShowDataAlways)
 				{
 					return true;
 				}
@@ -260,7 +260,7 @@ namespace FeedstockRanging
 				}
 				if(value==true)
 				{
-					PPimsCharting.SettingHandle.FeedStockFormSetting.ShowDataLabelOption=PPimsCharting.ShowDataLabelOption.ShowDataAlways;
+					FeedstockRanging.SettingHandle.FeedStockFormSetting.ShowDataLabelOption=PPimsCharting.ShowDataLabelOption.ShowDataAlways;
 				}
 			}
 		}
@@ -268,13 +268,13 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return PPimsCharting.SettingHandle.FeedStockFormSetting.LegendOptionList[(int)this.ChartOption];
+				return FeedstockRanging.SettingHandle.FeedStockFormSetting.LegendOptionList[(int)this.ChartOption];
 			}
 			set
 			{
 				// The setting is stored even when no control exists, so CreateViewControl and
 				// later reads see it.
-				PPimsCharting.SettingHandle.FeedStockFormSetting.LegendOptionList[(int)this.ChartOption]=value;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.LegendOptionList[(int)this.ChartOption]=value;
 				if(this.sChartDisplay!=null)
 				{
 					this.sChartDisplay.LegendOption=value;
@@ -285,11 +285,11 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return PPimsCharting.SettingHandle.FeedStockFormSetting.PrinterLegendOptionList[(int)this.ChartOption];
+				return FeedstockRanging.SettingHandle.FeedStockFormSetting.PrinterLegendOptionList[(int)this.ChartOption];
 			}
 			set
 			{
-				PPimsCharting.SettingHandle.FeedStockFormSetting.PrinterLegendOptionList[(int)this.ChartOption]=value;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.PrinterLegendOptionList[(int)this.ChartOption]=value;
 				if(this.sChartDisplay!=null)
 				{
 					this.sChartDisplay.PrinterLegendOption=value;
@@ -300,11 +300,11 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return PPimsCharting.SettingHandle.FeedStockFormSetting.ShowBorders[(int)ChartOption];
+				return FeedstockRanging.SettingHandle.FeedStockFormSetting.ShowBorders[(int)ChartOption];
 			}
 			set
 			{
-				PPimsCharting.SettingHandle.FeedStockFormSetting.ShowBorders[(int)this.ChartOption]=value;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.ShowBorders[(int)this.ChartOption]=value;
 				if(this.sChartDisplay!=null)
 				{
 					if(value==true)
@@ -322,22 +322,22 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return PPimsCharting.SettingHandle.FeedStockFormSetting.AutoDecimal;
+				return FeedstockRanging.SettingHandle.FeedStockFormSetting.AutoDecimal;
 			}
 			set
 			{
-				PPimsCharting.SettingHandle.FeedStockFormSetting.AutoDecimal=value;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.AutoDecimal=value;
 			}
 		}
 		public int DecimalPoints
 		{
 			get
 			{
-				return PPimsCharting.SettingHandle.FeedStockFormSetting.DecimalPoints;
+				return FeedstockRanging.SettingHandle.FeedStockFormSetting.DecimalPoints;
 			}
 			set
 			{
-				PPimsCharting.SettingHandle.FeedStockFormSetting.DecimalPoints=value;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.DecimalPoints=value;
 			}
 		}
 		public SimpleCharting.MarkerStyleType[] MarkerStyles
@@ -352,11 +352,11 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return PPimsCharting.SettingHandle.FeedStockFormSetting.LineChartLineWidths[(int)this.ChartOption];
+				return FeedstockRanging.SettingHandle.FeedStockFormSetting.LineChartLineWidths[(int)this.ChartOption];
 			}
 			set
 			{
-				PPimsCharting.SettingHandle.FeedStockFormSetting.LineChartLineWidths[(int)ChartOption]=value;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.LineChartLineWidths[(int)ChartOption]=value;
 				if(this.sChartDisplay!=null)
 				{
 					System.Collections.ArrayList charts=this.sChartDisplay.GetCharts();
@@ -382,11 +382,11 @@ namespace FeedstockRanging
 		{
 			get
 			{
-				return PPimsCharting.SettingHandle.FeedStockFormSetting.BarChartBlockWidths[(int)this.ChartOption];
+				return FeedstockRanging.SettingHandle.FeedStockFormSetting.BarChartBlockWidths[(int)this.ChartOption];
 			}
 			set
 			{
-				PPimsCharting.SettingHandle.FeedStockFormSetting.BarChartBlockWidths[(int)ChartOption]=value;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.BarChartBlockWidths[(int)ChartOption]=value;
 				// Unlike the other setters there is no null check, so this needs a control to
 				// exist.
 				ArrayList charts=this.sChartDisplay.GetCharts();
@@ -418,8 +418,8 @@ namespace FeedstockRanging
 		}
 		public HatchPattern2D[] BarchartHatchPattern2D
 		{
-			get{return PPimsCharting.SettingHandle.FeedStockFormSetting.BarchartHatchPattern2D[(int)this.ChartOption];}
-			set{PPimsCharting.SettingHandle.FeedStockFormSetting.BarchartHatchPattern2D[(int)this.ChartOption]=value;}
+			get{return FeedstockRanging.SettingHandle.FeedStockFormSetting.BarchartHatchPattern2D[(int)this.ChartOption];}
+			set{FeedstockRanging.SettingHandle.FeedStockFormSetting.BarchartHatchPattern2D[(int)this.ChartOption]=value;}
 		}
 
 		public void ChangeMarkerTextFormat(bool autoDecimal, int decimalPoints)
@@ -481,8 +481,8 @@ namespace FeedstockRanging
 			this.sChartDisplay.Repaint();
 			// The chosen format is saved only after a control exists, since the method returns
 			// early otherwise.
-			PPimsCharting.SettingHandle.FeedStockFormSetting.AutoDecimal=autoDecimal;
-			PPimsCharting.SettingHandle.FeedStockFormSetting.DecimalPoints=decimalPoints;
+			FeedstockRanging.SettingHandle.FeedStockFormSetting.AutoDecimal=autoDecimal;
+			FeedstockRanging.SettingHandle.FeedStockFormSetting.DecimalPoints=decimalPoints;
 		}
 		public void ChangeShowLableOption(ShowLabelOption showLabelOption)
 		{
@@ -518,17 +518,17 @@ namespace FeedstockRanging
 			}
 
 			this.sChartDisplay.Repaint();
-			if(showLabelOption==ShowLabelOption.ShowLabelNever)
+			if(showLabelOption==ShowLabelOption.NoLabel)
 			{
-				PPimsCharting.SettingHandle.FeedStockFormSetting.ShowDataLabelOption=PPimsCharting.ShowDataLabelOption.ShowDataNever;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.ShowDataLabelOption=PPimsCharting.ShowDataLabelOption.ShowDataNever;
 			}
 			else if(showLabelOption==ShowLabelOption.ShowLabelAlways)
 			{
-				PPimsCharting.SettingHandle.FeedStockFormSetting.ShowDataLabelOption=PPimsCharting.ShowDataLabelOption.ShowDataAlways;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.ShowDataLabelOption=PPimsCharting.ShowDataLabelOption.ShowDataAlways;
 			}
 			else
 			{
-				PPimsCharting.SettingHandle.FeedStockFormSetting.ShowDataLabelOption=PPimsCharting.ShowDataLabelOption.ShowDataDynamic;
+				FeedstockRanging.SettingHandle.FeedStockFormSetting.ShowDataLabelOption=PPimsCharting.ShowDataLabelOption.ShowDataDynamic;
 			}
 		}
 	}

@@ -44,10 +44,10 @@ namespace FeedstockRanging
 			get{ return endIndex;}
 		}
 
-		public override AbstractChartDataViewer.CHART_OPTION ChartOption
+		public override CHART_OPTION ChartOption
 		{
 			get 
-			{ return AbstractChartDataViewer.CHART_OPTION.FeedBasketReduction; }
+			{ return CHART_OPTION.FeedBasketReduction; }
 		}
 
 
