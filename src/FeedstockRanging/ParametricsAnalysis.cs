@@ -505,8 +505,7 @@ namespace FeedstockRanging
         {
             if (excelApp == null)
             {
-                Type oType = Type.GetTypeFromProgID("Excel.Application");
-                excelApp = Activator.CreateInstance(oType);
+                excelApp = Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application");
             }
             // Compares the last four characters, so ".xlsx" is matched as "xlsx". Any other
             // extension keeps Excel's DefaultSaveFormat.
