@@ -1,0 +1,282 @@
+#region Using directives
+
+using System.Collections;
+using System.Data;
+using System.Windows.Forms;
+using System.Globalization;
+using AspenPimsDataSource;
+
+#endregion
+
+namespace FeedstockRanging
+{
+	/// <summary>
+	/// One ranging branch (feedstock, product or capacity) under "Ranging Analysis": a case node
+	/// per solution with a ranging entry of its type, each holding the ranging and allocation
+	/// charts, possibly split into pages, the indices chart and one chart per display variable.
+	/// </summary>
+	public class RangeAnalysisSubGroup : DataViewCategoryGroup
+	{
+		private string optionName;
+		private IterationType rangeType;
+
+		/// <summary>
+		/// The name is the translated "Feedstock", "Product" or "Capacity", which also picks the
+		/// RangeTypeID of the entries shown.
+		/// </summary>
+		public RangeAnalysisSubGroup(string name)
+		{
+			this.optionName = name;
+			this.displayName = name + " " + GetString("Ranging");
+			if (name == GetString("Product"))
+			{
+				rangeType = IterationType.PRODUCT_RANGE;
+			}
+			else if (name == GetString("Capacity"))
+			{
+				rangeType = IterationType.CAPACITY_RANGE;
+			}
+			else
+			{
+				rangeType = IterationType.FEEDSTOCK_RANGE;
+			}
+		}
+
+		/// <summary>
+		/// The message box about missing tables appears only in the branch that is on focus, which
+		/// RangeAnalysisGroup sets when its option was the requested initial view.
+		/// </summary>
+		public override void SpamChildren(string initShowOption)
+		{
+			AbstractPimsDataSrc rangeAnalysisEntryDataSource = SolutionAnalysisDataSrcs.GetDataSource("RangeAnalysisEntry");
+			AbstractPimsDataSrc solutionRangeDataSource = SolutionAnalysisDataSrcs.GetDataSource("PrSolutionRangeAnalysis");
+			AbstractPimsDataSrc rangeDisplayDataSource = SolutionAnalysisDataSrcs.GetDataSource("PrSolRangeDisplay");
+
+			if( rangeAnalysisEntryDataSource == null || solutionRangeDataSource == null || rangeDisplayDataSource == null )
+			{ 
+				return; 
+			}
+
+			DataTable rangeAnalysisEntryTable = rangeAnalysisEntryDataSource.GetDataTable();
+			DataTable solutionRangeTable = solutionRangeDataSource.GetDataTable();
+			DataTable rangeDisplayTable = rangeDisplayDataSource.GetDataTable();
+
+			if( rangeAnalysisEntryTable == null || solutionRangeTable == null || rangeDisplayTable == null )
+			{ 
+				if (this.IsOnFocus)
+				{
+					string text = Strings.DbTablesMissingForRangingPleaseUpdate;
+					MessageBox.Show(text);
+				}
+				return; 
+			}
+
+			DataColumn solutionIDColumn = rangeAnalysisEntryTable.Columns["SolutionID"];
+			DataColumn descriptionColumn = rangeAnalysisEntryTable.Columns["Description"];
+			DataColumn caseIDColumn = rangeAnalysisEntryTable.Columns["CaseID"];
+			DataColumn caseDescriptionColumn = rangeAnalysisEntryTable.Columns["CaseDescription"];
+			DataColumn modelNameColumn = rangeAnalysisEntryTable.Columns["ModelName"];
+
+			DataRow[] rows = rangeAnalysisEntryTable.Select("RangeTypeID="+(int)rangeType);
+
+			Hashtable gridFlagTable = new Hashtable( 100 );
+			string subTitle = "";
+			IDataViewCategory child = null;
+			SolutionCaseGroup solCaseChild = null;
+
+			foreach(DataRow row in rows)
+			{
+				subTitle = "";
+				if ( (!row.IsNull(solutionIDColumn)) && (!row.IsNull(caseIDColumn)))
+				{
+					int solID=(int)row[solutionIDColumn];
+					int caseID = (int)row[caseIDColumn];
+
+					if (!row.IsNull(modelNameColumn))
+					{
+						subTitle = Strings.Model+(string)row[modelNameColumn]+"; ";
+					}
+
+					if (!row.IsNull(caseDescriptionColumn))
+					{
+						subTitle = subTitle+(string)row[caseDescriptionColumn]+"; ";
+					}
+
+					if (!row.IsNull(descriptionColumn))
+					{
+						subTitle += (string)row[descriptionColumn];
+					}
+
+					// A solution listed in several entry rows gets a single node; later rows are
+					// ignored.
+					if(!gridFlagTable.ContainsKey(solID))
+					{
+						string childGrpName;
+						childGrpName = "Case_" + row[caseIDColumn].ToString() + " " + row[descriptionColumn].ToString() + " "+ row[caseDescriptionColumn].ToString();
+						gridFlagTable.Add(solID, childGrpName );
+
+						solCaseChild = new SolutionCaseGroup(solID, childGrpName );
+						AddChild(solCaseChild);
+
+						// feedstockMap: variable name -> (analysis name -> activity); the base
+						// case is the analysis named "!Base".
+						Hashtable feedstockMap = new Hashtable();
+						Hashtable caseNames = new Hashtable();
+						foreach(DataRow rangeRow in solutionRangeTable.Select("SolutionID="+solID+" AND CaseID="+caseID, "AnalysisID, VariableID"))
+						{
+							if (rangeRow.IsNull("Name") || rangeRow.IsNull("AnalysisName") || rangeRow.IsNull("Activity"))
+							{
+								continue;
+							}
+							string name = (string)rangeRow["Name"];
+							string analysisName = (string)rangeRow["AnalysisName"];
+							if (!feedstockMap.ContainsKey(name))
+							{
+								feedstockMap.Add(name, new Hashtable());
+							}
+							((Hashtable)feedstockMap[name])[analysisName] = (double)rangeRow["Activity"];
+							caseNames[analysisName] = analysisName;
+						}
+
+						// The ranging charts list the variables along the axis, the allocation
+						// charts the cases, so each pages over its own item count.
+						for(int nType=0; nType<2; nType++)
+						{
+							int numberOfItems = (nType == 0) ? feedstockMap.Count : caseNames.Count;
+							foreach(SolutionRangingType solutionType in new SolutionRangingType[]{SolutionRangingType.Percent, SolutionRangingType.Total})
+							{
+								child = CreateRangeViewer(nType, feedstockMap, solutionType);
+								child.SubTitle = subTitle;
+								if( !AddSubNodes(solCaseChild, numberOfItems, feedstockMap, 
+									child.DisplayName, nType, solutionType, subTitle ) )
+								{
+									solCaseChild.AddChild( child );
+								}
+							}
+						}
+
+						child = new SolutionIndiceDataViewer(feedstockMap, optionName);
+						child.SubTitle = subTitle;
+						solCaseChild.AddChild( child );
+
+						// rangeCaseMap: analysis name -> activity of one display variable, the
+						// viewer being named after the display.
+						Hashtable displayMaps = new Hashtable();
+						foreach(DataRow displayRow in rangeDisplayTable.Select("SolutionID="+solID+" AND CaseID="+caseID, "DisplayID, AnalysisID"))
+						{
+							if (displayRow.IsNull("Name") || displayRow.IsNull("AnalysisName") || displayRow.IsNull("Activity"))
+							{
+								continue;
+							}
+							int displayID = (int)displayRow["DisplayID"];
+							if (!displayMaps.ContainsKey(displayID))
+							{
+								Hashtable rangeCaseMap = new Hashtable();
+								displayMaps.Add(displayID, rangeCaseMap);
+								child = new SolutionDisplayDataViewer(rangeCaseMap);
+								child.DisplayName = (string)displayRow["Name"];
+								child.SubTitle = subTitle;
+								solCaseChild.AddChild( child );
+							}
+							((Hashtable)displayMaps[displayID])[(string)displayRow["AnalysisName"]] = (double)displayRow["Activity"];
+						}
+					}
+				}
+			}
+
+			// Focus goes to the last case created and to the last viewer made in it.
+			if( solCaseChild != null && this.IsOnFocus )
+			{
+				solCaseChild.IsOnFocus = true;
+				if( child != null )
+				{
+					child.IsOnFocus = true;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Type 0 makes a ranging chart, type 1 an allocation chart.
+		/// </summary>
+		private IDataViewCategory CreateRangeViewer(int nType, Hashtable feedstockMap, SolutionRangingType solutionType)
+		{
+			if( nType == 0 )
+			{
+				return new SolutionRangingDataViewer(feedstockMap, optionName, solutionType);
+			}
+			return new SolutionAllocationDataViewer(feedstockMap, optionName, solutionType);
+		}
+
+		/// <summary>
+		/// add sub nodes according setting related with chart viewer
+		/// </summary>
+		private bool AddSubNodes(SolutionCaseGroup caseGrp, int numberOfItems, Hashtable feedstockMap,
+			string childGrpName, int nType, SolutionRangingType solutionType, string subTitleString)
+		{
+			// Splits the items into full pages of the configured size plus one remainder page,
+			// returning false when not even one full page exists.
+			int numOfScroll = SettingHandle.FeedStockFormSetting.NumberOfScroll;
+
+			float tempF = (float)numberOfItems / (float)numOfScroll;
+			int NumberOfGroup = (int)(tempF);
+			if(NumberOfGroup == 0) return false;
+
+			int remainCols = 0;
+			if(NumberOfGroup < tempF)
+			{
+				remainCols = numberOfItems - (NumberOfGroup*numOfScroll);
+			}
+
+			// set US ennumeration format
+			CultureInfo currentCulture = new CultureInfo("en-US");
+
+			IDataViewCategoryGroup childGroup = new SolutionCaseGroup(caseGrp.iSolutionID, childGrpName);
+			caseGrp.AddChild(childGroup);
+			childGroup.IsOnFocus = true;
+
+			IDataViewCategory child=null;
+
+			for(int index=0; index<NumberOfGroup; index++)
+			{
+				child = CreateRangeViewer(nType, feedstockMap, solutionType);
+
+				if(index == 0)
+				{
+					child.DisplayName = GetString("1st")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
+				}
+				else if(index == 1)
+				{
+					child.DisplayName = GetString("2nd")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
+				}
+				else if(index == 2)
+				{
+					child.DisplayName = GetString("3rd")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
+				}
+				else
+				{
+					child.DisplayName = (index+1).ToString( currentCulture.NumberFormat )+ GetString("th")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
+				}
+
+				child.SubTitle = subTitleString;
+				childGroup.AddChild(child);
+
+				((IIndexRangeViewer)child).StartIndex = index*numOfScroll;
+				((IIndexRangeViewer)child).EndIndex = (index+1)*numOfScroll-1;
+			}
+
+			if(remainCols > 0)
+			{
+				child = CreateRangeViewer(nType, feedstockMap, solutionType);
+				child.DisplayName = GetString("Remain")+" "+remainCols.ToString( currentCulture.NumberFormat );
+				child.SubTitle = subTitleString;
+				childGroup.AddChild(child);
+
+				((IIndexRangeViewer)child).StartIndex = NumberOfGroup*numOfScroll;
+				((IIndexRangeViewer)child).EndIndex = numberOfItems-1;
+			}
+
+			return true;
+		}
+
+	}
+}
