@@ -85,5 +85,49 @@ namespace FeedstockRanging
 				}
 			}
 		}
+		/// <summary>
+		/// Makes one paged viewer of a chart.
+		/// </summary>
+		protected delegate IDataViewCategory ViewerCreator();
+
+		/// <summary>
+		/// Splits a chart's items into full pages of SettingHandle.FeedStockFormSetting.NumberOfScroll
+		/// items plus one remainder page, each page a viewer from createViewer under a new group
+		/// named childGrpName. Returns false, adding nothing, when not even one full page exists.
+		/// </summary>
+		protected bool AddPagedViewers(SolutionCaseGroup caseGrp, int numberOfItems, string childGrpName,
+			string subTitleString, ViewerCreator createViewer)
+		{
+			int numOfScroll = SettingHandle.FeedStockFormSetting.NumberOfScroll;
+			int numberOfGroup = numberOfItems / numOfScroll;
+			if(numberOfGroup == 0) return false;
+
+			IDataViewCategoryGroup childGroup = new SolutionCaseGroup(caseGrp.iSolutionID, childGrpName);
+			caseGrp.AddChild(childGroup);
+			childGroup.IsOnFocus = true;
+
+			// Page names use the en-US number format.
+			System.Globalization.NumberFormatInfo numberFormat = new System.Globalization.CultureInfo("en-US").NumberFormat;
+			string[] ordinals = { GetString("1st"), GetString("2nd"), GetString("3rd") };
+			for(int index=0; index<=numberOfGroup; index++)
+			{
+				int startIndex = index*numOfScroll;
+				int endIndex = Math.Min((index+1)*numOfScroll, numberOfItems)-1;
+				if(startIndex > endIndex) break;
+
+				IDataViewCategory child = createViewer();
+				if(index == numberOfGroup)
+					child.DisplayName = GetString("Remain")+" "+(endIndex-startIndex+1).ToString( numberFormat );
+				else if(index < 3)
+					child.DisplayName = ordinals[index]+" "+numOfScroll.ToString( numberFormat );
+				else
+					child.DisplayName = (index+1).ToString( numberFormat )+GetString("th")+" "+numOfScroll.ToString( numberFormat );
+				child.SubTitle = subTitleString;
+				childGroup.AddChild(child);
+				((IIndexRangeViewer)child).StartIndex = startIndex;
+				((IIndexRangeViewer)child).EndIndex = endIndex;
+			}
+			return true;
+		}
     }
 }

@@ -3,7 +3,6 @@
 using System.Collections;
 using System.Data;
 using System.Windows.Forms;
-using System.Globalization;
 using AspenPimsDataSource;
 
 #endregion
@@ -105,8 +104,8 @@ namespace FeedstockRanging
 						child.SubTitle = subTitle;
 						// When the variables fit in less than one full page no paging group is
 						// made, and a single unpaged variable chart is added instead.
-						if( !AddSubNodes(solCaseChild, variableIDs.Count, solID,
-							child.DisplayName, subTitle ) )
+						if( !AddPagedViewers(solCaseChild, variableIDs.Count, child.DisplayName, subTitle,
+							delegate { return new GoalVariableChartDataViewer(solID); } ) )
 						{
 							solCaseChild.AddChild( child );
 						}
@@ -128,77 +127,5 @@ namespace FeedstockRanging
 				}
 			}
 		}
-
-		/// <summary>
-		/// add sub nodes according setting related with chart viewer
-		/// </summary>
-		private bool AddSubNodes(SolutionCaseGroup caseGrp, int numberOfItems, int solID,
-			string childGrpName, string subTitleString)
-		{
-			// Splits the items into full pages of the configured size plus one remainder page,
-			// returning false when not even one full page exists.
-			int numOfScroll = SettingHandle.FeedStockFormSetting.NumberOfScroll;
-
-			float tempF = (float)numberOfItems / (float)numOfScroll;
-			int NumberOfGroup = (int)(tempF);
-			if(NumberOfGroup == 0) return false;
-
-			int remainCols = 0;
-			if(NumberOfGroup < tempF)
-			{
-				remainCols = numberOfItems - (NumberOfGroup*numOfScroll);
-			}
-
-			// set US ennumeration format
-			CultureInfo currentCulture = new CultureInfo("en-US");
-
-			IDataViewCategoryGroup childGroup = new SolutionCaseGroup(caseGrp.iSolutionID, childGrpName);
-			caseGrp.AddChild(childGroup);
-			childGroup.IsOnFocus = true;
-
-			IDataViewCategory child=null;
-
-			for(int index=0; index<NumberOfGroup; index++)
-			{
-				child = new GoalVariableChartDataViewer(solID);
-
-				if(index == 0)
-				{
-					child.DisplayName = GetString("1st")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
-				}
-				else if(index == 1)
-				{
-					child.DisplayName = GetString("2nd")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
-				}
-				else if(index == 2)
-				{
-					child.DisplayName = GetString("3rd")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
-				}
-				else
-				{
-					child.DisplayName = (index+1).ToString( currentCulture.NumberFormat )+ GetString("th")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
-				}
-
-				child.SubTitle = subTitleString;
-				childGroup.AddChild(child);
-
-				((IIndexRangeViewer)child).StartIndex = index*numOfScroll;
-				((IIndexRangeViewer)child).EndIndex = (index+1)*numOfScroll-1;
-			}
-
-			if(remainCols > 0)
-			{
-				child = new GoalVariableChartDataViewer(solID);
-				child.DisplayName = GetString("Remain")+" "+remainCols.ToString( currentCulture.NumberFormat );
-				child.SubTitle = subTitleString;
-				childGroup.AddChild(child);
-
-				((IIndexRangeViewer)child).StartIndex = NumberOfGroup*numOfScroll;
-				((IIndexRangeViewer)child).EndIndex = numberOfItems-1;
-			}
-
-			return true;
-		}
-
 	}
 }

@@ -3,7 +3,6 @@
 using System.Collections;
 using System.Data;
 using System.Windows.Forms;
-using System.Globalization;
 using AspenPimsDataSource;
 
 #endregion
@@ -147,8 +146,8 @@ namespace FeedstockRanging
 							{
 								child = CreateRangeViewer(nType, feedstockMap, solutionType);
 								child.SubTitle = subTitle;
-								if( !AddSubNodes(solCaseChild, numberOfItems, feedstockMap, 
-									child.DisplayName, nType, solutionType, subTitle ) )
+								if( !AddPagedViewers(solCaseChild, numberOfItems, child.DisplayName, subTitle,
+									delegate { return CreateRangeViewer(nType, feedstockMap, solutionType); } ) )
 								{
 									solCaseChild.AddChild( child );
 								}
@@ -206,77 +205,5 @@ namespace FeedstockRanging
 			}
 			return new SolutionAllocationDataViewer(feedstockMap, optionName, solutionType);
 		}
-
-		/// <summary>
-		/// add sub nodes according setting related with chart viewer
-		/// </summary>
-		private bool AddSubNodes(SolutionCaseGroup caseGrp, int numberOfItems, Hashtable feedstockMap,
-			string childGrpName, int nType, SolutionRangingType solutionType, string subTitleString)
-		{
-			// Splits the items into full pages of the configured size plus one remainder page,
-			// returning false when not even one full page exists.
-			int numOfScroll = SettingHandle.FeedStockFormSetting.NumberOfScroll;
-
-			float tempF = (float)numberOfItems / (float)numOfScroll;
-			int NumberOfGroup = (int)(tempF);
-			if(NumberOfGroup == 0) return false;
-
-			int remainCols = 0;
-			if(NumberOfGroup < tempF)
-			{
-				remainCols = numberOfItems - (NumberOfGroup*numOfScroll);
-			}
-
-			// set US ennumeration format
-			CultureInfo currentCulture = new CultureInfo("en-US");
-
-			IDataViewCategoryGroup childGroup = new SolutionCaseGroup(caseGrp.iSolutionID, childGrpName);
-			caseGrp.AddChild(childGroup);
-			childGroup.IsOnFocus = true;
-
-			IDataViewCategory child=null;
-
-			for(int index=0; index<NumberOfGroup; index++)
-			{
-				child = CreateRangeViewer(nType, feedstockMap, solutionType);
-
-				if(index == 0)
-				{
-					child.DisplayName = GetString("1st")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
-				}
-				else if(index == 1)
-				{
-					child.DisplayName = GetString("2nd")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
-				}
-				else if(index == 2)
-				{
-					child.DisplayName = GetString("3rd")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
-				}
-				else
-				{
-					child.DisplayName = (index+1).ToString( currentCulture.NumberFormat )+ GetString("th")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
-				}
-
-				child.SubTitle = subTitleString;
-				childGroup.AddChild(child);
-
-				((IIndexRangeViewer)child).StartIndex = index*numOfScroll;
-				((IIndexRangeViewer)child).EndIndex = (index+1)*numOfScroll-1;
-			}
-
-			if(remainCols > 0)
-			{
-				child = CreateRangeViewer(nType, feedstockMap, solutionType);
-				child.DisplayName = GetString("Remain")+" "+remainCols.ToString( currentCulture.NumberFormat );
-				child.SubTitle = subTitleString;
-				childGroup.AddChild(child);
-
-				((IIndexRangeViewer)child).StartIndex = NumberOfGroup*numOfScroll;
-				((IIndexRangeViewer)child).EndIndex = numberOfItems-1;
-			}
-
-			return true;
-		}
-
 	}
 }
