@@ -1,0 +1,158 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using Mono.Data.Sqlite;
+using SimpleCharting;
+using Xunit;
+
+namespace FeedstockRanging.Tests
+{
+	/// <summary>
+	/// The windows as the host opens them: FeedstockRangingAnalyzer on the sample database,
+	/// ShowInFrame with no host window. Every window a test opens is closed after it.
+	/// </summary>
+	public class AnalyzerTests : IDisposable
+	{
+		private readonly FeedstockRangingAnalyzer analyzer = new FeedstockRangingAnalyzer();
+
+		public AnalyzerTests()
+		{
+			// A new host process starts with an empty data-source registry (process-wide, first
+			// source per table wins).
+			((Hashtable)typeof(SolutionAnalysisDataSrcs).GetField("dataSrcList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+			analyzer.DatabasePath = SampleDatabase.Path;
+		}
+
+		public void Dispose()
+		{
+			foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+			{
+				form.Close();
+			}
+			analyzer.Dispose();
+		}
+
+		/// <summary>Opens the window for an option through the handle ShowInFrame gives.</summary>
+		private Form Open(string option, bool showAll)
+		{
+			return (Form)Control.FromHandle(analyzer.ShowInFrame(option, showAll, IntPtr.Zero));
+		}
+
+		private static SChart FocusedChart(Form form)
+		{
+			return (SChart)form.Controls["panlRight"].Controls[0];
+		}
+
+		private static MenuItem MenuItem(Menu menu, params string[] path)
+		{
+			foreach (string text in path)
+			{
+				menu = menu.MenuItems.Cast<MenuItem>().Single(item => item.Text.Replace("&", "") == text);
+			}
+			return (MenuItem)menu;
+		}
+
+		// Product, Capacity, basket reduction and goal programming are in older solutions, which
+		// only the show-all flag keeps; the subtitle names the focused case.
+		[Theory]
+		[InlineData("Feedstock", false, "Crude flexibility")]
+		[InlineData("Product", true, "Summer products")]
+		[InlineData("Capacity", true, "Unit capacities")]
+		[InlineData("Feedstock Basket Reduction", true, "Reduced crude slate")]
+		[InlineData("Parametrics", false, "Brent price by CDU maximum")]
+		[InlineData("GoalProgramming", true, "Margin and throughput goals")]
+		[InlineData("ShortcutDistillation", false, "Crude unit calibration")]
+		public void EachOptionOpensItsWindowFocusedOnACaseOfTheSample(string option, bool showAll, string caseDescription)
+		{
+			SChart chart = FocusedChart(Open(option, showAll));
+
+			Assert.Contains(caseDescription, chart.SubTitle);
+			Assert.NotEmpty(chart.GetCharts());
+			Assert.DoesNotContain(chart.GetCharts().Cast<AbstractChart>(), c => c is NoChart);
+		}
+
+		[Fact]
+		public void ChartWindowDrawsPurchasesOfTheNewestSolution()
+		{
+			Form form = Open("PPIMSCharting", false);
+			SChart chart = (SChart)form.Controls["sChartDisplay"];
+
+			Assert.Equal("2024-05-30 08:10:00", form.Controls["panelLeft"].Controls["combSolution"].Text);
+			Assert.Equal("Purchases", chart.Title);
+			// Solution 5, case 1, REFINERY_A: ANS bought 120.5 in January.
+			Assert.Equal("ANS", chart.GetAxis(0, false).GetLabelText(0));
+			Assert.Equal(120.5, ((ComboBlockChart)chart.GetCharts()[0]).GetSingleChartList()[0].GetData(0, 0));
+		}
+
+		[Fact]
+		public void ChartSettingIsSavedWhenTheWindowClosesAndTheNextWindowStartsWithIt()
+		{
+			analyzer.DatabasePath = SampleDatabase.CreateCopy();
+			Form form = Open("Feedstock", false);
+			BlockChart chart = (BlockChart)FocusedChart(form).GetCharts()[0];
+			MenuItem(form.Menu, "Chart", "Bar Chart Width", "20").PerformClick();
+			Assert.Equal(20, chart.BlockWidth);
+			form.Close();
+
+			using (FileStream file = File.OpenRead(Path.Combine(Path.GetDirectoryName(analyzer.DatabasePath), "FeedstockFormSetting.xml")))
+			{
+				Assert.Contains(20, ((ChartSetting)new XmlSerializer(typeof(ChartSetting)).Deserialize(file)).BarChartBlockWidths);
+			}
+			Assert.Equal(20, ((BlockChart)FocusedChart(Open("Feedstock", false)).GetCharts()[0]).BlockWidth);
+		}
+
+		[Fact]
+		public void DeletingASolutionFromItsCaseNodeRemovesItsRowsAndItsNode()
+		{
+			analyzer.DatabasePath = SampleDatabase.CreateCopy();
+			Form form = Open("GoalProgramming", true);
+			TreeView tree = (TreeView)form.Controls["panlLeft"].Controls["treeViewChartSelect"];
+			TreeNode goals = tree.Nodes.Cast<TreeNode>().Single(node => node.Text == "Goal Programming");
+			TreeNode caseNode = goals.Nodes[0];
+			ContextMenu menu = (ContextMenu)typeof(FrmFeedstockMain).GetField("contextMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+			MenuItem delete = menu.MenuItems[0];
+
+			// Right-click the case node, pick Delete Solution 4 in its menu, then OK in the message
+			// box. The test picks the item itself, so the menu pops up empty and waits for no click.
+			menu.Popup += delegate { menu.MenuItems.Clear(); };
+			typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree,
+				new object[] { new MouseEventArgs(MouseButtons.Right, 1, caseNode.Bounds.X + 5, caseNode.Bounds.Y + 5, 0) });
+			Assert.Equal("Delete Solution 4", delete.Text);
+			Timer confirm = new Timer { Interval = 100 };
+			confirm.Tick += delegate
+			{
+				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form);
+				if (box != null)
+				{
+					confirm.Stop();
+					box.DialogResult = DialogResult.OK;
+				}
+			};
+			confirm.Start();
+			delete.PerformClick();
+
+			Assert.DoesNotContain(caseNode, goals.Nodes.Cast<TreeNode>());
+			using (SqliteConnection connection = new SqliteConnection("Data Source=" + analyzer.DatabasePath))
+			{
+				connection.Open();
+				foreach (string table in new[] { "PrGoalAnalysis", "PrAnalysis", "PrAnalysisVariableResult", "PrAnalysisDisplayResult", "PrSolutionAnalysis" })
+				{
+					Assert.Equal(0L, new SqliteCommand("SELECT COUNT(*) FROM " + table + " WHERE SolutionID = 4", connection).ExecuteScalar());
+				}
+				// Other solutions' rows in the shared tables stay.
+				Assert.NotEqual(0L, new SqliteCommand("SELECT COUNT(*) FROM PrAnalysisVariableResult", connection).ExecuteScalar());
+			}
+		}
+
+		[Fact]
+		public void ShowInFrameGivesZeroAndOpensNothingForAnUnknownOption()
+		{
+			Assert.Equal(IntPtr.Zero, analyzer.ShowInFrame("Crude", true, IntPtr.Zero));
+			Assert.Empty(Application.OpenForms);
+		}
+	}
+}
