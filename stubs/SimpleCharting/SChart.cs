@@ -215,9 +215,19 @@ namespace SimpleCharting
             Draw(e.Graphics, DisplayRectangle, (float)zoomRate, LegendOption);
         }
 
+        /// <summary>
+        /// The page is painted on a bitmap at twice the page's size, then laid on the page, so
+        /// the text is placed as on screen whatever the printer's units are.
+        /// </summary>
         private void PrintDocumentPrintPage(object sender, PrintPageEventArgs e)
         {
-            Draw(e.Graphics, e.MarginBounds, 1, PrinterLegendOption);
+            Rectangle page = e.MarginBounds;
+            using (Bitmap picture = new Bitmap(page.Width * 2, page.Height * 2))
+            {
+                using (Graphics g = Graphics.FromImage(picture))
+                    Draw(g, new Rectangle(0, 0, picture.Width, picture.Height), 2, PrinterLegendOption);
+                e.Graphics.DrawImage(picture, page);
+            }
         }
 
         private static LegendOptionType Position(LegendOptionType option)
