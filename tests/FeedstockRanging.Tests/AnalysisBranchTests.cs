@@ -1,7 +1,5 @@
-using System.Collections;
 using System.Data;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using AspenPimsDataSource;
 using Mono.Data.Sqlite;
@@ -23,7 +21,7 @@ namespace FeedstockRanging.Tests
 		{
 			// A small page size, so the sample's charts are split into pages.
 			SettingHandle.CloneSetting(new ChartSetting { NumberOfScroll = 3 });
-			((Hashtable)typeof(SolutionAnalysisDataSrcs).GetField("dataSrcList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+			SampleDatabase.ClearDataSources();
 		}
 
 		private void Register(string dbFile)

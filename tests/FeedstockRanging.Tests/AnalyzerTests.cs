@@ -23,7 +23,7 @@ namespace FeedstockRanging.Tests
 		{
 			// A new host process starts with an empty data-source registry (process-wide, first
 			// source per table wins).
-			((Hashtable)typeof(SolutionAnalysisDataSrcs).GetField("dataSrcList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+			SampleDatabase.ClearDataSources();
 			analyzer.DatabasePath = SampleDatabase.Path;
 		}
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Data;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using System.Reflection;
 using AspenPimsDataSource;
 using SimpleCharting;
 using Xunit;
@@ -24,7 +23,7 @@ namespace FeedstockRanging.Tests
 			// Each test starts as a newly opened window does: default chart settings, and a registry
 			// (process-wide, first source per table wins) holding only the sources the test reads.
 			SettingHandle.CloneSetting(new ChartSetting());
-			((Hashtable)typeof(SolutionAnalysisDataSrcs).GetField("dataSrcList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+			SampleDatabase.ClearDataSources();
 			connection = factory.CreateDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + SampleDatabase.Path);
 		}
 

@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using Mono.Data.Sqlite;
 
 namespace FeedstockRanging.Tests
@@ -41,6 +43,15 @@ namespace FeedstockRanging.Tests
 			string file = System.IO.Path.Combine(NewTempFolder(), "Results.mdb");
 			File.Copy(Path, file);
 			return file;
+		}
+
+		/// <summary>
+		/// Empties the program's process-wide data-source registry (first source per table wins), as
+		/// a new host process starts.
+		/// </summary>
+		public static void ClearDataSources()
+		{
+			((Hashtable)typeof(SolutionAnalysisDataSrcs).GetField("dataSrcList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		}
 
 		private static string NewTempFolder()
