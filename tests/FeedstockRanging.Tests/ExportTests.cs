@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Resources;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -12,9 +11,6 @@ namespace FeedstockRanging.Tests
 	/// </summary>
 	public class ExportTests
 	{
-		private static readonly string CaseIDError =
-			new ResourceManager("FeedstockRanging.Strings", typeof(FeedstockRangingAnalyzer).Assembly).GetString("CaseIDError");
-
 		private static string[] ReadExport(string dbPath, string fileName)
 		{
 			return File.ReadAllLines(Path.Combine(Path.GetDirectoryName(dbPath), fileName));
@@ -84,8 +80,8 @@ namespace FeedstockRanging.Tests
 			}
 			FeedstockRangingAnalyzer analyzer = new FeedstockRangingAnalyzer { DatabasePath = db };
 
-			Assert.Equal(CaseIDError, Assert.Throws<Exception>(() => analyzer.OutputParametricsDataToExcelSheet(5, 1000, "GULF", "xls")).Message);
-			Assert.Equal(CaseIDError, Assert.Throws<Exception>(() => analyzer.OutputGoalProgrammingDataToExcelSheet(4, 1000, "GULF", "xls")).Message);
+			Assert.Equal(Strings.CaseIDError, Assert.Throws<Exception>(() => analyzer.OutputParametricsDataToExcelSheet(5, 1000, "GULF", "xls")).Message);
+			Assert.Equal(Strings.CaseIDError, Assert.Throws<Exception>(() => analyzer.OutputGoalProgrammingDataToExcelSheet(4, 1000, "GULF", "xls")).Message);
 		}
 
 		[Fact]
