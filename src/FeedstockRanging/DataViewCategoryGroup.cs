@@ -86,6 +86,32 @@ namespace FeedstockRanging
 			}
 		}
 		/// <summary>
+		/// The subtitle of an analysis entry row: "Model: ModelName; CaseDescription; Description",
+		/// leaving out what is null.
+		/// </summary>
+		protected static string EntrySubTitle(System.Data.DataRow row)
+		{
+			string subTitle = "";
+			if (!row.IsNull("ModelName"))
+				subTitle = Strings.Model+(string)row["ModelName"]+"; ";
+			if (!row.IsNull("CaseDescription"))
+				subTitle += (string)row["CaseDescription"]+"; ";
+			if (!row.IsNull("Description"))
+				subTitle += (string)row["Description"];
+			return subTitle;
+		}
+
+		/// <summary>
+		/// Adds the node "Case_CaseID Description CaseDescription" of an entry row's solution.
+		/// </summary>
+		protected SolutionCaseGroup AddCaseGroup(int solID, System.Data.DataRow row)
+		{
+			SolutionCaseGroup caseGroup = new SolutionCaseGroup(solID, "Case_" + row["CaseID"] + " " + row["Description"] + " " + row["CaseDescription"]);
+			AddChild(caseGroup);
+			return caseGroup;
+		}
+
+		/// <summary>
 		/// Makes one paged viewer of a chart.
 		/// </summary>
 		protected delegate IDataViewCategory ViewerCreator();

@@ -50,10 +50,7 @@ namespace FeedstockRanging
 			}
 
 			DataColumn solutionIDColumn = goalAnalysisTable.Columns["SolutionID"];
-			DataColumn descriptionColumn = goalAnalysisTable.Columns["Description"];
 			DataColumn caseIDColumn = goalAnalysisTable.Columns["CaseID"];
-			DataColumn caseDescriptionColumn = goalAnalysisTable.Columns["CaseDescription"];
-			DataColumn modelNameColumn = goalAnalysisTable.Columns["ModelName"];
 
 			Hashtable gridFlagTable = new Hashtable( 100 );
 			string subTitle = "";
@@ -62,36 +59,18 @@ namespace FeedstockRanging
 
 			foreach(DataRow row in goalAnalysisTable.Rows)
 			{
-				subTitle = "";
 				if ( (!row.IsNull(solutionIDColumn)) && (!row.IsNull(caseIDColumn)))
 				{
 					int solID=(int)row[solutionIDColumn];
 
-					if (!row.IsNull(modelNameColumn))
-					{
-						subTitle = Strings.Model+(string)row[modelNameColumn]+"; ";
-					}
-
-					if (!row.IsNull(caseDescriptionColumn))
-					{
-						subTitle = subTitle+(string)row[caseDescriptionColumn]+"; ";
-					}
-
-					if (!row.IsNull(descriptionColumn))
-					{
-						subTitle += (string)row[descriptionColumn];
-					}
+					subTitle = EntrySubTitle(row);
 
 					// A solution listed in several rows gets a single node; later rows are
 					// ignored.
 					if(!gridFlagTable.ContainsKey(solID))
 					{
-						string childGrpName;
-						childGrpName = "Case_" + row[caseIDColumn].ToString() + " " + row[descriptionColumn].ToString() + " "+ row[caseDescriptionColumn].ToString();
-						gridFlagTable.Add(solID, childGrpName );
-
-						solCaseChild = new SolutionCaseGroup(solID, childGrpName );
-						AddChild(solCaseChild);
+						gridFlagTable.Add(solID, null);
+						solCaseChild = AddCaseGroup(solID, row);
 
 						// The variable chart has one item per variable of the solution.
 						Hashtable variableIDs = new Hashtable();

@@ -71,10 +71,7 @@ namespace FeedstockRanging
 			}
 
 			DataColumn solutionIDColumn = rangeAnalysisEntryTable.Columns["SolutionID"];
-			DataColumn descriptionColumn = rangeAnalysisEntryTable.Columns["Description"];
 			DataColumn caseIDColumn = rangeAnalysisEntryTable.Columns["CaseID"];
-			DataColumn caseDescriptionColumn = rangeAnalysisEntryTable.Columns["CaseDescription"];
-			DataColumn modelNameColumn = rangeAnalysisEntryTable.Columns["ModelName"];
 
 			DataRow[] rows = rangeAnalysisEntryTable.Select("RangeTypeID="+(int)rangeType);
 
@@ -85,37 +82,19 @@ namespace FeedstockRanging
 
 			foreach(DataRow row in rows)
 			{
-				subTitle = "";
 				if ( (!row.IsNull(solutionIDColumn)) && (!row.IsNull(caseIDColumn)))
 				{
 					int solID=(int)row[solutionIDColumn];
 					int caseID = (int)row[caseIDColumn];
 
-					if (!row.IsNull(modelNameColumn))
-					{
-						subTitle = Strings.Model+(string)row[modelNameColumn]+"; ";
-					}
-
-					if (!row.IsNull(caseDescriptionColumn))
-					{
-						subTitle = subTitle+(string)row[caseDescriptionColumn]+"; ";
-					}
-
-					if (!row.IsNull(descriptionColumn))
-					{
-						subTitle += (string)row[descriptionColumn];
-					}
+					subTitle = EntrySubTitle(row);
 
 					// A solution listed in several entry rows gets a single node; later rows are
 					// ignored.
 					if(!gridFlagTable.ContainsKey(solID))
 					{
-						string childGrpName;
-						childGrpName = "Case_" + row[caseIDColumn].ToString() + " " + row[descriptionColumn].ToString() + " "+ row[caseDescriptionColumn].ToString();
-						gridFlagTable.Add(solID, childGrpName );
-
-						solCaseChild = new SolutionCaseGroup(solID, childGrpName );
-						AddChild(solCaseChild);
+						gridFlagTable.Add(solID, null);
+						solCaseChild = AddCaseGroup(solID, row);
 
 						// feedstockMap: variable name -> (analysis name -> activity); the base
 						// case is the analysis named "!Base".
