@@ -227,8 +227,7 @@ namespace FeedstockRanging
           WriteTableCellEnd();
 
           bool nColorWritten = false;
-          // The Bound cell is written only when there is a new value and at least one limit;
-          // otherwise the closing tag below has no opening tag.
+          // The Bound cell names a limit only when there is a new value and at least one limit.
           if (sitopHasValue)
           {
             if (!sitopControl.IsNull(controlTbl_MinValue) || !sitopControl.IsNull(controlTbl_MaxValue))
@@ -271,14 +270,14 @@ namespace FeedstockRanging
                   nColorWritten = true;
                 }
               }
-
-              // A value between its limits gets an empty cell, written as a non-breaking space.
-              if (!nColorWritten)
-              {
-                WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
-                WriteText("");
-              }
             }
+          }
+          // A value between its limits, or one without a value or limits, gets an empty cell,
+          // written as a non-breaking space.
+          if (!nColorWritten)
+          {
+            WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
+            WriteText("");
           }
           WriteTableCellEnd();
 
@@ -335,13 +334,12 @@ namespace FeedstockRanging
                   nColorWritten = true;
                 }
               }
-
-              if (!nColorWritten)
-              {
-                WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
-                WriteText("");
-              }
             }
+          }
+          if (!nColorWritten)
+          {
+            WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
+            WriteText("");
           }
           WriteTableCellEnd();
 
@@ -398,13 +396,12 @@ namespace FeedstockRanging
                   nColorWritten = true;
                 }
               }
-
-              if (!nColorWritten)
-              {
-                WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
-                WriteText("");
-              }
             }
+          }
+          if (!nColorWritten)
+          {
+            WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
+            WriteText("");
           }
           WriteTableCellEnd();
 
@@ -459,13 +456,12 @@ namespace FeedstockRanging
                   nColorWritten = true;
                 }
               }
-
-              if (!nColorWritten)
-              {
-                WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
-                WriteText("");
-              }
             }
+          }
+          if (!nColorWritten)
+          {
+            WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
+            WriteText("");
           }
           WriteTableCellEnd();
 

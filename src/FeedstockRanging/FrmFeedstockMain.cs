@@ -1329,7 +1329,7 @@ namespace FeedstockRanging
 
 		/// <summary>
 		/// Changing the item count rebuilds the groups and the tree so the new NumberOfScroll takes
-		/// effect. Shortcut distillation is not rebuilt or reloaded here.
+		/// effect. Shortcut distillation is not rebuilt, but its branch is reloaded when it exists.
 		/// </summary>
 		private void mnuChartNumOfItems_Click(object sender, EventArgs e)
 		{
@@ -1352,6 +1352,10 @@ namespace FeedstockRanging
 				LoadFeedBasketReductionTree();
 				LoadParaAnalysisTree();
 				LoadGoalProgrammingTree();
+				if (shortCutDistillGroup != null)
+				{
+					LoadShortcutDistillTree();
+				}
 				foreach (TreeNode node in treeViewChartSelect.Nodes)
 				{
 					HighLightFocus(node);
@@ -1750,7 +1754,7 @@ namespace FeedstockRanging
 			{
 				mnuChartBarWidth.MenuItems[i].Checked = false;
 			}
-			if (num2 > 0 && num2 < mnuChartBarWidth.MenuItems.Count)
+			if (num2 >= 0 && num2 < mnuChartBarWidth.MenuItems.Count)
 			{
 				mnuChartBarWidth.MenuItems[num2].Checked = true;
 			}
@@ -1825,7 +1829,7 @@ namespace FeedstockRanging
 			{
 				mnuChartLineWidth.MenuItems[i].Checked = false;
 			}
-			if (num2 > 0 && num2 < mnuChartLineWidth.MenuItems.Count)
+			if (num2 >= 0 && num2 < mnuChartLineWidth.MenuItems.Count)
 			{
 				mnuChartLineWidth.MenuItems[num2].Checked = true;
 			}

@@ -28,6 +28,11 @@ namespace FeedstockRanging
 			AbstractPimsDataSrc paraObjSrc = SolutionAnalysisDataSrcs.GetDataSource("PrParaObj");
 			AbstractPimsDataSrc resultDisplaySrc = SolutionAnalysisDataSrcs.GetDataSource("PrDisplayResult");
 
+			if (paraVarSrc == null || paraObjSrc == null || resultDisplaySrc == null)
+			{
+				return;
+			}
+
 			DataTable paraVarTable = paraVarSrc.GetDataTable();
 			DataTable paraObjTable = paraObjSrc.GetDataTable();
 			DataTable resultDisplayTable = resultDisplaySrc.GetDataTable();

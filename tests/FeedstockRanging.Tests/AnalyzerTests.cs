@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Mono.Data.Sqlite;
@@ -146,6 +147,48 @@ namespace FeedstockRanging.Tests
 				// Other solutions' rows in the shared tables stay.
 				Assert.NotEqual(0L, new SqliteCommand("SELECT COUNT(*) FROM PrAnalysisVariableResult", connection).ExecuteScalar());
 			}
+		}
+
+		[Fact]
+		public void NewItemCountRebuildsTheTreeOfAWindowOpenedForOneOption()
+		{
+			analyzer.DatabasePath = SampleDatabase.CreateCopy();
+			Form form = Open("ShortcutDistillation", false);
+			TreeView tree = (TreeView)form.Controls["panlLeft"].Controls["treeViewChartSelect"];
+			Timer answer = new Timer { Interval = 100 };
+			answer.Tick += delegate
+			{
+				frmNumberOfItemsInChart dialog = Application.OpenForms.OfType<frmNumberOfItemsInChart>().FirstOrDefault();
+				if (dialog != null)
+				{
+					answer.Stop();
+					dialog.Controls.OfType<TextBox>().Single().Text = "3";
+					dialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+				}
+			};
+			answer.Start();
+			MenuItem(form.Menu, "Chart", "Number Of Items in Chart").PerformClick();
+
+			Assert.False(form.IsDisposed);
+			Assert.Equal(3, SettingHandle.FeedStockFormSetting.NumberOfScroll);
+			Assert.NotEmpty(tree.Nodes.Cast<TreeNode>().Single(node => node.Text == "Shortcut Distillation").Nodes);
+		}
+
+		[Fact]
+		public void CalibratedParametersTableHasACellForEveryColumnInEachRow()
+		{
+			analyzer.DatabasePath = SampleDatabase.CreateCopy();
+			Form form = Open("ShortcutDistillation", false);
+			TreeView tree = (TreeView)form.Controls["panlLeft"].Controls["treeViewChartSelect"];
+			TreeNode unit = tree.Nodes.Cast<TreeNode>().Single(node => node.Text == "Shortcut Distillation").Nodes[0].Nodes[0];
+			tree.SelectedNode = unit.Nodes.Cast<TreeNode>().Single(node => node.Text == "Calibrated Parameters");
+
+			string html = File.ReadAllText(Path.Combine(Path.GetDirectoryName(analyzer.DatabasePath), "__tempShortcupCalibration.htm"));
+			string[] rows = Regex.Split(html, "<tr").Skip(1).ToArray();
+			// From the second header row on, every row has one cell per column: the cut and
+			// 3 + 3 + 3 + 2 values.
+			Assert.True(rows.Length > 3);
+			Assert.All(rows.Skip(2), row => Assert.Equal(12, Regex.Matches(row, "<td").Count));
 		}
 
 		[Fact]
