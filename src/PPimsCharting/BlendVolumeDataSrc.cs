@@ -12,9 +12,12 @@ namespace PPimsCharting
 		public override string GetSelectSQL()
 		{
 			StringBuilder sbSQL=new StringBuilder(512);
-			// One row per blend and period, with the blend's total volume and weight.
-			sbSQL.Append("SELECT PrBlendVolume.SolutionID, PrBlendVolume.CaseID, PrBlendVolume.PeriodID, PrBlendVolume.NodeID, PrBlendVolume.BlendID,");
-			sbSQL.Append(" PrBlendVolume.VolActivity, PrBlendVolume.WgtActivity FROM PrBlendVolume");
+			// One row per blended product stream and period, with its total volume and weight; the
+			// join brings the stream's ReportTag.
+			sbSQL.Append("SELECT PrBlendVolume.SolutionID, PrBlendVolume.CaseID, PrBlendVolume.PeriodID, PrBlendVolume.NodeID, PrBlendVolume.StreamID,");
+			sbSQL.Append(" PrBlendVolume.VolActivity, PrBlendVolume.WgtActivity, PrStream.ReportTag");
+			sbSQL.Append(" FROM PrBlendVolume, PrStream WHERE PrBlendVolume.SolutionID=PrStream.SolutionID AND PrBlendVolume.CaseID=PrStream.CaseID");
+			sbSQL.Append(" AND PrBlendVolume.NodeID=PrStream.NodeID AND PrBlendVolume.StreamID=PrStream.StreamID");
 			return sbSQL.ToString();
 		}
 		public override string GetTableName()
@@ -30,7 +33,7 @@ namespace PPimsCharting
 			keys[1]=tblBlendVolume.Columns["CaseID"];
 			keys[2]=tblBlendVolume.Columns["NodeID"];
 			keys[3]=tblBlendVolume.Columns["PeriodID"];
-			keys[4]=tblBlendVolume.Columns["BlendID"];
+			keys[4]=tblBlendVolume.Columns["StreamID"];
 
 			tblBlendVolume.PrimaryKey=keys;
 		}

@@ -945,6 +945,7 @@ namespace PPimsCharting
 
 
 			this.caseIDs.Clear();
+			this.combCase.Items.Clear();
 			string		strCaseInfo;
 			foreach(DataRow caseRow in caseRows)
 			{
@@ -1108,7 +1109,7 @@ namespace PPimsCharting
 					streamCol = recordTable.Columns["BlendID"];
 					break;
 				case "Blend Volumes":
-					recordTable		= this.blendRecipeDataSrc.GetDataTable();
+					recordTable		= this.blendVolumeDataSrc.GetDataTable();
 					strSql = "SolutionID=" + solID.ToString() + " AND CaseID=" + caseID.ToString() 
 						+ " AND NodeID=" + nodeID.ToString();
 					recordRows = recordTable.Select(strSql);
@@ -1353,7 +1354,7 @@ namespace PPimsCharting
 					wgtActCol = data.Columns["WgtActivity"];
 					break;
 				case "Blend Volumes":
-					data			= this.blendRecipeDataSrc.GetDataTable();
+					data			= this.blendVolumeDataSrc.GetDataTable();
 					strSql = "SolutionID=" + solID.ToString() + " AND CaseID=" + caseID.ToString() 
 						+ " AND NodeID=" + nodeID.ToString();
 					dataRows = data.Select(strSql);

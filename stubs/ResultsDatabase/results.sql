@@ -56,7 +56,7 @@ CREATE TABLE PrCapacity (SolutionID INT, CaseID INT, ModelID INT, CapacityID INT
 	Activity DOUBLE, MinValue DOUBLE, MaxValue DOUBLE);
 CREATE TABLE PrBlendRecipe (SolutionID INT, CaseID INT, NodeID INT, BlendID INT, StreamID INT, PeriodID INT,
 	VolActivity DOUBLE, WgtActivity DOUBLE);
-CREATE TABLE PrBlendVolume (SolutionID INT, CaseID INT, NodeID INT, BlendID INT, PeriodID INT, VolActivity DOUBLE,
+CREATE TABLE PrBlendVolume (SolutionID INT, CaseID INT, NodeID INT, StreamID INT, PeriodID INT, VolActivity DOUBLE,
 	WgtActivity DOUBLE);
 
 INSERT INTO PrSolution VALUES (1, '2024-01-15 09:30:00'), (2, '2024-02-12 14:05:00'), (3, '2024-03-04 10:45:00'),
@@ -232,5 +232,6 @@ INSERT INTO PrCapacity SELECT c.SolutionID, c.CaseID, p.ModelID, p.CapacityID, p
 INSERT INTO PrBlendRecipe SELECT c.SolutionID, c.CaseID, p.NodeID, p.BlendID, p.StreamID, p.PeriodID,
 	ROUND(p.VolActivity*(0.6+0.08*c.SolutionID+0.05*c.CaseID), 2), ROUND(p.WgtActivity*(0.6+0.08*c.SolutionID+0.05*c.CaseID), 2)
 	FROM PrBlendRecipe p, PrCase c WHERE p.SolutionID=5 AND p.CaseID=1 AND NOT (c.SolutionID=5 AND c.CaseID=1);
+-- A blend's volume row holds the blended product's stream, which is the blend id.
 INSERT INTO PrBlendVolume SELECT SolutionID, CaseID, NodeID, BlendID, PeriodID, SUM(VolActivity), SUM(WgtActivity)
 	FROM PrBlendRecipe GROUP BY SolutionID, CaseID, NodeID, BlendID, PeriodID;

@@ -90,6 +90,33 @@ namespace FeedstockRanging.Tests
 		}
 
 		[Fact]
+		public void ChartWindowCaseListHoldsOnlyTheChosenSolutionsCases()
+		{
+			Form form = Open("PPIMSCharting", false);
+			Control panel = form.Controls["panelLeft"];
+			ComboBox cases = (ComboBox)panel.Controls["combCase"];
+			((ComboBox)panel.Controls["combSolution"]).SelectedIndex = 4;
+			cases.SelectedIndex = 1;
+
+			// Solution 1, case 2, REFINERY_A: ANS bought 120.5 * 0.78 in January.
+			Assert.Equal(new[] { "Case 1 Summer products", "Case 2 ANS cost sweep" }, cases.Items.Cast<string>());
+			Assert.Equal(93.99, ((ComboBlockChart)((SChart)form.Controls["sChartDisplay"]).GetCharts()[0]).GetSingleChartList()[0].GetData(0, 0));
+		}
+
+		[Fact]
+		public void BlendVolumesChartShowsEachBlendedProductsVolume()
+		{
+			Form form = Open("PPIMSCharting", false);
+			SChart chart = (SChart)form.Controls["sChartDisplay"];
+			((ComboBox)form.Controls["panelLeft"].Controls["combChart"]).SelectedItem = "Blend Volumes";
+
+			// Solution 5, case 1, REFINERY_A: URG and DSL blended 70.2 and 55.1 in January.
+			SingleChart january = ((ComboBlockChart)chart.GetCharts()[0]).GetSingleChartList()[0];
+			Assert.Equal(new[] { "URG", "DSL" }, new[] { 0, 1 }.Select(i => chart.GetAxis(0, false).GetLabelText(i)));
+			Assert.Equal(new[] { 70.2, 55.1 }, new[] { 0, 1 }.Select(i => Math.Round(january.GetData(0, i), 2)));
+		}
+
+		[Fact]
 		public void ChartSettingIsSavedWhenTheWindowClosesAndTheNextWindowStartsWithIt()
 		{
 			analyzer.DatabasePath = SampleDatabase.CreateCopy();

@@ -67,7 +67,7 @@ namespace FeedstockRanging.Tests
 		[InlineData(typeof(InventoryDataSrc), "SolutionID,CaseID,NodeID,PeriodID,StreamID")]
 		[InlineData(typeof(CapacityDataSrc), "SolutionID,CaseID,ModelID,PeriodID,CapacityID")]
 		[InlineData(typeof(BlendRecipeDataSrc), "SolutionID,CaseID,NodeID,PeriodID,BlendID,StreamID")]
-		[InlineData(typeof(BlendVolumeDataSrc), "SolutionID,CaseID,NodeID,PeriodID,BlendID")]
+		[InlineData(typeof(BlendVolumeDataSrc), "SolutionID,CaseID,NodeID,PeriodID,StreamID")]
 		[InlineData(typeof(StreamDataSrc), "SolutionID,CaseID,NodeID,StreamID")]
 		[InlineData(typeof(PimsCaseDataSrc), "")]
 		[InlineData(typeof(KPISolutionModelDataSrc), "")]
