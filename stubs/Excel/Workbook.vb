@@ -80,13 +80,27 @@ Public Class Sheets
         Return sheet
     End Function
 
-    ' By name, or by position counted from 1.
-    Public ReadOnly Property Item(index As Object) As Worksheet
+    ' By name, by position counted from 1, or by an array of names, which gives those sheets.
+    Public ReadOnly Property Item(index As Object) As Object
         Get
+            If TypeOf index Is Array Then
+                Dim selected As New Sheets(0)
+                For Each name As Object In DirectCast(index, Array)
+                    selected.List.Add(DirectCast(Item(name), Worksheet))
+                Next
+                Return selected
+            End If
             If TypeOf index Is String Then
                 Return List.Find(Function(s) String.Equals(s.Name, CStr(index), StringComparison.OrdinalIgnoreCase))
             End If
             Return List(CInt(index) - 1)
         End Get
     End Property
+
+    ' Deletes these sheets from their workbook.
+    Public Sub Delete()
+        For Each sheet As Worksheet In List.ToArray()
+            sheet.Delete()
+        Next
+    End Sub
 End Class

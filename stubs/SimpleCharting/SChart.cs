@@ -186,13 +186,17 @@ namespace SimpleCharting
             return false;
         }
 
+        // Mono's preview leaves its own controller in the document: print and preview each start
+        // with a standard one.
         public void Print()
         {
+            printDocument.PrintController = new StandardPrintController();
             printDocument.Print();
         }
 
         public void PrintPreview()
         {
+            printDocument.PrintController = new StandardPrintController();
             using (PrintPreviewDialog dialog = new PrintPreviewDialog())
             {
                 dialog.Document = printDocument;

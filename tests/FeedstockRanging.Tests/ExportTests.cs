@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -33,6 +35,29 @@ namespace FeedstockRanging.Tests
 			Assert.Equal("ParametricAnalysisMarginals", marginals[0]);
 			Assert.Equal(activities[4], marginals[4]);
 			Assert.Equal("PBRT\t1\t60\t0\t72.4\t0.72\t1.8", marginals[11]);
+		}
+
+		[Fact]
+		public void ParametricsExportUnderEnglishCultureDropsTheDefaultSheet()
+		{
+			string db = SampleDatabase.CreateCopy();
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+			try
+			{
+				new FeedstockRangingAnalyzer { DatabasePath = db }.OutputParametricsDataToExcelSheet(5, 2, "GULF", "xls");
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+
+			foreach (string fileName in new[] { "Parametrics002.xls", "ParametricMarginals002.xls" })
+			{
+				string[] lines = ReadExport(db, fileName);
+				Assert.Equal("PBRT\t1\t60\t0\t72.4", string.Join("\t", lines[11].Split('\t'), 0, 5));
+				Assert.DoesNotContain("Sheet1", lines);
+			}
 		}
 
 		[Fact]
