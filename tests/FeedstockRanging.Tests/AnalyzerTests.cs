@@ -48,6 +48,11 @@ namespace FeedstockRanging.Tests
 			return (SChart)form.Controls["panlRight"].Controls[0];
 		}
 
+		private static TreeView Tree(Form form)
+		{
+			return (TreeView)form.Controls["panlLeft"].Controls["treeViewChartSelect"];
+		}
+
 		private static MenuItem MenuItem(Menu menu, params string[] path)
 		{
 			foreach (string text in path)
@@ -138,7 +143,7 @@ namespace FeedstockRanging.Tests
 		{
 			analyzer.DatabasePath = SampleDatabase.CreateCopy();
 			Form form = Open("GoalProgramming", true);
-			TreeView tree = (TreeView)form.Controls["panlLeft"].Controls["treeViewChartSelect"];
+			TreeView tree = Tree(form);
 			TreeNode goals = tree.Nodes.Cast<TreeNode>().Single(node => node.Text == "Goal Programming");
 			TreeNode caseNode = goals.Nodes[0];
 			ContextMenu menu = (ContextMenu)typeof(FrmFeedstockMain).GetField("contextMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
@@ -181,7 +186,7 @@ namespace FeedstockRanging.Tests
 		{
 			analyzer.DatabasePath = SampleDatabase.CreateCopy();
 			Form form = Open("ShortcutDistillation", false);
-			TreeView tree = (TreeView)form.Controls["panlLeft"].Controls["treeViewChartSelect"];
+			TreeView tree = Tree(form);
 			Timer answer = new Timer { Interval = 100 };
 			answer.Tick += delegate
 			{
@@ -206,7 +211,7 @@ namespace FeedstockRanging.Tests
 		{
 			analyzer.DatabasePath = SampleDatabase.CreateCopy();
 			Form form = Open("ShortcutDistillation", false);
-			TreeView tree = (TreeView)form.Controls["panlLeft"].Controls["treeViewChartSelect"];
+			TreeView tree = Tree(form);
 			TreeNode unit = tree.Nodes.Cast<TreeNode>().Single(node => node.Text == "Shortcut Distillation").Nodes[0].Nodes[0];
 			tree.SelectedNode = unit.Nodes.Cast<TreeNode>().Single(node => node.Text == "Calibrated Parameters");
 

@@ -55,7 +55,7 @@ namespace FeedstockRanging.Tests
 			foreach (string fileName in new[] { "Parametrics002.xls", "ParametricMarginals002.xls" })
 			{
 				string[] lines = ReadExport(db, fileName);
-				Assert.Equal("PBRT\t1\t60\t0\t72.4", string.Join("\t", lines[11].Split('\t'), 0, 5));
+				Assert.StartsWith("PBRT\t1\t60\t0\t72.4\t", lines[11]);
 				Assert.DoesNotContain("Sheet1", lines);
 			}
 		}
