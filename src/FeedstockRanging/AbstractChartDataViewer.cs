@@ -252,9 +252,9 @@ namespace FeedstockRanging
 						if(typeof(SimpleCharting.SingleChart).IsInstanceOfType(chart)==true)
 						{
 							SimpleCharting.SingleChart singleChart=(SimpleCharting.SingleChart)chart;
-							// Marker text is turned on for every single chart whatever value is
-							// passed; only true updates the saved option.
-							singleChart.HasMarkerText=true;
+							// Marker text follows the value passed; only true updates the saved
+							// option.
+							singleChart.HasMarkerText=value;
 						}
 					}
 				}
@@ -387,8 +387,11 @@ namespace FeedstockRanging
 			set
 			{
 				FeedstockRanging.SettingHandle.FeedStockFormSetting.BarChartBlockWidths[(int)ChartOption]=value;
-				// Unlike the other setters there is no null check, so this needs a control to
-				// exist.
+				// As in the other setters, without a control the width is only stored.
+				if(this.sChartDisplay==null)
+				{
+					return;
+				}
 				ArrayList charts=this.sChartDisplay.GetCharts();
 				// Width is applied only when the display holds exactly one chart, a combo bar or
 				// bar chart; otherwise it is just saved.

@@ -131,10 +131,9 @@ namespace FeedstockRanging
 					lineChart1.SetData( 0, j, tbp );
 					lineChart1.SetData( 1, j, estimated );
 
-					if ( showReconstituted )
+					// A row without a reconstituted value leaves its slot of that curve unset.
+					if ( showReconstituted && !row.IsNull(reconstitutedCol) )
 					{
-						// This assumes every row used has a reconstituted value once
-						// showReconstituted is true. A null here would fail the cast.
 						double reconstituted = (double)row[reconstitutedCol];
 						lineChart2.SetData( 0, j, tbp );
 						lineChart2.SetData( 1, j, reconstituted );

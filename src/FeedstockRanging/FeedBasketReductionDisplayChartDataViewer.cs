@@ -38,7 +38,11 @@ namespace FeedstockRanging
 		private void AddFeedBasketReductionDisplayChart(int solID)
 		{
 			AbstractPimsDataSrc dataSource = SolutionAnalysisDataSrcs.GetDataSource("PrAnalysisDisplayResult");
-
+			// The group does not require this source, so it may not be registered.
+			if (dataSource == null)
+			{
+				return;
+			}
 
 			DataTable myTable = dataSource.GetDataTable();
 
@@ -245,7 +249,8 @@ namespace FeedstockRanging
 								displayID = (int)myRow["DisplayID"];
 			
 								// A display missing from this analysis or from the base case gets
-								// no bar, and later bars in the group shift down one legend slot.
+								// a zero bar in its own legend slot.
+								setIndexArray[index] = i;
 								if (myDisplayTable.ContainsKey(displayID) && baseCaseDisplayTable.ContainsKey(displayID))
 								{
 									DataRow baseCaseRow = (DataRow)baseCaseDisplayTable[displayID];
@@ -260,7 +265,6 @@ namespace FeedstockRanging
 										percentage = (double)(((double)scenarioRow["Activity"]) * 100/ ((double)baseCaseRow["Activity"]));
 									}
 
-									setIndexArray[index] = i;
 									setValueArray[index] = percentage;
 						
 
@@ -271,10 +275,9 @@ namespace FeedstockRanging
 									// unscaled activity in the value axis number format.
 									chartList[index].SetDataLabelText(i, rawValue.ToString( valueAxis.LabelTextFormat ) );
 
-									index++;
-
 
 								}
+								index++;
 
 							}
 						}

@@ -87,6 +87,7 @@ namespace FeedstockRanging
 
 				// Clipping applies to the local copy only; the stored EndIndex is unchanged.
 				if( endIndex >= numberOfItems ) endIndex = numberOfItems-1;
+				if( endIndex < startIndex ) return;
 
 				sChartDisplay.Clear();
 				sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.POINT_XY, 2);

@@ -765,6 +765,7 @@ namespace FeedstockRanging {
             feedStockFormSetting.LegendOptionList[1] = LegendOptionType.LOTBottom;
             feedStockFormSetting.LegendOptionList[2] = LegendOptionType.LOTLeft;
             feedStockFormSetting.LegendOptionList[3] = LegendOptionType.LOTBottom;
+            feedStockFormSetting.LegendOptionList[4] = LegendOptionType.LOTBottom;
             feedStockFormSetting.LegendOptionList[5] = LegendOptionType.LOTBottom;
             feedStockFormSetting.LegendOptionList[6] = LegendOptionType.LOTLeft;
             feedStockFormSetting.LegendOptionList[7] = LegendOptionType.LOTTop;

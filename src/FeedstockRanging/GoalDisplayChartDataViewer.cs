@@ -163,9 +163,8 @@ namespace FeedstockRanging
 			Axis yAxis = sChartDisplay.GetAxis(1, false);
 			for(int i=0; i<analysisIDArray.Length; ++i)
 			{
-				// Bars are packed from slot 0 in display order, so a display that is missing from
-				// this case or the base case moves the later displays' values down one slot.
-				// Unfilled slots stay zero.
+				// Each display keeps its slot in display order; a display that is missing from this
+				// case or the base case gets a zero bar there.
 				int[] caseIndexList = new int[displayRowList.Count];
 				double[] displayValueList = new double[displayRowList.Count];
 				idx = 0;
@@ -175,6 +174,7 @@ namespace FeedstockRanging
 					foreach(DataRow dr in displayRowList)
 					{
 						int displayID = (int)dr["DisplayID"];
+						caseIndexList[idx] = i;
 						if(displayRowHt.ContainsKey(displayID) && 
 							baseCaseDisplayRowHt.ContainsKey(displayID))
 						{
@@ -187,7 +187,6 @@ namespace FeedstockRanging
 							if((double)baseCaseRow["Activity"]!=0)
 								displayValue = 100.0 * (double)row["Activity"] / 
 									(double)baseCaseRow["Activity"];
-							caseIndexList[idx] = i;
 							displayValueList[idx] = displayValue;
 							if(displayValue>baseCaseDisplayMax)
 								baseCaseDisplayMax = displayValue;
@@ -196,8 +195,8 @@ namespace FeedstockRanging
 							// yAxis is read here before the y axis is set up below, so this uses
 							// whatever format it holds at this point.
 							singleChartList[idx].SetDataLabelText(i, activity.ToString(yAxis.LabelTextFormat));
-							++idx;
 						}
+						++idx;
 					}
 				}
 				comboBlockChart.SetBlockHeightData(caseIndexList, displayValueList);

@@ -86,10 +86,12 @@ namespace FeedstockRanging
 
             Hashtable totalMap = new Hashtable(100);     // keys = ranging cases, value = cumulative value for all feedstock
 
-            // Case names are taken from the first feedstock; feedstocks lacking a case simply add
+            // Case names are taken from every feedstock; feedstocks lacking a case simply add
             // nothing to its total.
-            foreach (string caseName in tables[0].Keys)
+            foreach (Hashtable table in tables)
+            foreach (string caseName in table.Keys)
             {
+                if (totalMap.ContainsKey(caseName)) continue;
                 if (caseName == baseCaseName) baseCaseExists = true;
 
                 double totalValue = 0;

@@ -119,10 +119,14 @@ namespace FeedstockRanging
 			// flow definition for each feedstock
 			if(!forTotal)
 			{
-				// Only cases present for the first sorted feedstock get a basket total; a case
-				// found only in a later feedstock throws below.
-				foreach(String caseName in feedValues[0].Keys)
+				// Every case of any feedstock gets one basket total.
+				foreach(Hashtable feedValue in feedValues)
+				foreach(String caseName in feedValue.Keys)
 				{
+					if(observedBase.ContainsKey(caseName))
+					{
+						continue;
+					}
 					if(caseName.Equals(baseCaseName))
 					{
 						foundBase = true;

@@ -16,7 +16,7 @@ namespace FeedstockRanging.Tests
 	public class ChartViewerTests
 	{
 		private readonly OleDbDataObjectFactory factory = new OleDbDataObjectFactory();
-		private readonly IDbConnection connection;
+		private IDbConnection connection;
 
 		public ChartViewerTests()
 		{
@@ -25,6 +25,12 @@ namespace FeedstockRanging.Tests
 			SettingHandle.CloneSetting(new ChartSetting());
 			SampleDatabase.ClearDataSources();
 			connection = factory.CreateDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + SampleDatabase.Path);
+		}
+
+		/// <summary>Points the sources made after it at a private copy of the sample with a change.</summary>
+		private void UseCopy(string change)
+		{
+			connection = factory.CreateDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + SampleDatabase.CreateCopy(change));
 		}
 
 		private static void Register(params AbstractPimsDataSrc[] sources)
@@ -68,6 +74,22 @@ namespace FeedstockRanging.Tests
 			Assert.Equal(55 / 200.0, chart.GetData(1, 0), 9);
 			Assert.Equal(110 / 201.5, chart.GetData(2, 0), 9);
 			Assert.Equal(80 / 200.0, chart.GetData(3, 0), 9);
+		}
+
+		[Fact]
+		public void RangingChartsTotalEveryCaseWhenTheFirstFeedstockLacksOne()
+		{
+			// ANS, the first feedstock by name, has no activity in MAX BRT, whose total is then
+			// 85 + 33 + 15.
+			UseCopy("UPDATE PrAnalysisVariableResult SET Activity = NULL WHERE SolutionID = 5 AND AnalysisID = 4 AND VariableID = 0");
+			IDataCategory[] viewers = FeedstockRangingViewers();
+			SingleChart[] indices = ((ComboBlockChart)Show(viewers.OfType<SolutionIndiceDataViewer>().Single()).GetCharts()[0]).GetSingleChartList();
+			StockChart ranging = (StockChart)Show(viewers.OfType<SolutionRangingDataViewer>().First()).GetCharts().Cast<AbstractChart>().Single();
+
+			// BRT, the third: base share 60 of 200; its highest, 85 in MAX BRT, is a share of 133 in
+			// that case and of 200 against the base total.
+			Assert.Equal(85 / 133.0, ranging.GetData(2, 2), 9);
+			Assert.Equal((85 / 200.0 - 0.3) / (1 - 0.3), indices[1].GetData(0, 2), 9);
 		}
 
 		[Fact]
@@ -145,6 +167,23 @@ namespace FeedstockRanging.Tests
 		}
 
 		[Fact]
+		public void DisplayChartsKeepEachDisplayInItsSlotWhenAnAnalysisLacksOne()
+		{
+			// MARGIN, the first display, is missing from analysis 1 of basket reduction (solution 3)
+			// and of goal programming (solution 4).
+			UseCopy("DELETE FROM PrAnalysisDisplayResult WHERE SolutionID IN (3, 4) AND AnalysisID = 1 AND DisplayID = 1");
+			Register(new GoalProgrammingDispResultDataSrc(factory, connection, false));
+			SingleChart[] basket = ((ComboBlockChart)Show(new FeedBasketReductionDisplayChartDataViewer(3)).GetCharts()[0]).GetSingleChartList();
+			SingleChart[] goal = ((ComboBlockChart)Show(new GoalDisplayChartDataViewer(4)).GetCharts()[0]).GetSingleChartList();
+
+			// Basket reduction UTIL and ENERGY: 95.1 and 19.6 against 92.5 and 20.8; goal THRUPUT and
+			// ENERGY: 168.2 and 21.3 against 175 and 22. The base case keeps its bars at 100.
+			Assert.Equal(new[] { 0, 95.1 * 100 / 92.5, 19.6 * 100 / 20.8 }, basket.Select(d => d.GetData(0, 1)));
+			Assert.Equal(new[] { 0, 100.0 * 168.2 / 175, 100.0 * 21.3 / 22 }, goal.Select(d => d.GetData(0, 1)));
+			Assert.All(basket.Concat(goal), d => Assert.Equal(100.0, d.GetData(0, 0), 9));
+		}
+
+		[Fact]
 		public void ParametricChartPlotsPenaltyAsPositiveCostAgainstActivity()
 		{
 			Register(new ParametricsObjectDataSrc(factory, connection, false));
@@ -175,6 +214,18 @@ namespace FeedstockRanging.Tests
 		}
 
 		[Fact]
+		public void CrudeTbpChartShowsTheReconstitutedCurveOnItsRowsWithAValue()
+		{
+			UseCopy("UPDATE PrScdUnitTbp SET Reconstituted = NULL WHERE SequenceID = 5");
+			Register(new ScdUnitTbpDataSrc(factory, connection));
+			ArrayList charts = Show(new CrudeTBPCurveDataViewer(5, 1)).GetCharts();
+
+			// Sequence 6: 500 degrees, 0.55 estimated and 0.56 reconstituted.
+			Assert.Equal(new[] { 500, 0.55 }, new[] { 0, 1 }.Select(series => ((LineChart)charts[0]).GetData(series, 5)));
+			Assert.Equal(new[] { 500, 0.56 }, new[] { 0, 1 }.Select(series => ((LineChart)charts[1]).GetData(series, 5)));
+		}
+
+		[Fact]
 		public void ChangeMarkerTextFormatGivesChartsAFormatWithTheDecimalPoints()
 		{
 			Register(new ParametricsObjectDataSrc(factory, connection, false));
@@ -189,6 +240,11 @@ namespace FeedstockRanging.Tests
 			Assert.Null(chart.MarkerTextFormat);
 			Assert.True(SettingHandle.FeedStockFormSetting.AutoDecimal);
 			Assert.Equal(3, SettingHandle.FeedStockFormSetting.DecimalPoints);
+
+			viewer.ShowStaticDataLable = true;
+			Assert.True(chart.HasMarkerText);
+			viewer.ShowStaticDataLable = false;
+			Assert.False(chart.HasMarkerText);
 		}
 
 		[Fact]
@@ -201,15 +257,19 @@ namespace FeedstockRanging.Tests
 			BlockChart displayChart = (BlockChart)Show(display).GetCharts()[0];
 			SolutionRangingDataViewer ranging = viewers.OfType<SolutionRangingDataViewer>().First();
 			Show(ranging);
+			SolutionIndiceDataViewer indices = viewers.OfType<SolutionIndiceDataViewer>().Single();
 
 			allocation.BarchartBlockWidth = 12;
 			display.BarchartBlockWidth = 14;
 			ranging.BarchartBlockWidth = 16;
+			// A viewer not yet shown only stores the width.
+			indices.BarchartBlockWidth = 10;
 
 			Assert.Equal(12, allocationChart.BlockWidth);
 			Assert.Equal(14, displayChart.BlockWidth);
 			Assert.Equal(12, SettingHandle.FeedStockFormSetting.BarChartBlockWidths[(int)CHART_OPTION.SolutionAllocation]);
 			Assert.Equal(16, SettingHandle.FeedStockFormSetting.BarChartBlockWidths[(int)CHART_OPTION.SolutionRanging]);
+			Assert.Equal(10, SettingHandle.FeedStockFormSetting.BarChartBlockWidths[(int)CHART_OPTION.SolutionIndice]);
 		}
 
 		[Fact]

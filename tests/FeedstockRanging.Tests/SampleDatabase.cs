@@ -38,10 +38,19 @@ namespace FeedstockRanging.Tests
 			}
 		}
 
-		public static string CreateCopy()
+		/// <summary>A private copy, with the SQL of change (if any) run on it.</summary>
+		public static string CreateCopy(string change = null)
 		{
 			string file = System.IO.Path.Combine(NewTempFolder(), "Results.mdb");
 			File.Copy(Path, file);
+			if (change != null)
+			{
+				using (SqliteConnection connection = new SqliteConnection("Data Source=" + file))
+				{
+					connection.Open();
+					new SqliteCommand(change, connection).ExecuteNonQuery();
+				}
+			}
 			return file;
 		}
 
