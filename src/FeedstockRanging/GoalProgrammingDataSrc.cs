@@ -28,8 +28,9 @@ namespace FeedstockRanging
 		}
 		/// <summary>
 		/// The RIGHT JOIN keeps every PrGoalAnalysis row even without a matching PrSolutionAnalysis
-		/// row, whose columns then come back null. In the latest-only query the WHERE on
-		/// PrSolutionAnalysis.SolutionID drops those unmatched rows again.
+		/// row, whose description columns then come back null; the key columns come from
+		/// PrGoalAnalysis. In the latest-only query the WHERE on PrSolutionAnalysis.SolutionID drops
+		/// those unmatched rows again.
 		/// </summary>
 		public override string GetSelectSQL()
 		{
@@ -48,7 +49,7 @@ namespace FeedstockRanging
 			}
 			else
 			{
-				strBuilder.Append("SELECT PrSolutionAnalysis.SolutionID, PrSolutionAnalysis.CaseID, PrSolutionAnalysis.Description,");
+				strBuilder.Append("SELECT PrGoalAnalysis.SolutionID, PrGoalAnalysis.CaseID, PrSolutionAnalysis.Description,");
 				strBuilder.Append(" PrSolutionAnalysis.CaseDescription, PrSolutionAnalysis.ModelName FROM PrSolutionAnalysis");
 				strBuilder.Append(" RIGHT JOIN PrGoalAnalysis ON (PrSolutionAnalysis.SolutionID=PrGoalAnalysis.SolutionID)");
 				strBuilder.Append(" AND (PrSolutionAnalysis.CaseID=PrGoalAnalysis.CaseID) ORDER BY ");

@@ -100,13 +100,17 @@ namespace FeedstockRanging
             foreach (DataRow row in parameters)
             {
                 // Column indices follow the SELECT order of ParametricsObjectDataSrc: 2
-                // VariableID, 3 GroupID, 4 Name, 10 XprodID, 11 Value. The value is read as double
-                // and narrowed to float so that every hashtable key and list entry built from it
-                // is a boxed float. A boxed double would not match those keys.
+                // VariableID, 3 GroupID, 4 Name, 9 Type, 10 XprodID, 11 Value, 12 Activity. The
+                // value is read as double and narrowed to float so that every hashtable key and
+                // list entry built from it is a boxed float. A boxed double would not match those
+                // keys. Rows are taken on the same columns as in the output pass below, so every
+                // value collected here has its rows there.
                 if (!row.IsNull(2) &&
                     !row.IsNull(4) &&
+                    !row.IsNull(9) &&
                     !row.IsNull(11) &&
-                    !row.IsNull(10))
+                    !row.IsNull(10) &&
+                    !row.IsNull(12))
                 {
                     parameterID = (int)row[2];
                     parameterName = (string)row[4];
@@ -340,7 +344,7 @@ namespace FeedstockRanging
 
                         // Hashtable.Add throws on a repeated key, so each (Value, XprodValue) pair
                         // must occur only once per parameter. The primary key set in
-                        // ParametricsObjectDataSrc.ReadData enforces this for one SolutionID.
+                        // ParametricsObjectDataSrc.ReadData enforces this for one case.
                         rowHashs.Add(xprodVal, row);
 
                         if (!marginalVariableHashs.ContainsKey(value))
@@ -838,13 +842,14 @@ public class ParametricsObjectDataSrc : AbstractPimsDataSrc
 
         // set up primary key
         DataTable table = GetDataTable();
-        // The key (SolutionID, VariableID, Value, XprodValue) makes duplicate steps fail when the
-        // data is loaded. The export loop relies on this uniqueness.
-        DataColumn[] keys = new DataColumn[4];
+        // The key (SolutionID, VariableID, Value, XprodValue, CaseID) makes duplicate steps of a
+        // case fail when the data is loaded. The export loop relies on this uniqueness.
+        DataColumn[] keys = new DataColumn[5];
         keys[0] = table.Columns["SolutionID"];
         keys[1] = table.Columns["VariableID"];
         keys[2] = table.Columns["Value"];
         keys[3] = table.Columns["XprodValue"];
+        keys[4] = table.Columns["CaseID"];
         table.PrimaryKey = keys;
     }
     #endregion
@@ -914,14 +919,15 @@ public class ParametricsResultDataSrc : AbstractPimsDataSrc
 
         // set up primary key
         DataTable table = GetDataTable();
-        // The key adds DisplayID, so each display variable has at most one result per parameter
-        // step and xprod value.
-        DataColumn[] keys = new DataColumn[5];
+        // The key adds DisplayID, so each display variable has at most one result per case,
+        // parameter step and xprod value.
+        DataColumn[] keys = new DataColumn[6];
         keys[0] = table.Columns["SolutionID"];
         keys[1] = table.Columns["VariableID"];
         keys[2] = table.Columns["Value"];
         keys[3] = table.Columns["DisplayID"];
         keys[4] = table.Columns["XprodValue"];
+        keys[5] = table.Columns["CaseID"];
         table.PrimaryKey = keys;
     }
     #endregion

@@ -20,14 +20,14 @@ namespace FeedstockRanging
 		}
 
 		/// <summary>
-		/// The right join keeps every PrParametricAnalysis pair; with getLatestResults only the
-		/// highest solution id is read.
+		/// The right join keeps every PrParametricAnalysis pair once, keyed by its own ids; with
+		/// getLatestResults only the highest solution id is read.
 		/// </summary>
 		public override string GetSelectSQL()
 		{
 			StringBuilder sb = new StringBuilder(512);
 
-			sb.Append("SELECT PrSolutionAnalysis.SolutionID, PrSolutionAnalysis.CaseID, PrSolutionAnalysis.Description,");
+			sb.Append("SELECT DISTINCT PrParametricAnalysis.SolutionID, PrParametricAnalysis.CaseID, PrSolutionAnalysis.Description,");
 			sb.Append(" PrSolutionAnalysis.CaseDescription, PrSolutionAnalysis.ModelName FROM PrSolutionAnalysis RIGHT JOIN PrParametricAnalysis");
 			sb.Append(" ON (PrSolutionAnalysis.SolutionID=PrParametricAnalysis.SolutionID)");
 			sb.Append(" AND (PrSolutionAnalysis.CaseID=PrParametricAnalysis.CaseID)");
@@ -35,7 +35,7 @@ namespace FeedstockRanging
             {
                 sb.Append(" WHERE PrParametricAnalysis.SolutionID = (SELECT MAX(PrSolution.SolutionID) FROM PrSolution) ");
             }
-			sb.Append(" ORDER BY PrSolutionAnalysis.SolutionID, PrSolutionAnalysis.CaseID");
+			sb.Append(" ORDER BY PrParametricAnalysis.SolutionID, PrParametricAnalysis.CaseID");
 			return sb.ToString();
 		}
 
@@ -57,7 +57,7 @@ namespace FeedstockRanging
 			DataColumn[] primaryKeys = new DataColumn[2];
 			primaryKeys[0] = table.Columns["SolutionID"];
 			primaryKeys[1] = table.Columns["CaseID"];
-			// SolutionID and CaseID form the key, so the read throws if a pair repeats.
+			// SolutionID and CaseID form the key; DISTINCT keeps each pair once.
 			table.PrimaryKey = primaryKeys;
 		}
 	}

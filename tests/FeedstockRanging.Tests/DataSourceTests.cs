@@ -48,8 +48,8 @@ namespace FeedstockRanging.Tests
 		[InlineData(typeof(SolRangingDisplayDataSrc), "SolutionID,CaseID,AnalysisID,DisplayID")]
 		[InlineData(typeof(RangeAnalysisDataSrc), "SolutionID,CaseID")]
 		[InlineData(typeof(ParametricsDataSrc), "SolutionID,CaseID")]
-		[InlineData(typeof(ParametricsObjectDataSrc), "SolutionID,VariableID,Value,XprodValue")]
-		[InlineData(typeof(ParametricsResultDataSrc), "SolutionID,VariableID,Value,DisplayID,XprodValue")]
+		[InlineData(typeof(ParametricsObjectDataSrc), "SolutionID,VariableID,Value,XprodValue,CaseID")]
+		[InlineData(typeof(ParametricsResultDataSrc), "SolutionID,VariableID,Value,DisplayID,XprodValue,CaseID")]
 		[InlineData(typeof(GoalProgrammingDataSrc), "SolutionID,CaseID")]
 		[InlineData(typeof(GoalProgrammingVarResultDataSrc), "SolutionID,CaseID,AnalysisID,VariableID")]
 		[InlineData(typeof(GoalProgrammingDispResultDataSrc), "SolutionID,CaseID,AnalysisID,DisplayID")]
@@ -100,6 +100,26 @@ namespace FeedstockRanging.Tests
 			Assert.NotEmpty(all.Select("SolutionID<>" + NewestSolution));
 			Assert.Empty(latest.Select("SolutionID<>" + NewestSolution));
 			Assert.Equal(all.Select("SolutionID=" + NewestSolution).Length, latest.Rows.Count);
+		}
+
+		// An analysis row without its solution-analysis row, an entry table with a row per analysis
+		// of a case, and a second case of a solution ranging the same parameter over the same steps.
+		[Theory]
+		[InlineData(typeof(GoalProgrammingDataSrc), "DELETE FROM PrSolutionAnalysis WHERE SolutionID = 4", "SolutionID=4 AND CaseID=1", 1)]
+		[InlineData(typeof(ParametricsDataSrc), "DELETE FROM PrSolutionAnalysis WHERE SolutionID = 1", "SolutionID=1 AND CaseID=2", 1)]
+		[InlineData(typeof(ParametricsDataSrc), "INSERT INTO PrParametricAnalysis VALUES (5, 2)", "SolutionID=5 AND CaseID=2", 1)]
+		[InlineData(typeof(ParametricsObjectDataSrc), "INSERT INTO PrParaObj SELECT SolutionID, 3, VariableID, GroupID, Name, Description,"
+			+ " ValueBegin, ValueDelta, ValueEnd, Type, XprodID FROM PrParaObj WHERE SolutionID = 5;"
+			+ " INSERT INTO PrParaResult SELECT SolutionID, 3, VariableID, Value, Activity, XprodValue FROM PrParaResult WHERE SolutionID = 5",
+			"SolutionID=5 AND CaseID=3", 10)]
+		[InlineData(typeof(ParametricsResultDataSrc), "INSERT INTO PrDisplay SELECT SolutionID, 3, DisplayID, Name, Description FROM PrDisplay"
+			+ " WHERE SolutionID = 5 AND CaseID = 2; INSERT INTO PrDisplayResult SELECT SolutionID, 3, DisplayID, VariableID, Value, Activity,"
+			+ " MarginalValue, XprodID, XprodValue FROM PrDisplayResult WHERE SolutionID = 5", "SolutionID=5 AND CaseID=3", 20)]
+		public void ReadKeepsEachAnalysedCaseOnceUnderItsKey(Type type, string change, string filter, int rows)
+		{
+			DataTable table = Read(type, SampleDatabase.CreateCopy(change)).GetDataTable();
+
+			Assert.Equal(rows, table.Select(filter).Length);
 		}
 
 		[Fact]

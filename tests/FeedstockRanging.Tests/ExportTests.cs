@@ -38,6 +38,17 @@ namespace FeedstockRanging.Tests
 		}
 
 		[Fact]
+		public void ParametricsExportLeavesOutAStepWithoutActivity()
+		{
+			string db = SampleDatabase.CreateCopy("UPDATE PrParaResult SET Activity = NULL WHERE SolutionID = 5 AND VariableID = 1 AND Value = 65");
+			new FeedstockRangingAnalyzer { DatabasePath = db }.OutputParametricsDataToExcelSheet(5, 2, "GULF", "xls");
+
+			string[] activities = ReadExport(db, "Parametrics002.xls");
+			Assert.StartsWith("PBRT\t1\t60\t0\t72.4\t", activities[11]);
+			Assert.StartsWith("PBRT\t1\t70\t0\t58.3\t", activities[12]);
+		}
+
+		[Fact]
 		public void ParametricsExportUnderEnglishCultureDropsTheDefaultSheet()
 		{
 			string db = SampleDatabase.CreateCopy();
