@@ -199,8 +199,8 @@ namespace FeedstockRanging
         {
           cutID = (int)row[cutTblCutID];
           // Rows.Find needs a primary key on the control table in this column order: solution,
-          // case, unit, cut, quality. A missing row returns null and the IsNull calls below would
-          // throw.
+          // case, unit, cut, quality. A missing row returns null and gives blank New and Bound
+          // cells.
           sitopControl = controlTbl.Rows.Find(new object[] { solID, caseID, unitID, cutID, sitopQualityID });
           sibtmControl = controlTbl.Rows.Find(new object[] { solID, caseID, unitID, cutID, sibtmQualityID });
           ecpintControl = controlTbl.Rows.Find(new object[] { solID, caseID, unitID, cutID, ecpintQualityID });
@@ -212,10 +212,10 @@ namespace FeedstockRanging
           WriteTableCellEnd();
 
           // Each parameter fills New, Prior and Bound cells. A blank New cell comes from a null
-          // Activity.
+          // Activity or a missing control row.
           sitopHasValue = false;
           WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
-          if (!sitopControl.IsNull(controlTbl_Activity))
+          if (sitopControl != null && !sitopControl.IsNull(controlTbl_Activity))
           {
             sitopHasValue = true;
             sitopValue = (double)sitopControl[controlTbl_Activity];
@@ -284,7 +284,7 @@ namespace FeedstockRanging
           // Same layout and bound rules as SITOP above.
           sibtmHasValue = false;
           WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
-          if (!sibtmControl.IsNull(controlTbl_Activity))
+          if (sibtmControl != null && !sibtmControl.IsNull(controlTbl_Activity))
           {
             sibtmHasValue = true;
             sibtmValue = (double)sibtmControl[controlTbl_Activity];
@@ -346,7 +346,7 @@ namespace FeedstockRanging
           // Same layout and bound rules as SITOP above.
           ecpintHasValue = false;
           WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
-          if (!ecpintControl.IsNull(controlTbl_Activity))
+          if (ecpintControl != null && !ecpintControl.IsNull(controlTbl_Activity))
           {
             ecpintHasValue = true;
             ecpintValue = (double)ecpintControl[controlTbl_Activity];
@@ -409,7 +409,7 @@ namespace FeedstockRanging
           // Bound cells.
           ecpHasValue = false;
           WriteTableCellStart(false, false, 1, 1, TableCellAlignment.Right);
-          if (!ecpControl.IsNull(controlTbl_Activity))
+          if (ecpControl != null && !ecpControl.IsNull(controlTbl_Activity))
           {
             ecpHasValue = true;
             ecpValue = (double)ecpControl[controlTbl_Activity];

@@ -224,8 +224,8 @@ namespace FeedstockRanging
 						DataRow row = rTbl.Rows.Find(
 							new object[] { solID, caseID, unitID, cutID, qualityID} );
 
-						// A missing cut/quality pair writes no cells, so the rest of that row
-						// shifts left under the headers.
+						// A missing cut/quality pair, or a missing value, writes empty cells, so
+						// the rest of that row stays under its headers.
 						if ( row != null )
 						{
 							DataRow qRow = qTbl.Rows.Find(
@@ -234,7 +234,7 @@ namespace FeedstockRanging
 							int errNo = -1;
 
 							// Check if the value is outside of test limits
-							if ( qRow != null && !qRow.IsNull(qTestCol) )
+							if ( qRow != null && !qRow.IsNull(qTestCol) && !row.IsNull(rTestCol) && !row.IsNull(rCalcCol) )
 							{
 								double test = (double)row[rTestCol];
 								double repeat = (double)qRow[qTestCol];
@@ -257,12 +257,21 @@ namespace FeedstockRanging
 
 							// test data
 							WriteTableCellStart( false, false, 1, 1, TableCellAlignment.Right );
-							WriteDecimal( (double)row[rTestCol], 4);
+							if ( !row.IsNull(rTestCol) )
+								WriteDecimal( (double)row[rTestCol], 4);
 							WriteTableCellEnd();
 
 							// calculated data with warning
 							WriteTableCellStart( false, false, 1, 1, TableCellAlignment.Right, errNo );
-							WriteDecimal( (double)row[rCalcCol], 4 );
+							if ( !row.IsNull(rCalcCol) )
+								WriteDecimal( (double)row[rCalcCol], 4 );
+							WriteTableCellEnd();
+						}
+						else
+						{
+							WriteTableCellStart( false, false, 1, 1, TableCellAlignment.Right );
+							WriteTableCellEnd();
+							WriteTableCellStart( false, false, 1, 1, TableCellAlignment.Right );
 							WriteTableCellEnd();
 						}
 					}

@@ -52,9 +52,8 @@ namespace FeedstockRanging
             DataTable scdDataTable = scdDataSrc.GetDataTable();
             DataTable scdUnitDataTable = scdUnitDataSrc.GetDataTable();
             DataTable scdCutDataTable = scdCutDataSrc.GetDataTable();
-            // Only the case and unit tables are checked here; the cut table is used further down
-            // without a null check.
-            if (scdDataTable == null || scdUnitDataTable == null)
+            // The case, unit and cut tables are all used further down.
+            if (scdDataTable == null || scdUnitDataTable == null || scdCutDataTable == null)
             {
                 // The message box is shown only when this node is the one the user asked to open,
                 // so building the tree in the background stays silent.
@@ -87,8 +86,7 @@ namespace FeedstockRanging
             // Keyed by solution ID, so only the first row seen for each solution builds a case
             // node; later rows with the same solution ID but another case ID are skipped.
             Hashtable caseIDMap = new System.Collections.Hashtable(100);
-            // Declared outside the loop, so a row with no model name keeps the text left by the
-            // previous row and the description parts are appended to it.
+            // Declared outside the loop and cleared for each row.
             string caseBasicInfo = "";
             IDataViewCategory dataViewer = null;
             SolutionCaseGroup solutionCase = null;
@@ -99,6 +97,7 @@ namespace FeedstockRanging
                 // Rows without a solution or case ID cannot be linked to units and are ignored.
                 if (!row.IsNull(solIDColumn) && !row.IsNull(caseIDColumn))
                 {
+                    caseBasicInfo = "";
                     iSolID = (int)row[solIDColumn];
                     if (!row.IsNull(solDescripColumn))
                         sSolDescrip = (string)row[solDescripColumn];

@@ -9,9 +9,9 @@ using Xunit;
 namespace FeedstockRanging.Tests
 {
 	/// <summary>
-	/// The ranging and goal programming branches as the window builds them: sources read and
-	/// registered, the group made (on focus when its option was asked for), SpamChildren, then
-	/// PopulateNode into a tree node.
+	/// The ranging, goal programming and shortcut distillation branches as the window builds them:
+	/// sources read and registered, the group made (on focus when its option was asked for),
+	/// SpamChildren, then PopulateNode into a tree node.
 	/// </summary>
 	public class AnalysisBranchTests
 	{
@@ -30,7 +30,8 @@ namespace FeedstockRanging.Tests
 			foreach (AbstractPimsDataSrc source in new AbstractPimsDataSrc[] {
 				new RangeAnalysisDataSrc(factory, connection, false), new SolutionRangingDataSrc(factory, connection, false),
 				new SolRangingDisplayDataSrc(factory, connection, false), new GoalProgrammingDataSrc(factory, connection, false),
-				new GoalProgrammingVarResultDataSrc(factory, connection, false), new GoalProgrammingDispResultDataSrc(factory, connection, false) })
+				new GoalProgrammingVarResultDataSrc(factory, connection, false), new GoalProgrammingDispResultDataSrc(factory, connection, false),
+				new ShortcutDistillDataSrc(factory, connection), new ScdUnitDataSrc(factory, connection), new ScdCutDataSrc(factory, connection) })
 			{
 				source.ReadData();
 				SolutionAnalysisDataSrcs.AddDataSource(source);
@@ -131,7 +132,7 @@ namespace FeedstockRanging.Tests
 			using (SqliteConnection connection = new SqliteConnection("Data Source=" + dbFile))
 			{
 				connection.Open();
-				new SqliteCommand("DROP TABLE PrRangeAnalysis; DROP TABLE PrGoalAnalysis", connection).ExecuteNonQuery();
+				new SqliteCommand("DROP TABLE PrRangeAnalysis; DROP TABLE PrGoalAnalysis; DROP TABLE PrScdCut", connection).ExecuteNonQuery();
 			}
 			Register(dbFile);
 
@@ -140,6 +141,7 @@ namespace FeedstockRanging.Tests
 			Assert.Equal(3, ranging.Nodes.Count);
 			Assert.All(ranging.Nodes.Cast<TreeNode>(), n => Assert.Empty(n.Nodes));
 			Assert.Empty(Populate(new GoalProgrammingGroup(), "Parametrics").Nodes);
+			Assert.Empty(Populate(new ShortCutDistillGroup(), "Parametrics").Nodes);
 		}
 	}
 }

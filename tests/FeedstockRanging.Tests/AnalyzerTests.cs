@@ -206,21 +206,71 @@ namespace FeedstockRanging.Tests
 			Assert.NotEmpty(tree.Nodes.Cast<TreeNode>().Single(node => node.Text == "Shortcut Distillation").Nodes);
 		}
 
+		/// <summary>
+		/// Opens the shortcut distillation window on a copy of the sample with a change, shows a
+		/// table of the unit and gives its rows as written.
+		/// </summary>
+		private string[] TableRows(string change, string table)
+		{
+			analyzer.DatabasePath = SampleDatabase.CreateCopy(change);
+			TreeView tree = Tree(Open("ShortcutDistillation", false));
+			TreeNode unit = tree.Nodes.Cast<TreeNode>().Single(node => node.Text == "Shortcut Distillation").Nodes[0].Nodes[0];
+			tree.SelectedNode = unit.Nodes.Cast<TreeNode>().Single(node => node.Text == table);
+
+			string html = File.ReadAllText(Path.Combine(Path.GetDirectoryName(analyzer.DatabasePath), "__tempShortcupCalibration.htm"));
+			return Regex.Split(html, "<tr").Skip(1).ToArray();
+		}
+
 		[Fact]
 		public void CalibratedParametersTableHasACellForEveryColumnInEachRow()
 		{
-			analyzer.DatabasePath = SampleDatabase.CreateCopy();
-			Form form = Open("ShortcutDistillation", false);
-			TreeView tree = Tree(form);
-			TreeNode unit = tree.Nodes.Cast<TreeNode>().Single(node => node.Text == "Shortcut Distillation").Nodes[0].Nodes[0];
-			tree.SelectedNode = unit.Nodes.Cast<TreeNode>().Single(node => node.Text == "Calibrated Parameters");
+			// Cut NAP has no SIBTM control row.
+			string[] rows = TableRows("DELETE FROM PrScdCutControl WHERE CutID = 2 AND QualityID = 2", "Calibrated Parameters");
 
-			string html = File.ReadAllText(Path.Combine(Path.GetDirectoryName(analyzer.DatabasePath), "__tempShortcupCalibration.htm"));
-			string[] rows = Regex.Split(html, "<tr").Skip(1).ToArray();
 			// From the second header row on, every row has one cell per column: the cut and
 			// 3 + 3 + 3 + 2 values.
-			Assert.True(rows.Length > 3);
+			Assert.Equal(7, rows.Length);
 			Assert.All(rows.Skip(2), row => Assert.Equal(12, Regex.Matches(row, "<td").Count));
+		}
+
+		[Fact]
+		public void CutQualitiesTableHasATestAndCalcCellForEachQualityOfEachCut()
+		{
+			// Cut NAP has no SPG row, and cut KER no calculated sulfur.
+			string[] rows = TableRows("DELETE FROM PrScdCutQuality WHERE CutID = 2 AND QualityID = 5;"
+				+ " UPDATE PrScdCutQuality SET CalcValue = NULL WHERE CutID = 3 AND QualityID = 6", "Cut Qualities");
+
+			// The cut, then SPG and SUL, each as test and calc.
+			Assert.All(rows.Skip(2).Take(4), row => Assert.Equal(5, Regex.Matches(row, "<td").Count));
+			Assert.Contains("0.12", rows[4]);
+		}
+
+		[Fact]
+		public void CheckAllWithProductsAlreadyCheckedChartsEveryProduct()
+		{
+			Form form = Open("PPIMSCharting", false);
+			Control panel = form.Controls["panelLeft"];
+			CheckedListBox products = (CheckedListBox)panel.Controls["chkLstProduct"];
+			Control radios = panel.Controls["groupBox1"];
+			// Uncheck All, then a click on the first and on the last product checks them.
+			((RadioButton)radios.Controls["radioButton3"]).Checked = true;
+			products.SelectedIndex = 0;
+			products.SelectedIndex = products.Items.Count - 1;
+			((RadioButton)radios.Controls["radioButton1"]).Checked = true;
+
+			SingleChart january = ((ComboBlockChart)((SChart)form.Controls["sChartDisplay"]).GetCharts()[0]).GetSingleChartList()[0];
+			Assert.Equal(products.Items.Count, products.CheckedItems.Count);
+			Assert.Equal(products.Items.Count, january.DataCount);
+		}
+
+		[Fact]
+		public void ChartWindowThatCannotOpenItsSettingsGivesZero()
+		{
+			analyzer.DatabasePath = SampleDatabase.CreateCopy();
+			// A folder stands where the settings file would be.
+			Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(analyzer.DatabasePath), "PPimsFormSetting.xml"));
+
+			Assert.Equal(IntPtr.Zero, analyzer.ShowInFrame("PPIMSCharting", false, IntPtr.Zero));
 		}
 
 		[Fact]
