@@ -66,23 +66,36 @@ namespace FeedstockRanging
 				oleDbDataObjectFactory = new OleDbDataObjectFactory();
 				dbConnection = oleDbDataObjectFactory.CreateDbConnection(localDbConnection);
 				dbConnection.Open();
-                // A zero parent handle gives a standalone top-level window. ShowInFrame passes a
-                // caller-supplied handle instead.
-                feedstockMainForm = new FrmFeedstockMain(dbConnection, oleDbDataObjectFactory, databasePath, (IntPtr)0, showOption, showAllAOResults);
-                feedstockMainForm.FormTitle = databasePath;
-				feedstockMainForm.Show();
-				// The connection is closed as soon as the form is shown, but the connection object
-				// is kept in dbConnection, and CloseConnection checks whether it is still open.
-				dbConnection.Close();
+				try
+				{
+					// A zero parent handle gives a standalone top-level window. ShowInFrame passes a
+					// caller-supplied handle instead.
+					feedstockMainForm = new FrmFeedstockMain(dbConnection, oleDbDataObjectFactory, databasePath, (IntPtr)0, showOption, showAllAOResults);
+					feedstockMainForm.FormTitle = databasePath;
+					feedstockMainForm.Show();
+				}
+				finally
+				{
+					// The connection is closed as soon as the form is shown, or has failed, but the
+					// connection object is kept in dbConnection, and CloseConnection checks whether
+					// it is still open.
+					dbConnection.Close();
+				}
 			}
 			else if (showOption == "PPIMSCharting")
 			{
 				oleDbDataObjectFactory = new OleDbDataObjectFactory();
 				dbConnection = oleDbDataObjectFactory.CreateDbConnection(localDbConnection);
 				dbConnection.Open();
-				frmPPimsCharting = new FrmPPimsCharting(dbConnection, oleDbDataObjectFactory, databasePath, (IntPtr)0);
-				frmPPimsCharting.Show();
-				dbConnection.Close();
+				try
+				{
+					frmPPimsCharting = new FrmPPimsCharting(dbConnection, oleDbDataObjectFactory, databasePath, (IntPtr)0);
+					frmPPimsCharting.Show();
+				}
+				finally
+				{
+					dbConnection.Close();
+				}
 			}
 		}
         public IntPtr ShowInFrame(string showOption, bool showAllAOResults, IntPtr parent)
@@ -102,10 +115,16 @@ namespace FeedstockRanging
                 oleDbDataObjectFactory = new OleDbDataObjectFactory();
                 dbConnection = oleDbDataObjectFactory.CreateDbConnection(localDbConnection);
                 dbConnection.Open();
-                feedstockMainForm = new FrmFeedstockMain(dbConnection, oleDbDataObjectFactory, databasePath, parent, showOption, showAllAOResults);
-                feedstockMainForm.FormTitle = databasePath;
-                feedstockMainForm.Show();
-                dbConnection.Close();
+                try
+                {
+                    feedstockMainForm = new FrmFeedstockMain(dbConnection, oleDbDataObjectFactory, databasePath, parent, showOption, showAllAOResults);
+                    feedstockMainForm.FormTitle = databasePath;
+                    feedstockMainForm.Show();
+                }
+                finally
+                {
+                    dbConnection.Close();
+                }
                 // The form handle is returned so that the host can embed the form or track it. The
                 // caller gets zero whenever no form was created.
                 return feedstockMainForm.Handle;
@@ -136,7 +155,10 @@ namespace FeedstockRanging
                     // This runs when the chart form's constructor or Show throws. If the
                     // constructor threw, frmPPimsCharting still holds whatever an earlier call
                     // stored there, which may be null.
-                    frmPPimsCharting.Close();
+                    if (frmPPimsCharting != null)
+                    {
+                        frmPPimsCharting.Close();
+                    }
                     return (IntPtr)0;
                 }
                 finally
@@ -166,11 +188,15 @@ namespace FeedstockRanging
 
             ParametricsExcelWriting excelWriter = new ParametricsExcelWriting(dbConnection, oleDbDataObjectFactory, databasePath, modelName);
 
-            // If the export throws, the Close below is skipped and the connection stays open until
-            // CloseConnection or Dispose runs.
-            excelWriter.OutputToExcelSheet(solID, caseID, outputExt);
-
-            dbConnection.Close();
+            // The connection is closed whether or not the export throws.
+            try
+            {
+                excelWriter.OutputToExcelSheet(solID, caseID, outputExt);
+            }
+            finally
+            {
+                dbConnection.Close();
+            }
         }
         public void CloseConnection()
         {
@@ -238,9 +264,14 @@ namespace FeedstockRanging
 
             GoalProgrammingExcelWriting excelWriter = new GoalProgrammingExcelWriting(dbConnection, oleDbDataObjectFactory, databasePath, modelName);
 
-            excelWriter.OutputGoalToExcelSheet(solID, caseID, outputExt);
-
-            dbConnection.Close();
+            try
+            {
+                excelWriter.OutputGoalToExcelSheet(solID, caseID, outputExt);
+            }
+            finally
+            {
+                dbConnection.Close();
+            }
         }
         public void OutputRangingDataToExcelSheet(int solID, int caseID, string modelName, string outputExt, int rangeType)
         {
@@ -257,9 +288,14 @@ namespace FeedstockRanging
 
             // rangeType is passed through unchecked. RangeAnalysisExcelWriting decides how to
             // interpret it.
-            excelWriter.OutputToExcelSheet(solID, caseID, outputExt, rangeType);
-
-            dbConnection.Close();
+            try
+            {
+                excelWriter.OutputToExcelSheet(solID, caseID, outputExt, rangeType);
+            }
+            finally
+            {
+                dbConnection.Close();
+            }
         }
 	}
 }

@@ -1640,6 +1640,7 @@ namespace FeedstockRanging
 					string message = ex.Message;
 					textWriter.Close();
 				}
+				base.WndProc(ref msg);
 			}
 			else
 			{
@@ -1925,6 +1926,11 @@ namespace FeedstockRanging
 				{
 					dbTransaction.Rollback();
 					dbTransaction.Dispose();
+					if (dbCommand != null)
+					{
+						dbCommand.Dispose();
+					}
+					dbConnection.Close();
 					MessageBox.Show(string.Format(FeedstockRanging.Properties.Resources.CannotDeleteRecords, ex.Message));
 					return;
 				}

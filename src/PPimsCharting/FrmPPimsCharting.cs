@@ -254,6 +254,7 @@ namespace PPimsCharting
 						string			strMsg	= exp.Message;
 						settingFile.Close();
 					}
+					base.WndProc(ref msg);
 				}
 					break;
 				default:
@@ -1863,12 +1864,13 @@ namespace PPimsCharting
 		{
 			ArrayList charts = sChartDisplay.GetCharts();
 			// Acts only when exactly one chart is shown and its type is exactly ComboBlockChart,
-			// so subclasses do not match. The width goes to the current chart only. A redraw takes
-			// its width from currentBarChartWidth, or 6 when that is not above zero.
+			// so subclasses do not match. The width goes to the current chart and to
+			// currentBarChartWidth, which a redraw takes its width from (6 when not above zero).
 			if(charts.Count==1  && charts[0].GetType()==typeof(ComboBlockChart) )
 			{
 				ComboBlockChart chart = (ComboBlockChart)charts[0];
 				chart.BlockWidth = 2;
+				currentBarChartWidth = 2;
 				this.sChartDisplay.Repaint();
 			}
 		}
@@ -1880,6 +1882,7 @@ namespace PPimsCharting
 			{
 				ComboBlockChart chart = (ComboBlockChart)charts[0];
 				chart.BlockWidth = 4; 
+				currentBarChartWidth = 4;
 				this.sChartDisplay.Repaint();
 			}
 		}
@@ -1891,6 +1894,7 @@ namespace PPimsCharting
 			{
 				ComboBlockChart chart = (ComboBlockChart)charts[0];
 				chart.BlockWidth = 8; 
+				currentBarChartWidth = 8;
 				this.sChartDisplay.Repaint();
 			}
 		}
@@ -1902,6 +1906,7 @@ namespace PPimsCharting
 			{
 				ComboBlockChart chart = (ComboBlockChart)charts[0];
 				chart.BlockWidth = 10; 
+				currentBarChartWidth = 10;
 				this.sChartDisplay.Repaint();
 			}
 		}
@@ -1923,14 +1928,16 @@ namespace PPimsCharting
 			{
 				ComboBlockChart chart = (ComboBlockChart)charts[0];
 				chart.BlockWidth = 6;  
+				currentBarChartWidth = 6;
 				this.sChartDisplay.Repaint();
 			}
 		}
 
 		/// <summary>
-		/// Check All. Setting SelectedIndex may fire the handler and toggle the item. The direct
-		/// call then finds prevSelectedIndex equal to i, so it does not toggle again; it rebuilds
-		/// selectIDMap and redraws. The forced check is made with the handler detached.
+		/// Check All. Setting SelectedIndex may fire the handler and toggle the item. The forced
+		/// check is then made with the handler detached, and the direct call finds
+		/// prevSelectedIndex equal to i, so it does not toggle again; it rebuilds selectIDMap and
+		/// redraws.
 		/// </summary>
 		private void radioButton1_CheckedChanged(object sender, System.EventArgs e)
 		{
@@ -1939,17 +1946,17 @@ namespace PPimsCharting
 				for(int i = 0; i < chkLstProduct.Items.Count; i++)
 				{
 					this.chkLstProduct.SelectedIndex = i;
-					chkLstProduct_SelectedIndexChanged(this, new EventArgs());
 					this.chkLstProduct.SelectedIndexChanged -= new System.EventHandler(this.chkLstProduct_SelectedIndexChanged);
 					this.chkLstProduct.SetItemChecked(i, true);
 					this.chkLstProduct.SelectedIndexChanged += new System.EventHandler(this.chkLstProduct_SelectedIndexChanged);
+					chkLstProduct_SelectedIndexChanged(this, new EventArgs());
 				}
 			}
 		}
 
 		/// <summary>
-		/// Uncheck All visits only checked items, with the same steps as Check All: select, call,
-		/// then force the state.
+		/// Uncheck All visits only checked items, with the same steps as Check All: select, force
+		/// the state, then call.
 		/// </summary>
 		private void radioButton3_CheckedChanged(object sender, System.EventArgs e)
 		{
@@ -1960,10 +1967,10 @@ namespace PPimsCharting
 					if(this.chkLstProduct.GetItemChecked(i))
 					{
 						this.chkLstProduct.SelectedIndex = i;
-						chkLstProduct_SelectedIndexChanged(this, new EventArgs());
 						this.chkLstProduct.SelectedIndexChanged -= new System.EventHandler(this.chkLstProduct_SelectedIndexChanged);
 						this.chkLstProduct.SetItemChecked(i, false);
 						this.chkLstProduct.SelectedIndexChanged += new System.EventHandler(this.chkLstProduct_SelectedIndexChanged);
+						chkLstProduct_SelectedIndexChanged(this, new EventArgs());
 					}
 				}
 			}
