@@ -2,7 +2,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using AspenPimsDataSource;
-using Mono.Data.Sqlite;
 using SimpleCharting;
 using Xunit;
 
@@ -128,13 +127,7 @@ namespace FeedstockRanging.Tests
 		[Fact]
 		public void MissingTableLeavesEachBranchEmpty()
 		{
-			string dbFile = SampleDatabase.CreateCopy();
-			using (SqliteConnection connection = new SqliteConnection("Data Source=" + dbFile))
-			{
-				connection.Open();
-				new SqliteCommand("DROP TABLE PrRangeAnalysis; DROP TABLE PrGoalAnalysis; DROP TABLE PrScdCut", connection).ExecuteNonQuery();
-			}
-			Register(dbFile);
+			Register(SampleDatabase.CreateCopy("DROP TABLE PrRangeAnalysis; DROP TABLE PrGoalAnalysis; DROP TABLE PrScdCut"));
 
 			// Opened for another option, so the branches stay empty without a message.
 			TreeNode ranging = Populate(new RangeAnalysisGroup("Parametrics"), "Parametrics");

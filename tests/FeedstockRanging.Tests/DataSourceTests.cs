@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using AspenPimsDataSource;
 using Aspentech.SupplyChain.PIMS.PimsDoctor.DataSource;
-using Mono.Data.Sqlite;
 using PPimsCharting;
 using Xunit;
 
@@ -125,14 +124,7 @@ namespace FeedstockRanging.Tests
 		[Fact]
 		public void MissingTableLeavesNoDataTable()
 		{
-			string dbPath = SampleDatabase.CreateCopy();
-			using (SqliteConnection connection = new SqliteConnection("Data Source=" + dbPath))
-			{
-				connection.Open();
-				new SqliteCommand("DROP TABLE PrGoalAnalysis", connection).ExecuteNonQuery();
-			}
-
-			GoalProgrammingProbe source = (GoalProgrammingProbe)Read(typeof(GoalProgrammingProbe), dbPath);
+			GoalProgrammingProbe source = (GoalProgrammingProbe)Read(typeof(GoalProgrammingProbe), SampleDatabase.CreateCopy("DROP TABLE PrGoalAnalysis"));
 
 			Assert.True(source.ReadDataFailed);
 			Assert.Null(source.GetDataTable());

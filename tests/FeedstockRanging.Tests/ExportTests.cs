@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
-using Mono.Data.Sqlite;
 using Xunit;
 
 namespace FeedstockRanging.Tests
@@ -106,14 +105,9 @@ namespace FeedstockRanging.Tests
 		[Fact]
 		public void CaseIDOf1000OrMoreIsRefused()
 		{
-			string db = SampleDatabase.CreateCopy();
 			// The parametric writer checks the case ID only once it has found the case's rows.
-			using (SqliteConnection connection = new SqliteConnection("Data Source=" + db))
-			{
-				connection.Open();
-				new SqliteCommand("INSERT INTO PrSolutionAnalysis VALUES (5, 1000, 'Big case', '', 'GULF');"
-					+ " INSERT INTO PrParametricAnalysis VALUES (5, 1000);", connection).ExecuteNonQuery();
-			}
+			string db = SampleDatabase.CreateCopy("INSERT INTO PrSolutionAnalysis VALUES (5, 1000, 'Big case', '', 'GULF');"
+				+ " INSERT INTO PrParametricAnalysis VALUES (5, 1000);");
 			FeedstockRangingAnalyzer analyzer = new FeedstockRangingAnalyzer { DatabasePath = db };
 
 			Assert.Equal(Strings.CaseIDError, Assert.Throws<Exception>(() => analyzer.OutputParametricsDataToExcelSheet(5, 1000, "GULF", "xls")).Message);
