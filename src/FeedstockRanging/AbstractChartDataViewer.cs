@@ -51,11 +51,11 @@ namespace FeedstockRanging
 			this.sChartDisplay.BorderStyle=SimpleCharting.BorderStyleType.None;
 			this.sChartDisplay.DisplayLegendsPerRow=2;
 			this.sChartDisplay.Dock=System.Windows.Forms.DockStyle.Fill;
-			this.sChartDisplay.LegendOption=SimpleCharting.LegendOptionType.One;
+			this.sChartDisplay.LegendOption=SimpleCharting.LegendOptionType.LOTTop;
 			this.sChartDisplay.LegendTextFont=new System.Drawing.Font("Tahoma", 8.25F);
 			this.sChartDisplay.Location=new System.Drawing.Point(224, 0);
 			this.sChartDisplay.Name="sChartDisplay";
-			this.sChartDisplay.PrinterLegendOption=SimpleCharting.LegendOptionType.Four;
+			this.sChartDisplay.PrinterLegendOption=SimpleCharting.LegendOptionType.LOTRight;
 			// Only the dynamic option turns on the control's data label at creation; the always
 			// option is applied through marker text instead.
 			if(FeedstockRanging.SettingHandle.FeedStockFormSetting.ShowDataLabelOption==PPimsCharting.ShowDataLabelOption.ShowDataDynamic)
@@ -309,7 +309,7 @@ namespace FeedstockRanging
 				{
 					if(value==true)
 					{
-						this.sChartDisplay.BorderStyle=SimpleCharting.BorderStyleType.Plain;
+						this.sChartDisplay.BorderStyle=SimpleCharting.BorderStyleType.Single;
 					}
 					else
 					{

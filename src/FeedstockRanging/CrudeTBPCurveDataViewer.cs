@@ -52,7 +52,7 @@ namespace FeedstockRanging
 		{
 			// set up display chart
 			sChartDisplay.Clear();
-			sChartDisplay.CreateCoordinateSystem( CoordinateSystemType.COORDINATE_CARTESIAN, 2 );
+			sChartDisplay.CreateCoordinateSystem( CoordinateSystemType.Cartesian, 2 );
 			Axis xAxis = sChartDisplay.GetAxis(0,false);            //This is the horizontal axis.
 			xAxis.Title = GetString("TBP Temperature");
             // The horizontal axis is fixed at -200 to 1500 whatever the data holds, so points
@@ -110,13 +110,13 @@ namespace FeedstockRanging
 
 			// Each chart is sized to the full row count. Rows skipped for null columns leave unset
 			// slots at their index, because j still advances for them.
-			LineChart lineChart1 = (LineChart)sChartDisplay.CreateChart( ChartType.CHART_LINEGRAPH, rows.Length );
+			LineChart lineChart1 = (LineChart)sChartDisplay.CreateChart( ChartType.LineChart, rows.Length );
 			lineChart1.LegendText = GetString("Estimated Crude Mix");
 			LineChart lineChart2 = null;
 			
 			if ( showReconstituted )
 			{
-				lineChart2 = (LineChart)sChartDisplay.CreateChart( ChartType.CHART_LINEGRAPH, rows.Length );
+				lineChart2 = (LineChart)sChartDisplay.CreateChart( ChartType.LineChart, rows.Length );
 				lineChart2.LegendText = GetString("Reconstituted Crude");
 			}
 
@@ -181,11 +181,11 @@ namespace FeedstockRanging
 
 			if ( ShowBorder )
 			{
-				sChartDisplay.BorderStyle = BorderStyleType.BORDER_SIMPLE;
+				sChartDisplay.BorderStyle = BorderStyleType.Single;
 			}
 			else
 			{
-				sChartDisplay.BorderStyle = BorderStyleType.BORDER_NONE;
+				sChartDisplay.BorderStyle = BorderStyleType.None;
 			}
 			
 			if ( subTitle != "" )

@@ -67,7 +67,7 @@ namespace FeedstockRanging
 
             sChartDisplay.Clear();
 
-            sChartDisplay.CreateCoordinateSystem( CoordinateSystemType.COORDINATE_CARTESIAN, 2 );
+            sChartDisplay.CreateCoordinateSystem( CoordinateSystemType.Cartesian, 2 );
             Axis vaxis = sChartDisplay.GetAxis(0,false); // (index=0, isY=false).
             vaxis.Title = GetString("% OFF");
             sChartDisplay.SetAxisScalingAlgorithm( 0, false, ScalingAlgorithmType.SMART_ALGORITHM );
@@ -140,13 +140,13 @@ namespace FeedstockRanging
                 }
             }
 
-			LineChart calcLineChart = (LineChart)sChartDisplay.CreateChart( ChartType.CHART_LINEGRAPH, num_calc_pts );
+			LineChart calcLineChart = (LineChart)sChartDisplay.CreateChart( ChartType.LineChart, num_calc_pts );
 			calcLineChart.LegendText = displayName + " " + GetString("TBP");
 			StockChart testChart = null;
             LineChart modtestChart = null;
             if (hasError)
             {
-                testChart = (StockChart)sChartDisplay.CreateChart(ChartType.CHART_STOCKCHART, num_test_pts);
+                testChart = (StockChart)sChartDisplay.CreateChart(ChartType.StockChart, num_test_pts);
                 testChart.DataMarkerSize = 4;
                 testChart.SetLegendText(0, Strings.RepeatabilityMinimum);
                 testChart.SetLegendText(1, Strings.TestRunData);
@@ -154,7 +154,7 @@ namespace FeedstockRanging
             }
             else
             {
-                modtestChart = (LineChart)sChartDisplay.CreateChart(ChartType.CHART_LINEGRAPH, num_test_pts);
+                modtestChart = (LineChart)sChartDisplay.CreateChart(ChartType.LineChart, num_test_pts);
                 modtestChart.DataMarkerSize = 4;
                 modtestChart.DataMarkerStyle = markerStyles[1];
                 modtestChart.HideLine = true;
@@ -253,11 +253,11 @@ namespace FeedstockRanging
 
 			if ( ShowBorder )
 			{
-				sChartDisplay.BorderStyle = BorderStyleType.BORDER_SIMPLE;			//Border around chart.
+				sChartDisplay.BorderStyle = BorderStyleType.Single;			//Border around chart.
 			}
 			else
 			{
-				sChartDisplay.BorderStyle = BorderStyleType.BORDER_NONE;
+				sChartDisplay.BorderStyle = BorderStyleType.None;
 			}
 			
 			if ( subTitle != "" )

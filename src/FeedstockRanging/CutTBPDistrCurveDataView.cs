@@ -51,7 +51,7 @@ namespace FeedstockRanging
 		{
 			// set up display chart
 			sChartDisplay.Clear();
-			sChartDisplay.CreateCoordinateSystem( CoordinateSystemType.COORDINATE_CARTESIAN, 2 );
+			sChartDisplay.CreateCoordinateSystem( CoordinateSystemType.Cartesian, 2 );
 
             //*********************************************************
             // Get an array of cut tables and a data array from tbp's in solution.
@@ -232,7 +232,7 @@ namespace FeedstockRanging
                     {
                         jColor = 0;
                     }
-                    LineChart chart = (LineChart)sChartDisplay.CreateChart( ChartType.CHART_LINEGRAPH, numberData );
+                    LineChart chart = (LineChart)sChartDisplay.CreateChart( ChartType.LineChart, numberData );
                     chart.LegendText = cutrow[tagCol].ToString();				//This is the cutName.
 
                     j = 0;
@@ -283,11 +283,11 @@ namespace FeedstockRanging
 
                     if ( ShowBorder )
                     {
-                        sChartDisplay.BorderStyle = BorderStyleType.BORDER_SIMPLE;
+                        sChartDisplay.BorderStyle = BorderStyleType.Single;
                     }
                     else
                     {
-                        sChartDisplay.BorderStyle = BorderStyleType.BORDER_NONE;
+                        sChartDisplay.BorderStyle = BorderStyleType.None;
                     }
 			
                     if ( subTitle != "" )

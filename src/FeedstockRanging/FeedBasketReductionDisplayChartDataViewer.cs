@@ -64,7 +64,7 @@ namespace FeedstockRanging
 				DataRow[] rows = myTable.Select("SolutionID="+solID, "AnalysisID, DisplayID");
 
 				sChartDisplay.Clear();
-				sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.POINT_XY, 2);
+				sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
 
 				sChartDisplay.Title = "Feedstock Basket Reduction Display Results";
 				if(subTitle != "" ) sChartDisplay.SubTitle = subTitle;
@@ -163,18 +163,18 @@ namespace FeedstockRanging
 				myAxis.EndValue = (double)sortedAnalysisName.Length;
 				myAxis.LabelNumber = sortedAnalysisName.Length;
 				myAxis.MarkNumber = myAxis.LabelNumber;
-				((LineAxis)myAxis).LabelTextOrientation = LabelTextOrientationType.NORMAL_FONT_PORTRAIT_ORIENTATION;
+				((LineAxis)myAxis).LabelTextOrientation = LabelTextOrientationType.Horizontal;
 				((LineAxis)myAxis).LabelFont = new Font ("Arial", 10, System.Drawing.FontStyle.Bold);
 				((LineAxis)myAxis).LabelOffset = 0.25f;
 					
 
 				ComboBlockChart  myChart = (ComboBlockChart)sChartDisplay.CreateComboChart(
-					ChartType.BLOCK_CHART,
+					ChartType.ComboBarchart,
 					sortedAnalysisName.Length,
 					displayList.Count);
 
-				myChart.ComboBlockType = ComboBlockChartType.SIDE_BY_SIDE_BARCHART;
-				myChart.HorizontalAlignment = BlockHorizontalAlignment.LEFT_ALIGNMENT ;
+				myChart.ComboBlockType = ComboBlockChartType.SideBySide;
+				myChart.HorizontalAlignment = BlockHorizontalAlignment.Left ;
 
 					 // make blockWidth adaptive
 				if( this.BarchartBlockWidth > 0 )
@@ -303,11 +303,11 @@ namespace FeedstockRanging
 
 				if( this.ShowBorder )
 				{
-					sChartDisplay.BorderStyle = BorderStyleType.DOUBLE_BORDER;
+					sChartDisplay.BorderStyle = BorderStyleType.Double;
 				}
 				else
 				{
-					sChartDisplay.BorderStyle = BorderStyleType.NONE;
+					sChartDisplay.BorderStyle = BorderStyleType.None;
 				}
 
 				sChartDisplay.LegendTextFont = new Font("Tahoma", 8, System.Drawing.FontStyle.Bold);

@@ -90,7 +90,7 @@ namespace FeedstockRanging
 				if( endIndex < startIndex ) return;
 
 				sChartDisplay.Clear();
-				sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.POINT_XY, 2);
+				sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
 				sChartDisplay.Title = Strings.FeedstockBasketReduction;
 				if(subTitle != "" )  sChartDisplay.SubTitle = subTitle;
 
@@ -154,7 +154,7 @@ namespace FeedstockRanging
 
 				//chart drawing
 				sChartDisplay.Clear();
-				sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.POINT_XY, 2);
+				sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
 				sChartDisplay.Title = GetString("Feedstock Basket Reduction");
 				if(subTitle != "" ) sChartDisplay.SubTitle = subTitle;
 
@@ -168,7 +168,7 @@ namespace FeedstockRanging
 				myLineAxis.MarkNumber = endIndex-startIndex+1;
 				myLineAxis.LabelNumber = endIndex-startIndex+1;
 
-				myLineAxis.LabelTextOrientation = LabelTextOrientationType.NORMAL_FONT_PORTRAIT_ORIENTATION;
+				myLineAxis.LabelTextOrientation = LabelTextOrientationType.Horizontal;
 				myLineAxis.LabelFont = new Font ("Arial", 10, System.Drawing.FontStyle.Bold);
 				myLineAxis.LabelOffset = 0.5f;
 
@@ -197,7 +197,7 @@ namespace FeedstockRanging
 				myAxis.EndValue = endValue;
 
 				ArrowChart myChart;
-				myChart = (ArrowChart)sChartDisplay.CreateChart(ChartType.ARROW_CHART, endIndex-startIndex+1);
+				myChart = (ArrowChart)sChartDisplay.CreateChart(ChartType.ArrowChart, endIndex-startIndex+1);
 				myChart.DataMarkerSize = 4;
 				if( this.LinechartLineWidth > 0)
 				{
@@ -218,11 +218,11 @@ namespace FeedstockRanging
 				// set border option
 				if( this.ShowBorder )
 				{
-					sChartDisplay.BorderStyle = BorderStyleType.DOUBLE_BORDER;
+					sChartDisplay.BorderStyle = BorderStyleType.Double;
 				}
 				else
 				{
-					sChartDisplay.BorderStyle = BorderStyleType.NONE;
+					sChartDisplay.BorderStyle = BorderStyleType.None;
 				}
 
 				sChartDisplay.LegendTextFont = 

@@ -54,7 +54,7 @@ namespace FeedstockRanging
 			DataRow[] relatedRows = displayResultTable.Select(
 				"SolutionID=" + solID,	"AnalysisID, DisplayID");	// sort by analysis then display
 			sChartDisplay.Clear();
-			sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.CARTESIAN, 2);
+			sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
 			sChartDisplay.Title = Strings.GoalProgrammingDisplayResults;
 
 			// Read out the data from the datatable!
@@ -119,13 +119,13 @@ namespace FeedstockRanging
 			xAxis.EndValue = analysisNameArray.Length;
 			xAxis.LabelNumber = analysisNameArray.Length;
 			xAxis.MarkNumber = xAxis.LabelNumber;
-			((LineAxis)xAxis).LabelTextOrientation = LabelTextOrientationType.ROTATED_090;
+			((LineAxis)xAxis).LabelTextOrientation = LabelTextOrientationType.Vertical;
 			((LineAxis)xAxis).LabelFont = new Font("Arial", 10, FontStyle.Bold);
 			((LineAxis)xAxis).LabelOffset = 0.5f;
-			ComboBlockChart comboBlockChart = (ComboBlockChart)sChartDisplay.CreateComboChart(ChartType.GROUP_BLOCK_CHART, 
+			ComboBlockChart comboBlockChart = (ComboBlockChart)sChartDisplay.CreateComboChart(ChartType.ComboBarchart, 
 				analysisNameArray.Length, displayRowList.Count);
-			comboBlockChart.ComboBlockType = ComboBlockChartType.FILLED_BLOCK;
-			comboBlockChart.HorizontalAlignment = BlockHorizontalAlignment.EAST;
+			comboBlockChart.ComboBlockType = ComboBlockChartType.SideBySide;
+			comboBlockChart.HorizontalAlignment = BlockHorizontalAlignment.Left;
 			if(BarchartBlockWidth>0) comboBlockChart.BlockWidth = BarchartBlockWidth;
 			else
 			{
@@ -214,8 +214,8 @@ namespace FeedstockRanging
 			yAxis.HasGrid = true;
 			sChartDisplay.LegendOption = LegendOption;
 			sChartDisplay.PrinterLegendOption = PrinterLegendOption;
-			if(ShowBorder) sChartDisplay.BorderStyle = BorderStyleType.NICE_BORDER;
-			else sChartDisplay.BorderStyle = BorderStyleType.NO_BORDER;
+			if(ShowBorder) sChartDisplay.BorderStyle = BorderStyleType.Single;
+			else sChartDisplay.BorderStyle = BorderStyleType.None;
 
 			sChartDisplay.LegendTextFont = new Font("Tahoma", 8, FontStyle.Bold);
 			// Labels are set after AutoSetup, as the own setup run comes first and the case names

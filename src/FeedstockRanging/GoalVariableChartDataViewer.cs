@@ -94,7 +94,7 @@ namespace FeedstockRanging
 			int numberOfItems = endIndex - startIndex + 1;
 
 			sChartDisplay.Clear();
-			sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.CARTESIAN, 2);
+			sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
 			sChartDisplay.Title = Strings.GoalProgrammingResults;
 			if(subTitle!="") sChartDisplay.SubTitle = subTitle;
 
@@ -107,13 +107,13 @@ namespace FeedstockRanging
 			xAxis.EndValue = numberOfItems;
 			xAxis.LabelNumber = numberOfItems;
 			xAxis.MarkNumber = xAxis.LabelNumber;
-			((LineAxis)xAxis).LabelTextOrientation = LabelTextOrientationType.ROTATED_090;
+			((LineAxis)xAxis).LabelTextOrientation = LabelTextOrientationType.Vertical;
 			((LineAxis)xAxis).LabelFont = new Font("Arial", 10, FontStyle.Bold);
 			((LineAxis)xAxis).LabelOffset = 0.5f;
-			ComboBlockChart comboBlockChart = (ComboBlockChart)sChartDisplay.CreateComboChart(ChartType.GROUP_BLOCK_CHART, 
+			ComboBlockChart comboBlockChart = (ComboBlockChart)sChartDisplay.CreateComboChart(ChartType.ComboBarchart, 
 				numberOfItems, analysisNames.Count);
-			comboBlockChart.ComboBlockType = ComboBlockChartType.FILLED_BLOCK;
-			comboBlockChart.HorizontalAlignment = BlockHorizontalAlignment.EAST;
+			comboBlockChart.ComboBlockType = ComboBlockChartType.SideBySide;
+			comboBlockChart.HorizontalAlignment = BlockHorizontalAlignment.Left;
 			if(BarchartBlockWidth>0) comboBlockChart.BlockWidth = BarchartBlockWidth;
 			else comboBlockChart.BlockWidth = 8;
 			for(int j=0; j<analysisNames.Count; ++j)
@@ -142,8 +142,8 @@ namespace FeedstockRanging
 			yAxis.HasGrid = true;
 			sChartDisplay.LegendOption = LegendOption;
 			sChartDisplay.PrinterLegendOption = PrinterLegendOption;
-			if(ShowBorder) sChartDisplay.BorderStyle = BorderStyleType.NICE_BORDER;
-			else sChartDisplay.BorderStyle = BorderStyleType.NO_BORDER;
+			if(ShowBorder) sChartDisplay.BorderStyle = BorderStyleType.Single;
+			else sChartDisplay.BorderStyle = BorderStyleType.None;
 
 			sChartDisplay.LegendTextFont = new Font("Tahoma", 8, FontStyle.Bold);
 			// Labels are set after AutoSetup, which would otherwise replace them.

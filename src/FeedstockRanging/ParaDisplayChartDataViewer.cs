@@ -72,17 +72,17 @@ namespace FeedstockRanging
 			if (!addOnChart || sChartDisplay.GetCharts().Count == 0)
 			{
 				sChartDisplay.Clear();
-				sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.CARTESIAN, 2);
+				sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
 				sChartDisplay.Title = Strings.ParametricAnalysis;
 				sChartDisplay.LegendOption = LegendOption;
 				sChartDisplay.PrinterLegendOption = PrinterLegendOption;
 				if (ShowBorder)
 				{
-					sChartDisplay.BorderStyle = BorderStyleType.DEFAULT_BOARD;
+					sChartDisplay.BorderStyle = BorderStyleType.Single;
 				}
 				else
 				{
-					sChartDisplay.BorderStyle = BorderStyleType.NO_BOARD;
+					sChartDisplay.BorderStyle = BorderStyleType.None;
 				}
 				if (subTitle != "")
 				{
@@ -314,13 +314,13 @@ namespace FeedstockRanging
 			// When every activity is zero a message chart is shown instead of a line.
 			if (minTotalAct == 0.0 && maxTotalAct == 0.0)
 			{
-				NoChart noChart = (NoChart)sChartDisplay.CreateChart(ChartType.NO_CHART, 1);
+				NoChart noChart = (NoChart)sChartDisplay.CreateChart(ChartType.NoChart, 1);
 				noChart.ChartMessage = Strings.NoChart + ". " + Strings.Allactivitiesarezero;
 				chart = noChart;
 			}
 			else
 			{
-				chart = (LineChart)sChartDisplay.CreateChart(ChartType.LINE_CHART, count);
+				chart = (LineChart)sChartDisplay.CreateChart(ChartType.LineChart, count);
 
 				if(delta < 0)
 				{
@@ -383,11 +383,11 @@ namespace FeedstockRanging
 			sChartDisplay.PrinterLegendOption = PrinterLegendOption;
 			if (ShowBorder)
 			{
-				sChartDisplay.BorderStyle = BorderStyleType.DEFAULT_BOARD;
+				sChartDisplay.BorderStyle = BorderStyleType.Single;
 			}		
 			else
 			{
-				sChartDisplay.BorderStyle = BorderStyleType.NO_BOARD;
+				sChartDisplay.BorderStyle = BorderStyleType.None;
 			}
 			
 			// The line pen is set after AutoSetup so the color chosen here is the one drawn.

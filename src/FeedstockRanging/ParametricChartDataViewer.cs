@@ -71,17 +71,17 @@ namespace FeedstockRanging
 			if (!addOnChart || sChartDisplay.GetCharts().Count == 0)
 			{
 				sChartDisplay.Clear();
-				sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.CARTESIAN, 2);
+				sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
 				sChartDisplay.Title = Strings.ParametricAnalysis;
 				sChartDisplay.LegendOption = LegendOption;
 				sChartDisplay.PrinterLegendOption = PrinterLegendOption;
 				if (ShowBorder)
 				{
-					sChartDisplay.BorderStyle = BorderStyleType.DEFAULT_BOARD;
+					sChartDisplay.BorderStyle = BorderStyleType.Single;
 				}
 				else
 				{
-					sChartDisplay.BorderStyle = BorderStyleType.NO_BOARD;
+					sChartDisplay.BorderStyle = BorderStyleType.None;
 				}
 				if (subTitle != "")
 				{
@@ -292,13 +292,13 @@ namespace FeedstockRanging
 			LineChart chart = null;
 			if (minTotalAct == 0.0 && maxTotalAct == 0.0)
 			{
-				NoChart noChart = (NoChart)sChartDisplay.CreateChart(ChartType.NO_CHART, 1);
+				NoChart noChart = (NoChart)sChartDisplay.CreateChart(ChartType.NoChart, 1);
 				noChart.ChartMessage = Strings.NoChart + ". " + Strings.Allactivitiesarezero;
 				chart = noChart;
 			}
 			else
 			{
-				chart = (LineChart)sChartDisplay.CreateChart(ChartType.LINE_CHART, count);
+				chart = (LineChart)sChartDisplay.CreateChart(ChartType.LineChart, count);
 
 				if(delta < 0)
 				{
@@ -359,11 +359,11 @@ namespace FeedstockRanging
 			sChartDisplay.PrinterLegendOption = PrinterLegendOption;
 			if (ShowBorder)
 			{
-				sChartDisplay.BorderStyle = BorderStyleType.DEFAULT_BOARD;
+				sChartDisplay.BorderStyle = BorderStyleType.Single;
 			}		
 			else
 			{
-				sChartDisplay.BorderStyle = BorderStyleType.NO_BOARD;
+				sChartDisplay.BorderStyle = BorderStyleType.None;
 			}
 			
 			sChartDisplay.AutoSetup();

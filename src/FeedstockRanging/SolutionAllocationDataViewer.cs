@@ -132,7 +132,7 @@ namespace FeedstockRanging
             }
             //--------------------------------        
             sChartDisplay.Clear();
-            sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Linear, 2);
+            sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
             sChartDisplay.Title = string.Format(Strings.AllocationDistribution, optionName);
             if (subTitle != "")
                 sChartDisplay.SubTitle = subTitle;

@@ -80,7 +80,7 @@ namespace FeedstockRanging
             Array.Sort(caseIDs, percents);
             //--------------------------
             sChartDisplay.Clear();
-            sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Linear, 2);
+            sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
             sChartDisplay.Title = Strings.RangingDisplayValues;
             if (subTitle != "")
                 sChartDisplay.SubTitle = subTitle;

@@ -112,7 +112,7 @@ namespace FeedstockRanging
             else
                 if ((double)totalMap[baseCaseName] == 0)
                 return;
-            sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Linear, 2);
+            sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
             sChartDisplay.Title = optionName + Strings.Indices;
             if (subTitle != "")
                 sChartDisplay.SubTitle = subTitle;

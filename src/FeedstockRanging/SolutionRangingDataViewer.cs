@@ -165,7 +165,7 @@ namespace FeedstockRanging
 					return;
 			}
 
-			sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.CartesianCoordinate, 2);
+			sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
 			sChartDisplay.Title = optionName + " Range";
 			if(subTitle != "")
 				sChartDisplay.SubTitle = subTitle;
@@ -298,9 +298,9 @@ namespace FeedstockRanging
 			sChartDisplay.LegendOption = this.LegendOption;
 			sChartDisplay.PrinterLegendOption = this.PrinterLegendOption;
 			if(ShowBorder)
-				sChartDisplay.BorderStyle = BorderStyleType.Engraved;
+				sChartDisplay.BorderStyle = BorderStyleType.Single;
 			else
-					sChartDisplay.BorderStyle = BorderStyleType.NoBorder;
+					sChartDisplay.BorderStyle = BorderStyleType.None;
 			legendAxis = sChartDisplay.GetAxis(0, false);
 			// One mark per bar plus one, so bar labels sit between marks with the 0.5 offset.
 			legendAxis.MarkNumber = endIndex - startIndex + 1;

@@ -497,14 +497,14 @@ namespace PPimsCharting
 			this.sChartDisplay.AutoScroll = true;
 			this.sChartDisplay.AutoScrollMinSize = new System.Drawing.Size(600, 500);
 			this.sChartDisplay.BackColor = System.Drawing.Color.White;
-			this.sChartDisplay.BorderStyle = SimpleCharting.BorderStyleType.BORDER_NONE;
+			this.sChartDisplay.BorderStyle = SimpleCharting.BorderStyleType.None;
 			this.sChartDisplay.DisplayLegendsPerRow = 2;
 			this.sChartDisplay.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.sChartDisplay.LegendOption = SimpleCharting.LegendOptionType.NO_LEGEND;
+			this.sChartDisplay.LegendOption = SimpleCharting.LegendOptionType.None;
 			this.sChartDisplay.LegendTextFont = new System.Drawing.Font("Tahoma", 8.25F);
 			this.sChartDisplay.Location = new System.Drawing.Point(184, 0);
 			this.sChartDisplay.Name = "sChartDisplay";
-			this.sChartDisplay.PrinterLegendOption = SimpleCharting.LegendOptionType.LEGEND_BESIDE;
+			this.sChartDisplay.PrinterLegendOption = SimpleCharting.LegendOptionType.LOTRight;
 			this.sChartDisplay.ShowDataLabel = false;
 			this.sChartDisplay.Size = new System.Drawing.Size(608, 538);
 			this.sChartDisplay.SubTitle = "";
@@ -1265,14 +1265,14 @@ namespace PPimsCharting
 			//
 			this.sChartDisplay.Clear();
 			// create the coordinate system
-			sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.VERTICAL_SYSTEM, 2);
+			sChartDisplay.CreateCoordinateSystem(CoordinateSystemType.Cartesian, 2);
 			sChartDisplay.Title = strChart;
 
 			// set the x-Axis
 			SimpleCharting.Axis xAxis = this.sChartDisplay.GetAxis((int)CoordinateSystemAxis.INDEX_FIRST_X_AXIS, false);
 			xAxis.Title = "Stream"; 
 			xAxis.HasGrid = false; 
-			((LineAxis)xAxis).LabelTextOrientation = LabelTextOrientationType.ROTATE45_TEXT;
+			((LineAxis)xAxis).LabelTextOrientation = LabelTextOrientationType.Rotated45;
 			((LineAxis)xAxis).LabelFont = new Font("Tahoma", 8.25F, FontStyle.Bold);
 
 			DataTable		data			= null;
@@ -1464,12 +1464,12 @@ namespace PPimsCharting
 			//
 			ComboBlockChart chart = null;
 			chart = (ComboBlockChart)this.sChartDisplay.CreateComboChart(
-				ChartType.VERTICAL_BLOCK_CHART, streamIDOrder.Count, periodIDOrder.Count);
+				ChartType.ComboBarchart, streamIDOrder.Count, periodIDOrder.Count);
 
 			int[]	levelIndexs		= new int[periodIDOrder.Count];
 			double[]	levelHeights	= new double[periodIDOrder.Count];
-			chart.ComboBlockType = ComboBlockChartType.STACK_SIDE_BY_SIDE;
-			chart.HorizontalAlignment = BlockHorizontalAlignment.CENTER;
+			chart.ComboBlockType = ComboBlockChartType.Stacked;
+			chart.HorizontalAlignment = BlockHorizontalAlignment.Center;
 			// A width above zero is used as is, otherwise 6.
 			if(currentBarChartWidth > 0)
 				chart.BlockWidth = currentBarChartWidth; 
@@ -1555,7 +1555,7 @@ namespace PPimsCharting
 				((ComboChart)chart).SetLegendText(n, periodName);
 			}
 
-			this.sChartDisplay.LegendOption = LegendOptionType.LEGEND_BELOW;
+			this.sChartDisplay.LegendOption = LegendOptionType.LOTBottom;
 			chart.ReadyToPaint = true;
 
 			this.curChartSolID = solID;

@@ -65,9 +65,8 @@ namespace SimpleCharting
                 switch (LabelTextOrientation)
                 {
                     case LabelTextOrientationType.Vertical:
-                    case LabelTextOrientationType.ROTATED_090:
                         return 90;
-                    case LabelTextOrientationType.ROTATE45_TEXT:
+                    case LabelTextOrientationType.Rotated45:
                         return 45;
                     default:
                         return 0;

@@ -438,7 +438,7 @@ namespace SimpleCharting
 
         private bool Stacked
         {
-            get { return ComboBlockType == ComboBlockChartType.Stacked || ComboBlockType == ComboBlockChartType.STACK_SIDE_BY_SIDE; }
+            get { return ComboBlockType == ComboBlockChartType.Stacked; }
         }
 
         /// <summary>Gives block set s a hatch brush of the hatch style after its current one.</summary>

@@ -1,20 +1,14 @@
-// Stand-in for the outside SimpleCharting chart library: the enumerations its callers name. The
-// callers spell several members more than one way; each spelling is a member of its own.
+// Stand-in for the outside SimpleCharting chart library: the enumerations its callers name.
 namespace SimpleCharting
 {
     /// <summary>Where the legend goes: none, top, bottom, left or right of the plot.</summary>
     public enum LegendOptionType
     {
         None,
-        NO_LEGEND,
         LOTTop,
-        One,
         LOTBottom,
-        LEGEND_BELOW,
         LOTLeft,
-        LOTRight,
-        Four,
-        LEGEND_BESIDE
+        LOTRight
     }
 
     public enum MarkerStyleType
@@ -29,29 +23,14 @@ namespace SimpleCharting
     public enum BorderStyleType
     {
         None,
-        NONE,
-        NO_BORDER,
-        NO_BOARD,
-        BORDER_NONE,
-        NoBorder,
-        Plain,
         Single,
-        NICE_BORDER,
-        DEFAULT_BOARD,
-        BORDER_SIMPLE,
-        Engraved,
-        DOUBLE_BORDER
+        Double
     }
 
-    /// <summary>Every kind is drawn the same way: axis 0 across, axis 1 upwards.</summary>
+    /// <summary>Axis 0 across, axis 1 upwards.</summary>
     public enum CoordinateSystemType
     {
-        Linear,
-        POINT_XY,
-        CARTESIAN,
-        COORDINATE_CARTESIAN,
-        CartesianCoordinate,
-        VERTICAL_SYSTEM
+        Cartesian
     }
 
     public enum CoordinateSystemAxis
@@ -63,45 +42,33 @@ namespace SimpleCharting
     /// <summary>Axis label text: level, turned a quarter turn, or turned 45 degrees.</summary>
     public enum LabelTextOrientationType
     {
-        NORMAL_FONT_PORTRAIT_ORIENTATION,
+        Horizontal,
         Vertical,
-        ROTATED_090,
-        ROTATE45_TEXT
+        Rotated45
     }
 
     public enum ChartType
     {
         Barchart,
-        LINE_CHART,
-        CHART_LINEGRAPH,
-        NO_CHART,
+        LineChart,
+        NoChart,
         StockChart,
-        CHART_STOCKCHART,
-        ARROW_CHART,
-        ComboBarchart,
-        BLOCK_CHART,
-        GROUP_BLOCK_CHART,
-        VERTICAL_BLOCK_CHART
+        ArrowChart,
+        ComboBarchart
     }
 
     /// <summary>How the block sets of a combo block chart share a block position.</summary>
     public enum ComboBlockChartType
     {
         SideBySide,
-        SIDE_BY_SIDE_BARCHART,
-        FILLED_BLOCK,
-        Stacked,
-        STACK_SIDE_BY_SIDE
+        Stacked
     }
 
     /// <summary>Whether a block position is the left edge or the centre of the block(s).</summary>
     public enum BlockHorizontalAlignment
     {
         Left,
-        LEFT_ALIGNMENT,
-        EAST,
-        Center,
-        CENTER
+        Center
     }
 
     public enum ScalingAlgorithmType

@@ -95,18 +95,16 @@ namespace SimpleCharting
                 case ChartType.Barchart:
                     chart = new BlockChart(dataCount);
                     break;
-                case ChartType.LINE_CHART:
-                case ChartType.CHART_LINEGRAPH:
+                case ChartType.LineChart:
                     chart = new LineChart(dataCount);
                     break;
-                case ChartType.NO_CHART:
+                case ChartType.NoChart:
                     chart = new NoChart(dataCount);
                     break;
                 case ChartType.StockChart:
-                case ChartType.CHART_STOCKCHART:
                     chart = new StockChart(dataCount);
                     break;
-                case ChartType.ARROW_CHART:
+                case ChartType.ArrowChart:
                     chart = new ArrowChart(dataCount);
                     break;
                 default:
@@ -116,7 +114,7 @@ namespace SimpleCharting
             return chart;
         }
 
-        /// <summary>Every combo chart kind (ComboBarchart, BLOCK_CHART, ...) is a block chart.</summary>
+        /// <summary>A combo chart is a block chart of several block sets.</summary>
         public AbstractChart CreateComboChart(ChartType type, int blockCount, int seriesCount)
         {
             ComboBlockChart chart = new ComboBlockChart(blockCount, seriesCount);
@@ -163,7 +161,7 @@ namespace SimpleCharting
         public void ChangeLegendOption()
         {
             LegendOptionType[] order = { LegendOptionType.LOTTop, LegendOptionType.LOTBottom, LegendOptionType.LOTLeft, LegendOptionType.LOTRight, LegendOptionType.None };
-            LegendOption = order[(Array.IndexOf(order, Position(LegendOption)) + 1) % order.Length];
+            LegendOption = order[(Array.IndexOf(order, LegendOption) + 1) % order.Length];
             Invalidate();
         }
 
@@ -234,24 +232,6 @@ namespace SimpleCharting
             }
         }
 
-        private static LegendOptionType Position(LegendOptionType option)
-        {
-            switch (option)
-            {
-                case LegendOptionType.NO_LEGEND:
-                    return LegendOptionType.None;
-                case LegendOptionType.One:
-                    return LegendOptionType.LOTTop;
-                case LegendOptionType.LEGEND_BELOW:
-                    return LegendOptionType.LOTBottom;
-                case LegendOptionType.Four:
-                case LegendOptionType.LEGEND_BESIDE:
-                    return LegendOptionType.LOTRight;
-                default:
-                    return option;
-            }
-        }
-
         private static Font Scaled(Font font, float zoom)
         {
             return new Font(font.FontFamily, font.Size * zoom, font.Style);
@@ -262,11 +242,10 @@ namespace SimpleCharting
         {
             using (SolidBrush back = new SolidBrush(BackColor))
                 g.FillRectangle(back, bounds);
-            // The first six border styles are the spellings of no border.
-            if (BorderStyle > BorderStyleType.NoBorder)
+            if (BorderStyle != BorderStyleType.None)
             {
                 g.DrawRectangle(Pens.Black, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
-                if (BorderStyle == BorderStyleType.DOUBLE_BORDER)
+                if (BorderStyle == BorderStyleType.Double)
                     g.DrawRectangle(Pens.Black, bounds.X + 3, bounds.Y + 3, bounds.Width - 7, bounds.Height - 7);
             }
             RectangleF area = bounds;
@@ -277,7 +256,7 @@ namespace SimpleCharting
             {
                 area = DrawHeading(g, Title, titleFont, area);
                 area = DrawHeading(g, SubTitle, font, area);
-                area = DrawLegend(g, legendFont, area, Position(legendOption), zoom);
+                area = DrawLegend(g, legendFont, area, legendOption, zoom);
                 if (axes.Length >= 2)
                     DrawPlot(g, font, area, zoom);
             }
@@ -501,8 +480,7 @@ namespace SimpleCharting
         /// <summary>Left edge of a block of the given width placed at x by the alignment.</summary>
         public float BlockLeft(float x, float width, BlockHorizontalAlignment alignment)
         {
-            bool centred = alignment == BlockHorizontalAlignment.Center || alignment == BlockHorizontalAlignment.CENTER;
-            return centred ? x - width / 2 : x;
+            return alignment == BlockHorizontalAlignment.Center ? x - width / 2 : x;
         }
 
         public void FillBlock(Brush brush, float left, float width, double from, double to)
