@@ -59,7 +59,7 @@ namespace FeedstockRanging
         /// <summary>
         /// Spawn children categories.
         /// </summary>
-        public abstract void SpamChildren( string initShowOption );
+        public abstract void SpawnChildren( string initShowOption );
 
         /// <summary>
         /// Populate the child tree nodes

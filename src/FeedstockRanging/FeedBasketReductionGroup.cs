@@ -29,7 +29,7 @@ namespace FeedstockRanging
 		/// The message box about missing tables appears only when this group was the requested
 		/// initial view; otherwise the group stays empty silently.
 		/// </summary>
-		public override void SpamChildren(string initShowOption)
+		public override void SpawnChildren(string initShowOption)
 		{
 			AbstractPimsDataSrc baseSolutionDataSource = SolutionAnalysisDataSrcs.GetDataSource("PrSolutionRangeAnalysis");
 			AbstractPimsDataSrc rangeAnalysisEntryDataSource = SolutionAnalysisDataSrcs.GetDataSource("RangeAnalysisEntry");

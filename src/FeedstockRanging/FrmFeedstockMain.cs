@@ -808,7 +808,7 @@ namespace FeedstockRanging
 				{
 					rangeAnalysisGroup.IsOnFocus = true;
 				}
-				rangeAnalysisGroup.SpamChildren(initShowOption);
+				rangeAnalysisGroup.SpawnChildren(initShowOption);
 			}
 
 			if (initShowOption == "Feedstock Basket Reduction" || showAllResults)
@@ -818,7 +818,7 @@ namespace FeedstockRanging
 				{
 					feedBasketReductionGroup.IsOnFocus = true;
 				}
-				feedBasketReductionGroup.SpamChildren(initShowOption);
+				feedBasketReductionGroup.SpawnChildren(initShowOption);
 			}
 
 			if (initShowOption == "GoalProgramming" || showAllResults)
@@ -828,7 +828,7 @@ namespace FeedstockRanging
 				{
 					goalProgrammingGroup.IsOnFocus = true;
 				}
-				goalProgrammingGroup.SpamChildren(initShowOption);
+				goalProgrammingGroup.SpawnChildren(initShowOption);
 			}
 
 			if (initShowOption == "Parametrics" || showAllResults)
@@ -838,7 +838,7 @@ namespace FeedstockRanging
 				{
 					parametricAnalysisGroup.IsOnFocus = true;
 				}
-				parametricAnalysisGroup.SpamChildren(initShowOption);
+				parametricAnalysisGroup.SpawnChildren(initShowOption);
 			}
 
 			if (initShowOption == "ShortcutDistillation" || showAllResults)
@@ -854,7 +854,7 @@ namespace FeedstockRanging
 				{
 					shortCutDistillGroup.IsOnFocus = true;
 				}
-				shortCutDistillGroup.SpamChildren(initShowOption);
+				shortCutDistillGroup.SpawnChildren(initShowOption);
 			}
 
 			// Groups are added to the tree in this order: ranging, basket reduction, parametrics,
@@ -1340,13 +1340,13 @@ namespace FeedstockRanging
 				SettingHandle.FeedStockFormSetting.NumberOfScroll = frmNumberOfItemsInChart.NumOfItemsInCharts;
 				mySetting.NumberOfScroll = SettingHandle.FeedStockFormSetting.NumberOfScroll;
 				rangeAnalysisGroup = new RangeAnalysisGroup(initShowOption);
-				rangeAnalysisGroup.SpamChildren(initShowOption);
+				rangeAnalysisGroup.SpawnChildren(initShowOption);
 				goalProgrammingGroup = new GoalProgrammingGroup();
-				goalProgrammingGroup.SpamChildren(initShowOption);
+				goalProgrammingGroup.SpawnChildren(initShowOption);
 				parametricAnalysisGroup = new ParametricAnalysisGroup();
-				parametricAnalysisGroup.SpamChildren(initShowOption);
+				parametricAnalysisGroup.SpawnChildren(initShowOption);
 				feedBasketReductionGroup = new FeedBasketReductionGroup(initShowOption);
-				feedBasketReductionGroup.SpamChildren(initShowOption);
+				feedBasketReductionGroup.SpawnChildren(initShowOption);
 				treeViewChartSelect.Nodes.Clear();
 				LoadRangeAnalysisTree();
 				LoadFeedBasketReductionTree();

@@ -9,9 +9,9 @@ namespace FeedstockRanging
 	{
 		#region
 		/// <summary>
-		/// spam all children 
+		/// spawn all children 
 		/// </summary>
-		void SpamChildren(string initShowOption);
+		void SpawnChildren(string initShowOption);
 		/// <summary>
 		/// Children holds what AddChild added, as IDataCategory so groups and viewers mix.
 		/// </summary>

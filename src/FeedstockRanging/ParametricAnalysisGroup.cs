@@ -22,7 +22,7 @@ namespace FeedstockRanging
 		/// Builds the tree: case, then variable, then an optional cross-product node, then one base
 		/// chart and one chart per result display.
 		/// </summary>
-		public override void SpamChildren(string initShowOption)
+		public override void SpawnChildren(string initShowOption)
 		{			
 			AbstractPimsDataSrc paraVarSrc = SolutionAnalysisDataSrcs.GetDataSource("PrParametricAnalysis");
 			AbstractPimsDataSrc paraObjSrc = SolutionAnalysisDataSrcs.GetDataSource("PrParaObj");

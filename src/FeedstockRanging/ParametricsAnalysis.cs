@@ -1051,11 +1051,11 @@ public class RangeAnalysisGroup : DataViewCategoryGroup
     /// <summary>
     /// Passes the same initial option to every sub-group.
     /// </summary>
-    public override void SpamChildren(string initShowOption)
+    public override void SpawnChildren(string initShowOption)
     {
             foreach (DataViewCategoryGroup child in children)
             {
-                child.SpamChildren(initShowOption);
+                child.SpawnChildren(initShowOption);
             }
     }
 }

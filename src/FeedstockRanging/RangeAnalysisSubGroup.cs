@@ -45,7 +45,7 @@ namespace FeedstockRanging
 		/// The message box about missing tables appears only in the branch that is on focus, which
 		/// RangeAnalysisGroup sets when its option was the requested initial view.
 		/// </summary>
-		public override void SpamChildren(string initShowOption)
+		public override void SpawnChildren(string initShowOption)
 		{
 			AbstractPimsDataSrc rangeAnalysisEntryDataSource = SolutionAnalysisDataSrcs.GetDataSource("RangeAnalysisEntry");
 			AbstractPimsDataSrc solutionRangeDataSource = SolutionAnalysisDataSrcs.GetDataSource("PrSolutionRangeAnalysis");

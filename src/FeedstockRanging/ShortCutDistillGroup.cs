@@ -25,7 +25,7 @@ namespace FeedstockRanging
     {
         /// <summary>
         /// Passed on to the calibrated parameters, cut quality and crude mix viewers when children
-        /// are built, so it must be set before SpamChildren runs.
+        /// are built, so it must be set before SpawnChildren runs.
         /// </summary>
         string htmlPath;
 
@@ -41,7 +41,7 @@ namespace FeedstockRanging
             set { htmlPath = value; }
         }
         //=================================================
-        public override void SpamChildren(string initShowOption)
+        public override void SpawnChildren(string initShowOption)
         {
             // All three data sources must already be registered in SolutionAnalysisDataSrcs under
             // these table names; a missing registration returns null and the GetDataTable call
@@ -207,6 +207,6 @@ namespace FeedstockRanging
                         dataViewer.IsOnFocus = true;
                 }
             }
-        }  // end public override void SpamChildren(string initShowOption)
+        }  // end public override void SpawnChildren(string initShowOption)
     }  // end public class ShortCutDistillGroup : DataViewCategoryGroup
 }  // end namespace FeedstockRanging

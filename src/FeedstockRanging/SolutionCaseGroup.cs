@@ -42,7 +42,7 @@ namespace FeedstockRanging
             this.iSolutionID = iSolutionID;
         }
         //--------------------------------------------------
-        public override void SpamChildren(string initShowOption)
+        public override void SpawnChildren(string initShowOption)
         {
         }
     }  // end public class SolutionCaseGroup : DataViewCategoryGroup

@@ -10,7 +10,7 @@ namespace FeedstockRanging.Tests
 	/// <summary>
 	/// The ranging, goal programming and shortcut distillation branches as the window builds them:
 	/// sources read and registered, the group made (on focus when its option was asked for),
-	/// SpamChildren, then PopulateNode into a tree node.
+	/// SpawnChildren, then PopulateNode into a tree node.
 	/// </summary>
 	public class AnalysisBranchTests
 	{
@@ -39,7 +39,7 @@ namespace FeedstockRanging.Tests
 
 		private static TreeNode Populate(DataViewCategoryGroup group, string initShowOption)
 		{
-			group.SpamChildren(initShowOption);
+			group.SpawnChildren(initShowOption);
 			TreeNode node = new TreeNode(group.DisplayName);
 			group.PopulateNode(node);
 			return node;

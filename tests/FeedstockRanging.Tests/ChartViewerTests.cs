@@ -58,7 +58,7 @@ namespace FeedstockRanging.Tests
 			Register(new RangeAnalysisDataSrc(factory, connection, false), new SolutionRangingDataSrc(factory, connection, false),
 				new SolRangingDisplayDataSrc(factory, connection, false));
 			RangeAnalysisSubGroup group = new RangeAnalysisSubGroup("Feedstock");
-			group.SpamChildren("Feedstock");
+			group.SpawnChildren("Feedstock");
 			return ((SolutionCaseGroup)group.Children.Single()).Children;
 		}
 
