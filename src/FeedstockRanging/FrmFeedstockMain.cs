@@ -110,7 +110,7 @@ namespace FeedstockRanging
 		private ChartSetting mySetting;
 		private string dbPath;
 		private MenuItem mnuChartNumOfDecimalsAuto;
-		private MenuItem menuItem1;
+		private MenuItem mnuViewSep1;
 		private MenuItem mnuViewShowDataLabel;
 		private MenuItem mnuViewShowLabelNo;
 		private MenuItem mnuViewShowLabelAlways;
@@ -146,24 +146,22 @@ namespace FeedstockRanging
 
 		#region Constructor / Lifecycle
 
-		public FrmFeedstockMain(IDbConnection dbConnection, OleDbDataObjectFactory dataObjectFactory, string dbPath, nint parent, string initShowOption, bool showAllAOResults)
+		public FrmFeedstockMain(IDbConnection dbConnection, OleDbDataObjectFactory dataObjectFactory, string dbPath, IntPtr parent, string initShowOption, bool showAllAOResults)
 			: base(parent)
 		{
 			// The settings file sits in the same folder as the results database.
-			string str = dbPath;
-			str = Path.GetDirectoryName(str);
+			string dbDirectory = Path.GetDirectoryName(dbPath);
 			// OpenOrCreate creates an empty file on first run. Deserializing an empty or malformed
 			// file throws, and the catch then falls back to default settings.
-			FileStream fileStream = new FileStream(str + "\\FeedstockFormSetting.xml", FileMode.OpenOrCreate);
+			FileStream fileStream = new FileStream(dbDirectory + "\\FeedstockFormSetting.xml", FileMode.OpenOrCreate);
 			try
 			{
 				XmlSerializer xmlSerializer = new XmlSerializer(typeof(ChartSetting));
 				mySetting = (ChartSetting)xmlSerializer.Deserialize(fileStream);
 				fileStream.Close();
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				string message = ex.Message;
 				fileStream.Close();
 				mySetting = new ChartSetting();
 			}
@@ -333,7 +331,7 @@ namespace FeedstockRanging
 			mnuZoomOut30 = new MenuItem();
 			mnuZoomOut25 = new MenuItem();
 			mnuZoomOut10 = new MenuItem();
-			menuItem1 = new MenuItem();
+			mnuViewSep1 = new MenuItem();
 			mnuViewShowDataLabel = new MenuItem();
 			mnuViewShowLabelNo = new MenuItem();
 			mnuViewShowLabelAlways = new MenuItem();
@@ -570,7 +568,7 @@ namespace FeedstockRanging
 			mnuView.MenuItems.AddRange(new MenuItem[] {
 				mnuViewZoomIn,
 				mnuViewZoomOut,
-				menuItem1,
+				mnuViewSep1,
 				mnuViewShowDataLabel,
 				mnuViewShowChartBorder });
 			mnuView.Text = "&View";
@@ -644,8 +642,8 @@ namespace FeedstockRanging
 			mnuZoomOut10.Index = 7;
 			mnuZoomOut10.Text = "10%";
 			mnuZoomOut10.Click += new EventHandler(mnuZoomOut10_Click);
-			menuItem1.Index = 2;
-			menuItem1.Text = "-";
+			mnuViewSep1.Index = 2;
+			mnuViewSep1.Text = "-";
 			mnuViewShowDataLabel.Index = 3;
 			mnuViewShowDataLabel.MenuItems.AddRange(new MenuItem[] {
 				mnuViewShowLabelNo,
@@ -845,11 +843,8 @@ namespace FeedstockRanging
 			{
 				// Shortcut distillation writes its calibration report to a temporary HTML file
 				// next to the database.
-				string str = dbPath;
-				str = Path.GetDirectoryName(str);
-				str += "\\__tempShortcupCalibration.htm";
 				shortCutDistillGroup = new ShortCutDistillGroup();
-				shortCutDistillGroup.HtmlFilePath = str;
+				shortCutDistillGroup.HtmlFilePath = Path.GetDirectoryName(dbPath) + "\\__tempShortcupCalibration.htm";
 				if (initShowOption == "ShortcutDistillation")
 				{
 					shortCutDistillGroup.IsOnFocus = true;
@@ -917,9 +912,7 @@ namespace FeedstockRanging
 			}
 
 			mnuViewShowLabelNo.Checked = true;
-			// ShowDataLabelOption is 0 for no label, 1 for always and 2 for show on mouse over.
-			// The same codes are written by the label handlers.
-			if (mySetting.ShowDataLabelOption == 2)
+			if (mySetting.ShowDataLabelOption == PPimsCharting.ShowDataLabelOption.ShowDataDynamic)
 			{
 				if (currentDataViewer != null && currentDataViewer is IChartDataViewer)
 				{
@@ -929,7 +922,7 @@ namespace FeedstockRanging
 				mnuViewShowLabelAlways.Checked = false;
 				mnuViewShowLabelDyn.Checked = true;
 			}
-			else if (mySetting.ShowDataLabelOption == 1)
+			else if (mySetting.ShowDataLabelOption == PPimsCharting.ShowDataLabelOption.ShowDataAlways)
 			{
 				if (currentDataViewer != null && currentDataViewer is IChartDataViewer)
 				{
@@ -1096,10 +1089,10 @@ namespace FeedstockRanging
 		{
 			if (nodeSelected.Tag != null)
 			{
-				IDataCategory obj = (IDataCategory)nodeSelected.Tag;
-				if (obj is IDataViewCategory)
+				IDataCategory dataCategory = (IDataCategory)nodeSelected.Tag;
+				if (dataCategory is IDataViewCategory)
 				{
-					IDataViewCategory dataViewCategory = (IDataViewCategory)obj;
+					IDataViewCategory dataViewCategory = (IDataViewCategory)dataCategory;
 					if (!addOnChart && panlRight.Controls.Count > 0)
 					{
 						panlRight.Controls.RemoveAt(0);
@@ -1431,13 +1424,13 @@ namespace FeedstockRanging
 				{
 					return;
 				}
-				string text = treeViewChartSelect.SelectedNode.Text;
+				string nodeText = treeViewChartSelect.SelectedNode.Text;
 				try
 				{
 					// Only case nodes, whose text starts with "Case_", offer the delete menu.
 					// Their Tag is expected to be a SolutionCaseGroup, and a different Tag type
 					// falls into the catch and is reported instead of thrown.
-					if (text.StartsWith("Case_"))
+					if (nodeText.StartsWith("Case_"))
 					{
 						int solutionID = 0;
 						SolutionCaseGroup solutionCaseGroup = (SolutionCaseGroup)treeViewChartSelect.SelectedNode.Tag;
@@ -1457,17 +1450,15 @@ namespace FeedstockRanging
 
 		private void pmnuDelete_Click(object sender, EventArgs e)
 		{
-			string s = " ";
-			char[] delimiters = s.ToCharArray();
-			string[] array = pmnuDelete.Text.Split(delimiters);
+			string[] words = pmnuDelete.Text.Split(' ');
 			// The solution ID is not kept anywhere else. It is read back from the last
 			// space-separated word of the menu text set on right-click, for example "Delete
 			// Solution 42" gives 42. The menu text must keep the ID as its final word.
-			int solutionID = int.Parse(array[array.Length - 1]);
+			int solutionID = int.Parse(words[words.Length - 1]);
 			// The parent group's display text chooses which tables are cleared. A parent text that
 			// matches none of the branches below deletes nothing and shows no message.
-			string text = treeViewChartSelect.SelectedNode.Parent.Text;
-			if (MessageBox.Show("Delete " + text + " records with SolutionID = " + solutionID.ToString(), "Delete Records", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
+			string groupText = treeViewChartSelect.SelectedNode.Parent.Text;
+			if (MessageBox.Show("Delete " + groupText + " records with SolutionID = " + solutionID.ToString(), "Delete Records", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
 			{
 				return;
 			}
@@ -1475,7 +1466,7 @@ namespace FeedstockRanging
 			// Each branch lists every table that holds rows for one solution of that analysis
 			// type. The number passed with the list tells the refresh step which data sources to
 			// reload.
-			if (text == "Feedstock Ranging" || text == "Product Ranging" || text == "Capacity Ranging")
+			if (groupText == "Feedstock Ranging" || groupText == "Product Ranging" || groupText == "Capacity Ranging")
 			{
 				arrayList.Add("DELETE FROM PrDisplay WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrAnalysisDisplayResult WHERE SolutionID = " + solutionID);
@@ -1484,9 +1475,9 @@ namespace FeedstockRanging
 				arrayList.Add("DELETE FROM PrAnalysis WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrAnalysisVariable WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrAnalysisVariableResult WHERE SolutionID = " + solutionID);
-				ExecuteDBTransactionAndRefreshView(arrayList, 1);
+				ExecuteDBTransactionAndRefreshView(arrayList, RANGINGANALYSIS);
 			}
-			else if (text == "Parametric Analysis")
+			else if (groupText == "Parametric Analysis")
 			{
 				arrayList.Add("DELETE FROM PrDisplayResult WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrDisplay WHERE SolutionID = " + solutionID);
@@ -1494,9 +1485,9 @@ namespace FeedstockRanging
 				arrayList.Add("DELETE FROM PrParaObj WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrParametricAnalysis WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrSolutionAnalysis WHERE SolutionID = " + solutionID);
-				ExecuteDBTransactionAndRefreshView(arrayList, 3);
+				ExecuteDBTransactionAndRefreshView(arrayList, PARAMETRICANALYSIS);
 			}
-			else if (text == "Goal Programming")
+			else if (groupText == "Goal Programming")
 			{
 				arrayList.Add("DELETE FROM PrAnalysisDisplayResult WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrAnalysisVariableResult WHERE SolutionID = " + solutionID);
@@ -1505,9 +1496,9 @@ namespace FeedstockRanging
 				arrayList.Add("DELETE FROM PrAnalysisVariable WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrSolutionAnalysis WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrGoalAnalysis WHERE SolutionID = " + solutionID);
-				ExecuteDBTransactionAndRefreshView(arrayList, 4);
+				ExecuteDBTransactionAndRefreshView(arrayList, GOALPROGRAMMING);
 			}
-			else if (text == "Feedstock Basket Reduction")
+			else if (groupText == "Feedstock Basket Reduction")
 			{
 				arrayList.Add("DELETE FROM PrDisplay WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrAnalysisDisplayResult WHERE SolutionID = " + solutionID);
@@ -1516,9 +1507,9 @@ namespace FeedstockRanging
 				arrayList.Add("DELETE FROM PrAnalysis WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrAnalysisVariable WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrAnalysisVariableResult WHERE SolutionID = " + solutionID);
-				ExecuteDBTransactionAndRefreshView(arrayList, 2);
+				ExecuteDBTransactionAndRefreshView(arrayList, FEEDSTOCKBASKETREDUCTION);
 			}
-			else if (text == "Shortcut Distillation")
+			else if (groupText == "Shortcut Distillation")
 			{
 				arrayList.Add("DELETE FROM PrScdCharge WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrScdCutControl WHERE SolutionID = " + solutionID);
@@ -1529,7 +1520,7 @@ namespace FeedstockRanging
 				arrayList.Add("DELETE FROM PrScdUnitTbp WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrScdUnit WHERE SolutionID = " + solutionID);
 				arrayList.Add("DELETE FROM PrScd WHERE SolutionID = " + solutionID);
-				ExecuteDBTransactionAndRefreshView(arrayList, 5);
+				ExecuteDBTransactionAndRefreshView(arrayList, SHORTCUTDISTILLATION);
 			}
 			arrayList.Clear();
 			arrayList = null;
@@ -1614,8 +1605,7 @@ namespace FeedstockRanging
 		/// </summary>
 		protected override void WndProc(ref Message msg)
 		{
-			int msgType = msg.Msg;
-			if (msgType == WM_DESTROY)
+			if (msg.Msg == WM_DESTROY)
 			{
 				// These arrays are indexed by (int)CHART_OPTION, so the saved file carries one
 				// entry per chart type.
@@ -1626,18 +1616,15 @@ namespace FeedstockRanging
 				mySetting.LineChartLineWidths = SettingHandle.FeedStockFormSetting.LineChartLineWidths;
 				mySetting.BarchartHatchPattern2D = SettingHandle.FeedStockFormSetting.BarchartHatchPattern2D;
 				mySetting.ShowBorders = SettingHandle.FeedStockFormSetting.ShowBorders;
-				string str = dbPath;
-				str = System.IO.Path.GetDirectoryName(str);
-				TextWriter textWriter = new StreamWriter(str + "\\FeedstockFormSetting.xml");
+				TextWriter textWriter = new StreamWriter(Path.GetDirectoryName(dbPath) + "\\FeedstockFormSetting.xml");
 				try
 				{
 					XmlSerializer xmlSerializer = new XmlSerializer(typeof(ChartSetting));
 					xmlSerializer.Serialize(textWriter, mySetting);
 					textWriter.Close();
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					string message = ex.Message;
 					textWriter.Close();
 				}
 				base.WndProc(ref msg);
@@ -1685,7 +1672,7 @@ namespace FeedstockRanging
 			{
 				IChartDataViewer chart = (IChartDataViewer)currentDataViewer;
 				chart.ChangeShowLableOption(ShowLabelOption.NoLabel);
-				mySetting.ShowDataLabelOption = 0;
+				mySetting.ShowDataLabelOption = PPimsCharting.ShowDataLabelOption.ShowDataNever;
 				mnuViewShowLabelNo.Checked = true;
 				mnuViewShowLabelAlways.Checked = false;
 				mnuViewShowLabelDyn.Checked = false;
@@ -1698,7 +1685,7 @@ namespace FeedstockRanging
 			{
 				IChartDataViewer chart = (IChartDataViewer)currentDataViewer;
 				chart.ChangeShowLableOption(ShowLabelOption.ShowLabelAlways);
-				mySetting.ShowDataLabelOption = 1;
+				mySetting.ShowDataLabelOption = PPimsCharting.ShowDataLabelOption.ShowDataAlways;
 				mnuViewShowLabelNo.Checked = false;
 				mnuViewShowLabelAlways.Checked = true;
 				mnuViewShowLabelDyn.Checked = false;
@@ -1711,7 +1698,7 @@ namespace FeedstockRanging
 			{
 				IChartDataViewer chart = (IChartDataViewer)currentDataViewer;
 				chart.ChangeShowLableOption(ShowLabelOption.ShowLabelDynamic);
-				mySetting.ShowDataLabelOption = 2;
+				mySetting.ShowDataLabelOption = PPimsCharting.ShowDataLabelOption.ShowDataDynamic;
 				mnuViewShowLabelNo.Checked = false;
 				mnuViewShowLabelAlways.Checked = false;
 				mnuViewShowLabelDyn.Checked = true;
@@ -1740,24 +1727,24 @@ namespace FeedstockRanging
 			// Maps the stored bar width to a menu index. The width is clamped to 8 to 20 and
 			// rounded down to even, then index = width / 2 - 4. For example, 15 becomes 14, which
 			// gives index 3, the "14" item.
-			int num = SettingHandle.FeedStockFormSetting.BarChartBlockWidths[(int)activeChart];
-			if (num < 8)
+			int blockWidth = SettingHandle.FeedStockFormSetting.BarChartBlockWidths[(int)activeChart];
+			if (blockWidth < 8)
 			{
-				num = 8;
+				blockWidth = 8;
 			}
-			if (num > 20)
+			if (blockWidth > 20)
 			{
-				num = 20;
+				blockWidth = 20;
 			}
-			num = num / 2 * 2;
-			int num2 = num / 2 - 4;
+			blockWidth = blockWidth / 2 * 2;
+			int itemIndex = blockWidth / 2 - 4;
 			for (int i = 0; i < mnuChartBarWidth.MenuItems.Count; i++)
 			{
 				mnuChartBarWidth.MenuItems[i].Checked = false;
 			}
-			if (num2 >= 0 && num2 < mnuChartBarWidth.MenuItems.Count)
+			if (itemIndex >= 0 && itemIndex < mnuChartBarWidth.MenuItems.Count)
 			{
-				mnuChartBarWidth.MenuItems[num2].Checked = true;
+				mnuChartBarWidth.MenuItems[itemIndex].Checked = true;
 			}
 		}
 
@@ -1816,23 +1803,23 @@ namespace FeedstockRanging
 		{
 			// Maps the stored line width to a menu index. The width is clamped to 1 to 4 and the
 			// index is width - 1, so a stored 3 checks index 2, the "3" item.
-			int num = SettingHandle.FeedStockFormSetting.LineChartLineWidths[(int)activeChart];
-			if (num < 1)
+			int lineWidth = SettingHandle.FeedStockFormSetting.LineChartLineWidths[(int)activeChart];
+			if (lineWidth < 1)
 			{
-				num = 1;
+				lineWidth = 1;
 			}
-			if (num > 4)
+			if (lineWidth > 4)
 			{
-				num = 4;
+				lineWidth = 4;
 			}
-			int num2 = num - 1;
+			int itemIndex = lineWidth - 1;
 			for (int i = 0; i < mnuChartLineWidth.MenuItems.Count; i++)
 			{
 				mnuChartLineWidth.MenuItems[i].Checked = false;
 			}
-			if (num2 >= 0 && num2 < mnuChartLineWidth.MenuItems.Count)
+			if (itemIndex >= 0 && itemIndex < mnuChartLineWidth.MenuItems.Count)
 			{
-				mnuChartLineWidth.MenuItems[num2].Checked = true;
+				mnuChartLineWidth.MenuItems[itemIndex].Checked = true;
 			}
 		}
 
@@ -1942,28 +1929,27 @@ namespace FeedstockRanging
 			TreeNode treeNode = treeViewChartSelect.SelectedNode.Parent;
 			treeNode.Nodes.Remove(treeViewChartSelect.SelectedNode);
 			treeViewChartSelect.Refresh();
-			// The case values are the same as RANGINGANALYSIS through SHORTCUTDISTILLATION.
-			// Ranging (1) and basket reduction (2) store their rows in the same tables, so both
-			// reload the same sources. Only sources built for the current initShowOption are
+			// Ranging and basket reduction store their rows in the same tables, so both reload the
+			// same sources. Only sources built for the current initShowOption are
 			// non-null, and a case can only be deleted from a group that was loaded.
 			switch (iTreeType)
 			{
-				case 1:
-				case 2:
+				case RANGINGANALYSIS:
+				case FEEDSTOCKBASKETREDUCTION:
 					solutionRangeDataSrc.ReadData();
 					rangeEntryDataSrc.ReadData();
 					break;
-				case 3:
+				case PARAMETRICANALYSIS:
 					parametricsDataSrc.ReadData();
 					parametricsObjDataSrc.ReadData();
 					parametricsResultDataSrc.ReadData();
 					break;
-				case 4:
+				case GOALPROGRAMMING:
 					goalProgrammingDataSrc.ReadData();
 					goalProgrammingVarResultDataSrc.ReadData();
 					goalProgrammingDispResultDataSrc.ReadData();
 					break;
-				case 5:
+				case SHORTCUTDISTILLATION:
 					shortcutEntryDataSrc.ReadData();
 					scdUnitDataSrc.ReadData();
 					scdCutDataSrc.ReadData();
