@@ -70,7 +70,7 @@ namespace FeedstockRanging
 				{
 					// A zero parent handle gives a standalone top-level window. ShowInFrame passes a
 					// caller-supplied handle instead.
-					feedstockMainForm = new FrmFeedstockMain(dbConnection, oleDbDataObjectFactory, databasePath, (IntPtr)0, showOption, showAllAOResults);
+					feedstockMainForm = new FrmFeedstockMain(dbConnection, oleDbDataObjectFactory, databasePath, IntPtr.Zero, showOption, showAllAOResults);
 					feedstockMainForm.FormTitle = databasePath;
 					feedstockMainForm.Show();
 				}
@@ -89,7 +89,7 @@ namespace FeedstockRanging
 				dbConnection.Open();
 				try
 				{
-					frmPPimsCharting = new FrmPPimsCharting(dbConnection, oleDbDataObjectFactory, databasePath, (IntPtr)0);
+					frmPPimsCharting = new FrmPPimsCharting(dbConnection, oleDbDataObjectFactory, databasePath, IntPtr.Zero);
 					frmPPimsCharting.Show();
 				}
 				finally
@@ -143,7 +143,7 @@ namespace FeedstockRanging
                     MessageBox.Show(error);
                     // Returning a zero handle tells the caller that no window was created. This is
                     // the same value the method returns when the option is not recognized.
-                    return (IntPtr)0;
+                    return IntPtr.Zero;
                 }
                 try
                 {
@@ -159,7 +159,7 @@ namespace FeedstockRanging
                     {
                         frmPPimsCharting.Close();
                     }
-                    return (IntPtr)0;
+                    return IntPtr.Zero;
                 }
                 finally
                 {
@@ -171,7 +171,7 @@ namespace FeedstockRanging
                 return frmPPimsCharting.Handle;
             }
 
-            return (IntPtr)0;
+            return IntPtr.Zero;
         }
         public void OutputParametricsDataToExcelSheet(int solID, int caseID, string modelName, string outputExt)
         {

@@ -135,10 +135,10 @@ namespace PPimsCharting
 		/// <summary>
 		/// Keys of the product list last loaded, used to keep the user's checks.
 		/// </summary>
-		private int curChartSolID2 = -1;
-		private int curChartCaseID2 = -1;
-		private int curChartNodeID2 = -1;
-		private string curChartType2 = null;
+		private int curProductSolID = -1;
+		private int curProductCaseID = -1;
+		private int curProductNodeID = -1;
+		private string curProductChartType = null;
 		/// <summary>
 		/// Row last selected in chkLstProduct.
 		/// </summary>
@@ -167,8 +167,7 @@ namespace PPimsCharting
 		
 		public	FrmPPimsCharting(System.Data.IDbConnection dbConnection, OleDbDataObjectFactory dataObjectFactory, string dbPath, System.IntPtr parent) : base (parent)
 		{
-			string strSettingPath = dbPath;
-			strSettingPath = Path.GetDirectoryName(strSettingPath);
+			string strSettingPath = Path.GetDirectoryName(dbPath);
 			
 			// OpenOrCreate creates an empty file when none exists. Deserializing that file throws,
 			// and the catch falls back to default settings. The file sits in the database file's
@@ -181,11 +180,10 @@ namespace PPimsCharting
 				this.mySetting				= (PPimsChartSetting)settingSerializer.Deserialize(settingFile);
 				settingFile.Close();
 			}
-			catch(Exception exp)
+			catch(Exception)
 			{
 				// Any read or format error leaves the defaults in place. The stream is closed on
 				// both paths.
-				string			strMsg	= exp.Message;
 				settingFile.Close();
 				this.mySetting				= new PPimsChartSetting();
 			}
@@ -228,9 +226,7 @@ namespace PPimsCharting
 
 		protected override void WndProc(ref Message msg)
 		{
-			int		wndMsgID	= msg.Msg;
-
-			switch(wndMsgID)
+			switch(msg.Msg)
 			{
 				case WM_DESTROY:
 				{
@@ -238,8 +234,7 @@ namespace PPimsCharting
 					// file, so the next window opens at it. StreamWriter overwrites the whole
 					// file.
 					mySetting.ChartZoomRate = this.sChartDisplay.ZoomRate;
-					string strSettingPath = dbPath;
-					strSettingPath = Path.GetDirectoryName(strSettingPath);
+					string strSettingPath = Path.GetDirectoryName(dbPath);
 					TextWriter settingFile = new StreamWriter(strSettingPath+"\\PPimsFormSetting.xml");
 					try
 					{
@@ -248,10 +243,9 @@ namespace PPimsCharting
 						settingSerializer.Serialize(settingFile, mySetting);
 						settingFile.Close();
 					}
-					catch(Exception exp)
+					catch(Exception)
 					{
 						// A write failure is ignored, and the zoom is then not kept.
-						string			strMsg	= exp.Message;
 						settingFile.Close();
 					}
 					base.WndProc(ref msg);
@@ -1054,8 +1048,8 @@ namespace PPimsCharting
 			// A repeat call with the same four keys leaves the list and the user's checks as they
 			// are. Every combo handler calls this method, so without this test each change would
 			// re-check all products.
-			if(this.curChartSolID2 == solID && this.curChartCaseID2 == caseID 
-				&& this.curChartNodeID2 == nodeID && this.curChartType2 == strChart)
+			if(this.curProductSolID == solID && this.curProductCaseID == caseID 
+				&& this.curProductNodeID == nodeID && this.curProductChartType == strChart)
 				return;
 
 			DataTable		streamTable		= this.streamDataSrc.GetDataTable();
@@ -1201,10 +1195,10 @@ namespace PPimsCharting
 				}
 				i++;
 			}
-			this.curChartSolID2 = solID;
-			this.curChartCaseID2 = caseID;
-			this.curChartNodeID2 = nodeID;
-			this.curChartType2 = strChart;
+			this.curProductSolID = solID;
+			this.curProductCaseID = caseID;
+			this.curProductNodeID = nodeID;
+			this.curProductChartType = strChart;
 		}
 		#endregion
 		#region AddSolutionChart
@@ -1372,7 +1366,6 @@ namespace PPimsCharting
 			switch(strValue)
 			{
 				case "Activity":
-					activityCol = activityCol;
 					break;
 				case "Minimum":
 					activityCol = minCol;
@@ -1832,7 +1825,7 @@ namespace PPimsCharting
 		{
 			// Opens a separate window on the same connection and factory with no parent handle. It
 			// reads the settings file afresh.
-			FrmPPimsCharting frmDoc = new FrmPPimsCharting(this.dbConnection, this.dataObjectFactory, this.dbPath,(IntPtr)0);
+			FrmPPimsCharting frmDoc = new FrmPPimsCharting(this.dbConnection, this.dataObjectFactory, this.dbPath, IntPtr.Zero);
 			frmDoc.Show();
 		}
 
@@ -1913,7 +1906,7 @@ namespace PPimsCharting
 
 		private void mnuChartColorHatchStyle_Click(object sender, System.EventArgs e)
 		{
-			this.sChartDisplay.Change2DBarChartHatch((int)HatchType.HATCH_NONE);
+			this.sChartDisplay.Change2DBarChartHatch(0);
 		}
 
 		private void sChartDisplay_Load(object sender, System.EventArgs e)

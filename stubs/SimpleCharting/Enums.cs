@@ -75,9 +75,4 @@ namespace SimpleCharting
     {
         SMART_ALGORITHM
     }
-
-    public enum HatchType
-    {
-        HATCH_NONE = 0
-    }
 }
