@@ -50,8 +50,7 @@ namespace FeedstockRanging
 			{ 
 				if (initShowOption == "Feedstock Basket Reduction")
 				{
-					string text =  Strings.DatabaseTablesMissingForFBR;
-					MessageBox.Show(text);
+					MessageBox.Show(Strings.DatabaseTablesMissingForFBR);
 				}
 				return; 
 			}
@@ -194,7 +193,7 @@ namespace FeedstockRanging
 			}
 
 			// set US ennumeration format
-			CultureInfo currentCulture = new CultureInfo("en-US");
+			CultureInfo usCulture = new CultureInfo("en-US");
 
 			IDataViewCategoryGroup childGroup = new SolutionCaseGroup(caseGrp.iSolutionID, childGrpName);
 			caseGrp.AddChild(childGroup);
@@ -213,19 +212,19 @@ namespace FeedstockRanging
 
 				if(index == 0)
 				{
-					child.DisplayName = GetString("1st")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
+					child.DisplayName = GetString("1st")+" "+numOfScroll.ToString( usCulture.NumberFormat );
 				}
 				else if(index == 1)
 				{
-					child.DisplayName = GetString("2nd")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
+					child.DisplayName = GetString("2nd")+" "+numOfScroll.ToString( usCulture.NumberFormat );
 				}
 				else if(index == 2)
 				{
-					child.DisplayName = GetString("3rd")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
+					child.DisplayName = GetString("3rd")+" "+numOfScroll.ToString( usCulture.NumberFormat );
 				}
 				else
 				{
-					child.DisplayName = (index+1).ToString( currentCulture.NumberFormat )+ GetString("th")+" "+numOfScroll.ToString( currentCulture.NumberFormat );
+					child.DisplayName = (index+1).ToString( usCulture.NumberFormat )+ GetString("th")+" "+numOfScroll.ToString( usCulture.NumberFormat );
 				}
 
 				
@@ -247,11 +246,11 @@ namespace FeedstockRanging
 				// Always true here, since zero groups returned earlier.
 				if(NumberOfGroup > 0)
 				{
-					child.DisplayName = GetString("Remain")+" "+remainCols.ToString( currentCulture.NumberFormat );
+					child.DisplayName = GetString("Remain")+" "+remainCols.ToString( usCulture.NumberFormat );
 				}
 				else
 				{
-					child.DisplayName = GetString("All")+" "+remainCols.ToString( currentCulture.NumberFormat );
+					child.DisplayName = GetString("All")+" "+remainCols.ToString( usCulture.NumberFormat );
 				}
 
 				child.SubTitle = subTitleString;

@@ -41,8 +41,7 @@ namespace FeedstockRanging
 			DataTable displayResultTable = displayResultDataSrc.GetDataTable();
 			if(displayResultTable==null) 
 			{
-				string errMsg = Strings.DbTablesMissingForGPPleaseUpdate;
-				MessageBox.Show(errMsg);
+				MessageBox.Show(Strings.DbTablesMissingForGPPleaseUpdate);
 				return;
 			}
 			else if(displayResultTable.Rows.Count==0) 

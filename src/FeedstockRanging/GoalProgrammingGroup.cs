@@ -43,8 +43,7 @@ namespace FeedstockRanging
 			{ 
 				if (initShowOption == "GoalProgramming")
 				{
-					string text = Strings.DbTablesMissingForGPPleaseUpdate;
-					MessageBox.Show(text);
+					MessageBox.Show(Strings.DbTablesMissingForGPPleaseUpdate);
 				}
 				return; 
 			}

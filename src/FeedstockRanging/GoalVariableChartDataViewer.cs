@@ -64,8 +64,7 @@ namespace FeedstockRanging
 			DataTable varResultTable = varResultDataSrc.GetDataTable();
 			if(varResultTable==null) 
 			{
-				string errMsg = Strings.DbTablesMissingForGPPleaseUpdate;
-				MessageBox.Show(errMsg);
+				MessageBox.Show(Strings.DbTablesMissingForGPPleaseUpdate);
 				return;
 			}
 			DataRow[] relatedRows = varResultTable.Select(

@@ -43,8 +43,7 @@ namespace FeedstockRanging
 			{
 				if (initShowOption == "Parametrics")
 				{
-					string msg = Strings.DbTablesMissingForParametricPleaseUpdate;
-					MessageBox.Show(msg);
+					MessageBox.Show(Strings.DbTablesMissingForParametricPleaseUpdate);
 				}
 				return;
 			}
@@ -56,7 +55,7 @@ namespace FeedstockRanging
 			Hashtable displayedTable = new Hashtable(100);
 
 			string caseInfo = "";
-			IDataViewCategory firstDataViewer = null;
+			IDataViewCategory dataViewer = null;
 			SolutionCaseGroup dirCaseGrp = null;
 			SolutionCaseGroup dirCaseSubGrp = null;
 			SolutionCaseGroup dirGroupGrp = null;
@@ -170,8 +169,8 @@ namespace FeedstockRanging
 										double xprodVal = (double)xprodRow[xprodValueCol];
 										if (!displayedXprodVal.ContainsKey(xprodVal))
 										{
-											firstDataViewer = new ParametricChartDataViewer(solID, varID, xprod, xprodVal, cleanName);
-											firstDataViewer.SubTitle = caseInfo;											
+											dataViewer = new ParametricChartDataViewer(solID, varID, xprod, xprodVal, cleanName);
+											dataViewer.SubTitle = caseInfo;											
 											
 											// A cross-product id of -1 means no cross-product, so
 											// charts go straight under the variable node.
@@ -180,11 +179,11 @@ namespace FeedstockRanging
 												string xprodName = (string)varNameTable[xprod] + " = " + xprodVal.ToString();
 												dirGroupGrp = new SolutionCaseGroup(xprodName);
 												dirCaseSubGrp.AddChild(dirGroupGrp);
-												dirGroupGrp.AddChild(firstDataViewer);
+												dirGroupGrp.AddChild(dataViewer);
 											}
 											else
 											{
-												dirCaseSubGrp.AddChild(firstDataViewer);
+												dirCaseSubGrp.AddChild(dataViewer);
 											}
 											displayedXprodVal.Add(xprodVal, xprodVal);
 											DataRow[] disRows = resultDisplayTable.Select("SolutionID="+ solID + 											
@@ -201,15 +200,15 @@ namespace FeedstockRanging
 													// value.
 													if (!displayedDis.ContainsKey(disID))
 													{
-														firstDataViewer = new ParaDisplayChartDataViewer(solID, varID, xprod, xprodVal, disID, disName);
-														firstDataViewer.SubTitle = caseInfo;																												
+														dataViewer = new ParaDisplayChartDataViewer(solID, varID, xprod, xprodVal, disID, disName);
+														dataViewer.SubTitle = caseInfo;																												
 														if (xprod != -1)
 														{
-															dirGroupGrp.AddChild(firstDataViewer);	
+															dirGroupGrp.AddChild(dataViewer);	
 														}
 														else
 														{
-															dirCaseSubGrp.AddChild(firstDataViewer);					
+															dirCaseSubGrp.AddChild(dataViewer);					
 														}
 														displayedDis.Add(disID,disID);
 													}
@@ -227,9 +226,9 @@ namespace FeedstockRanging
 			if (dirCaseGrp != null && IsOnFocus)
 			{
 				dirCaseGrp.IsOnFocus = true;
-				if (firstDataViewer != null)
+				if (dataViewer != null)
 				{
-					firstDataViewer.IsOnFocus = true;					
+					dataViewer.IsOnFocus = true;					
 				}
 			}
 		}

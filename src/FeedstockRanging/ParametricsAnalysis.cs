@@ -54,9 +54,8 @@ namespace FeedstockRanging
             parametricsDataSrc = new ParametricsDataSrc(dataObjectFactory, dbConnection);
             parametricsObjDataSrc = new ParametricsObjectDataSrc(dataObjectFactory, dbConnection);
             parametricsResultDataSrc = new ParametricsResultDataSrc(dataObjectFactory, dbConnection);
-            excelFilePath = dbPath;
             // Output workbooks are created in the directory that holds the database file.
-            excelFilePath = Path.GetDirectoryName(excelFilePath);
+            excelFilePath = Path.GetDirectoryName(dbPath);
             this.modelName = modelName;
         }
 
@@ -87,8 +86,8 @@ namespace FeedstockRanging
             ArrayList values;
             int displayID, parameterID, groupID;
             string displayName, parameterName;
-            float value, xprodValue;
-            int ncase = 1;
+            float value, xprodID;
+            int parameterType = 1;
 
             string[] paraNameStrArr;
             int[] paraIDIntArr;
@@ -115,10 +114,10 @@ namespace FeedstockRanging
                     parameterID = (int)row[2];
                     parameterName = (string)row[4];
                     value = (float)(double)row[11];
-                    xprodValue = (int)row[10];
+                    xprodID = (int)row[10];
                     // A single parameter row with XprodID other than -1 is enough to add the
                     // "Xprod Value" column to both sheets for every row.
-                    if (xprodValue != -1)
+                    if (xprodID != -1)
                     {
                         xprod = true;
                     }
@@ -314,14 +313,14 @@ namespace FeedstockRanging
                     {
                         parameterID = (int)row[2];
                         parameterName = (string)row[4];
-                        // ncase keeps the Type of the last qualifying row. That value is then
-                        // written on every output row of this parameter.
-                        ncase = (int)row[9];
+                        // parameterType keeps the Type of the last qualifying row. That value is
+                        // then written on every output row of this parameter.
+                        parameterType = (int)row[9];
                         // Keys here must stay float so they match the float values collected into
                         // parameterValues in the first pass. The loop below looks rows up with
                         // those values.
                         value = (float)(double)row[11];
-                        xprodValue = (int)row[10];
+                        xprodID = (int)row[10];
                         float xprodVal = (float)(double)row[13];
                         if (!row.IsNull(3))
                         {
@@ -382,7 +381,7 @@ namespace FeedstockRanging
                         displayName = (string)row[3];
                         parameterID = (int)row[5];
                         value = (float)(double)row[6];
-                        xprodValue = (int)row[9];
+                        xprodID = (int)row[9];
                         float xprodVal = (float)(double)row[10];
                         if (!displayResultHashs.ContainsKey(displayID))
                         {
@@ -434,10 +433,10 @@ namespace FeedstockRanging
 
 
                             WriteSingleCell(row1, 0, 0, name);
-                            WriteSingleCell(row1, 1, 0, ncase.ToString());
+                            WriteSingleCell(row1, 1, 0, parameterType.ToString());
                             WriteSingleCell(row1, 2, 0, tempValue, 2);
                             WriteSingleCell(row1, 0, 1, name);
-                            WriteSingleCell(row1, 1, 1, ncase.ToString());
+                            WriteSingleCell(row1, 1, 1, parameterType.ToString());
                             WriteSingleCell(row1, 2, 1, tempValue, 2);
 
                             tempCol = 3;
@@ -540,8 +539,7 @@ namespace FeedstockRanging
             
             excelBooks = GetProperty(excelApp, "Workbooks");
 
-            object[] oExcepArr = new object[1];
-            oExcepArr[0] = fileName;
+            object[] oExcepArr;
             // Both workbooks are saved at once under their final names. CloseExcelFiles later
             // saves the written contents into them.
             excelBook = InvokeMethod(excelBooks, "Add", null);
@@ -632,13 +630,11 @@ namespace FeedstockRanging
         /// </summary>
         private void WriteSingleCell(int row, int col, int nFile, double val, int decimals)
         {
-            object valObj = val;
-            LocalWriteSingleCell(row, col, nFile, valObj);
+            LocalWriteSingleCell(row, col, nFile, val);
         }
         private void WriteSingleCell(int row, int col, int nFile, System.DateTime val)
         {
-            object text = "'" + val.ToString();
-            LocalWriteSingleCell(row, col, nFile, text);
+            LocalWriteSingleCell(row, col, nFile, "'" + val.ToString());
         }
         private void LocalWriteSingleCell(int row, int col, int nFile, object data)
         {
@@ -689,7 +685,7 @@ namespace FeedstockRanging
             int curRow = rowStart;
             Thread.CurrentThread.CurrentCulture = englishCulture;
 
-            int lastRow, cols;
+            int lastCol, firstCol;
             object beginCell, endCell;
             object cellRange = null;
 
@@ -705,11 +701,11 @@ namespace FeedstockRanging
                     foreach (SinglePage page in singlePageArr)
                     {
                         rowStart = curRow + 1;
-                        cols = 1;
+                        firstCol = 1;
                         curRow = rowStart + page.RowEnd;
-                        lastRow = cols + page.ColEnd;
-                        beginCell = GetProperty(excelSheet, "Cells", rowStart, cols);
-                        endCell = GetProperty(excelSheet, "Cells", curRow, lastRow);
+                        lastCol = firstCol + page.ColEnd;
+                        beginCell = GetProperty(excelSheet, "Cells", rowStart, firstCol);
+                        endCell = GetProperty(excelSheet, "Cells", curRow, lastCol);
                         cellRange = GetProperty(excelSheet, "Range", beginCell, endCell);
                         SetProperty(cellRange, "Value", page.GetValueSafeArray());
                     }
@@ -722,11 +718,11 @@ namespace FeedstockRanging
                     foreach (SinglePage page in singlePageArr2)
                     {
                         rowStart = curRow + 1;
-                        cols = 1;
+                        firstCol = 1;
                         curRow = rowStart + page.RowEnd;
-                        lastRow = cols + page.ColEnd;
-                        beginCell = GetProperty(excelSheet2, "Cells", rowStart, cols);
-                        endCell = GetProperty(excelSheet2, "Cells", curRow, lastRow);
+                        lastCol = firstCol + page.ColEnd;
+                        beginCell = GetProperty(excelSheet2, "Cells", rowStart, firstCol);
+                        endCell = GetProperty(excelSheet2, "Cells", curRow, lastCol);
                         cellRange = GetProperty(excelSheet2, "Range", beginCell, endCell);
                         SetProperty(cellRange, "Value", page.GetValueSafeArray());
                     }

@@ -64,8 +64,7 @@ namespace FeedstockRanging
 			{ 
 				if (this.IsOnFocus)
 				{
-					string text = Strings.DbTablesMissingForRangingPleaseUpdate;
-					MessageBox.Show(text);
+					MessageBox.Show(Strings.DbTablesMissingForRangingPleaseUpdate);
 				}
 				return; 
 			}

@@ -59,8 +59,7 @@ namespace FeedstockRanging
                 // so building the tree in the background stays silent.
                 if (initShowOption == "ShortcutDistillation")
                 {
-                    String errMsg = Strings.DbTablesMissingForSCDPleaseUpdate;
-                    System.Windows.Forms.MessageBox.Show(errMsg);
+                    System.Windows.Forms.MessageBox.Show(Strings.DbTablesMissingForSCDPleaseUpdate);
                 }
                 return;
             }
@@ -76,9 +75,9 @@ namespace FeedstockRanging
             unitTagColumnUnit = scdUnitDataTable.Columns["Tag"];
             unitDescripColumnUnit = scdUnitDataTable.Columns["Description"];
 
-            DataColumn cutIDColumn, descripColumn;
+            DataColumn cutIDColumn, reportTagColumn;
             cutIDColumn = scdCutDataTable.Columns["CutID"];
-            descripColumn = scdCutDataTable.Columns["ReportTag"];
+            reportTagColumn = scdCutDataTable.Columns["ReportTag"];
 
             int iSolID, iCaseID, iUnitID, iCutID;
             string sSolDescrip, sCaseDescrip, sCaseTag, sUnitTag;
@@ -125,7 +124,7 @@ namespace FeedstockRanging
                             row[caseDescripColumn].ToString();
                         caseIDMap.Add(iSolID, sCaseTag);
                         solutionCase = new SolutionCaseGroup(iSolID, sCaseTag);
-                        this.AddChild((DataViewCategoryGroup)solutionCase);
+                        this.AddChild(solutionCase);
 
                         // The filter is built from integers only, so no quoting is needed in the
                         // Select expression.
@@ -139,7 +138,7 @@ namespace FeedstockRanging
                                 iUnitID = (int)rowUnit[unitIDColumnUnit];
                                 sUnitTag = (string)rowUnit[unitTagColumnUnit];
                                 caseForUnit = new SolutionCaseGroup(iUnitID, sUnitTag);
-                                solutionCase.AddChild((DataViewCategoryGroup)caseForUnit);
+                                solutionCase.AddChild(caseForUnit);
 
                                 dataViewer = new CalibratedParametersDataViewer(iSolID, iCaseID, iUnitID);
                                 dataViewer.SubTitle = caseBasicInfo;
@@ -175,18 +174,18 @@ namespace FeedstockRanging
                                 // This group is created even when the unit has no cuts, in which
                                 // case it stays empty.
                                 caseForCut = new SolutionCaseGroup(iSolID, GetString("Cut TBP Curves"));
-                                caseForUnit.AddChild((DataViewCategoryGroup)caseForCut);
+                                caseForUnit.AddChild(caseForCut);
 
                                 // Cuts are matched on solution and unit only, so every case node
                                 // under the same solution gets the same cut list.
                                 DataRow[] rowsForCut = scdCutDataTable.Select("SolutionID=" + iSolID + " AND UnitID=" + iUnitID);
                                 foreach (DataRow rowCut in rowsForCut)
                                 {
-                                    if (!rowCut.IsNull(cutIDColumn) && !rowCut.IsNull(descripColumn))
+                                    if (!rowCut.IsNull(cutIDColumn) && !rowCut.IsNull(reportTagColumn))
                                     {
                                         iCutID = (int)rowCut[cutIDColumn];
                                         dataViewer = new CutTBPCurveDataViewer(iSolID, iCaseID, iUnitID, iCutID);
-                                        dataViewer.DisplayName = (string)rowCut[descripColumn];
+                                        dataViewer.DisplayName = (string)rowCut[reportTagColumn];
                                         dataViewer.SubTitle = caseBasicInfo;
                                         caseForCut.AddChild(dataViewer);
                                     }
