@@ -55,7 +55,7 @@ namespace FeedstockRanging
       axWebBrowser.Size = new System.Drawing.Size(480, 424);
       axWebBrowser.TabIndex = 10;
 
-      return (Control)axWebBrowser;
+      return axWebBrowser;
     }
 
     /// <summary>

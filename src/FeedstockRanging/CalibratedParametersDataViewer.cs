@@ -179,7 +179,7 @@ namespace FeedstockRanging
       WriteTableRowEnd();
 
       int cutID;
-      DataRow cutRow, sitopControl, sibtmControl, ecpintControl, ecpControl;
+      DataRow sitopControl, sibtmControl, ecpintControl, ecpControl;
       double sitopValue = 0.0;
       double sibtmValue = 0.0;
       double ecpintValue = 0.0;

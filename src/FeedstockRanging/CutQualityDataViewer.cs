@@ -82,16 +82,15 @@ namespace FeedstockRanging
 					if ( !row.IsNull(rCutCol) && !row.IsNull(rQualityCol) &&
 						!row.IsNull(rCalcCol) && !row.IsNull(rTestCol) )
 					{
-						// Despite its name, cutID holds the quality ID and cID holds the cut ID.
-						int cutID = (int)row[rQualityCol];
-						int cID = (int)row[rCutCol];
+						int qualityID = (int)row[rQualityCol];
+						int cutID = (int)row[rCutCol];
 						
-						if ( !qualityList.ContainsKey(cutID))
+						if ( !qualityList.ContainsKey(qualityID))
 						{
 							// The Find key order (solution, case, quality) must match the primary
 							// key of the quality table.
 							DataRow qRow = qTbl.Rows.Find(
-								new object[] { solID, caseID, cutID} );
+								new object[] { solID, caseID, qualityID} );
 							// A quality or cut without a report order is left out of the grid
 							// entirely.
 							if ( qRow != null && !qRow.IsNull(qOrderCol) )
@@ -99,18 +98,18 @@ namespace FeedstockRanging
 								// ReportOrder is stored as a short, so the cast must go through
 								// short before widening to int.
 								int qOrder = (short)qRow[qOrderCol];
-								qualityList.Add( cutID, qOrder );							
+								qualityList.Add( qualityID, qOrder );							
 							}
 						}
 	
-						if ( !cutList.ContainsKey(cID))
+						if ( !cutList.ContainsKey(cutID))
 						{
 							DataRow cRow = cTbl.Rows.Find(
-								new object[] { solID, caseID, unitID, cID} );
+								new object[] { solID, caseID, unitID, cutID} );
 							if ( cRow != null && !cRow.IsNull(cOrderCol) )
 							{
 								int cOrder = (short)cRow[cOrderCol];
-								cutList.Add( cID, cOrder );
+								cutList.Add( cutID, cOrder );
 							}
 						}
 					}

@@ -89,7 +89,7 @@ namespace FeedstockRanging
             // Without any test value, start stays above end and no point is plotted.
             int start_temperature = 100;
             int end_temperature = 0;
-            double testvalue;
+            double repeatability;
 
             // The plotted range runs from the lowest to the highest temperature that has test
             // data. Calculated points outside it are dropped.
@@ -130,8 +130,8 @@ namespace FeedstockRanging
                             num_test_pts++;
                             // This reads AstmTest, the repeatability, which is assumed non-null
                             // wherever a test value exists.
-                            testvalue = (double)row[testCol];
-                            if (testvalue <= 0)
+                            repeatability = (double)row[testCol];
+                            if (repeatability <= 0)
                             {
                                 hasError = false;
                             }

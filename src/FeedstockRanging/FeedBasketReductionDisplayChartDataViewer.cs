@@ -160,7 +160,7 @@ namespace FeedstockRanging
 				myAxis.StartValue = 0;
 				// One axis unit per analysis; the extra unit past the last group gets an empty
 				// label further down.
-				myAxis.EndValue = (double)sortedAnalysisName.Length;
+				myAxis.EndValue = sortedAnalysisName.Length;
 				myAxis.LabelNumber = sortedAnalysisName.Length;
 				myAxis.MarkNumber = myAxis.LabelNumber;
 				((LineAxis)myAxis).LabelTextOrientation = LabelTextOrientationType.Horizontal;
@@ -186,7 +186,7 @@ namespace FeedstockRanging
 					// With no configured width the bars narrow as displays grow: 5 displays give
 					// 76/6 = 12, kept even at 12; 1 display gives 38, capped at 20; 20 displays
 					// give 3, raised to 8.
-					int blockWidth = (int)( 76 / (displayList.Count + 1) );			
+					int blockWidth = 76 / (displayList.Count + 1);			
 					blockWidth = (blockWidth / 2) * 2;
 					if( blockWidth < 8 ) blockWidth = 8;
 					if( blockWidth > 20 ) blockWidth = 20;
@@ -197,7 +197,7 @@ namespace FeedstockRanging
 
 				// Small offset so each group starts just right of its axis mark; with 3 displays
 				// it is 0.5/4 = 0.125.
-				float eclipse = 0.5f / (displayList.Count + 1);
+				float widthGapBetweenCases = 0.5f / (displayList.Count + 1);
 
 				index = 0;
 				foreach (DataRow myRow in displayList)
@@ -260,9 +260,9 @@ namespace FeedstockRanging
 									double rawValue = (double)scenarioRow["Activity"];
 									// A zero base activity yields 0 percent rather than a division
 									// by zero, though the label still shows the raw activity.
-									if( (double)baseCaseRow["Activity"] != (double)0) 
+									if( (double)baseCaseRow["Activity"] != 0) 
 									{
-										percentage = (double)(((double)scenarioRow["Activity"]) * 100/ ((double)baseCaseRow["Activity"]));
+										percentage = ((double)scenarioRow["Activity"]) * 100/ ((double)baseCaseRow["Activity"]);
 									}
 
 									setValueArray[index] = percentage;
@@ -283,7 +283,7 @@ namespace FeedstockRanging
 						}
 					}
 					myChart.SetBlockHeightData(setIndexArray, setValueArray);
-					myChart.SetBlockLocationData(i, (double)(i+eclipse));
+					myChart.SetBlockLocationData(i, (double)(i+widthGapBetweenCases));
 				}
 
 				// Still at the starting sentinels means no percentage was recorded, so the chart

@@ -143,8 +143,7 @@ namespace FeedstockRanging
 			idx = 0;
 			foreach(DataRow dr in displayRowList)
 			{
-				string displayName = (string)dr["Name"];
-				((ComboChart)comboBlockChart).SetLegendText(idx, displayName);
+				comboBlockChart.SetLegendText(idx, (string)dr["Name"]);
 				++idx;
 			}
 
@@ -158,7 +157,7 @@ namespace FeedstockRanging
 			// caught after the loop.
 			double baseCaseDisplayMax = -1.0e06;
 			double baseCaseDisplayMin = 1.0e06;
-			SingleChart[] singleChartList = ((ComboChart)comboBlockChart).GetSingleChartList();
+			SingleChart[] singleChartList = comboBlockChart.GetSingleChartList();
 			Axis yAxis = sChartDisplay.GetAxis(1, false);
 			for(int i=0; i<analysisIDArray.Length; ++i)
 			{
@@ -251,7 +250,7 @@ namespace FeedstockRanging
 							);
 				}
 			}
-			((AbstractChart)comboBlockChart).ReadyToPaint = true;
+			comboBlockChart.ReadyToPaint = true;
 			sChartDisplay.Repaint();
 		}
 	}

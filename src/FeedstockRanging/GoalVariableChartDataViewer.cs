@@ -116,7 +116,7 @@ namespace FeedstockRanging
 			if(BarchartBlockWidth>0) comboBlockChart.BlockWidth = BarchartBlockWidth;
 			else comboBlockChart.BlockWidth = 8;
 			for(int j=0; j<analysisNames.Count; ++j)
-				((ComboChart)comboBlockChart).SetLegendText(j, (string)analysisNames.GetByIndex(j));
+				comboBlockChart.SetLegendText(j, (string)analysisNames.GetByIndex(j));
 
 			// A variable missing from an analysis gets a zero bar in that analysis.
 			float widthGapBetweenVariables = 0.5f / (analysisNames.Count + 1);
@@ -166,7 +166,7 @@ namespace FeedstockRanging
 						);
 				else comboBlockChart.SetBlockBrush(j, new SolidBrush(chartColors[j % 6]));
 			}
-			((AbstractChart)comboBlockChart).ReadyToPaint = true;
+			comboBlockChart.ReadyToPaint = true;
 			sChartDisplay.Repaint();
 		}
 	}

@@ -62,8 +62,8 @@ namespace FeedstockRanging
 			double delta = 0.0;
 			int type = 1;
 			string varName = "";
-			double minTotalAct = (double)10E9;
-			double maxTotalAct = -(double)10E9;
+			double minTotalAct = 10E9;
+			double maxTotalAct = -10E9;
 			bool valuePenality = false;
 			string objName = "";
 			// A fresh chart is set up unless this line is being added onto an existing chart; when

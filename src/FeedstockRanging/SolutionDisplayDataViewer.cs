@@ -128,7 +128,7 @@ namespace FeedstockRanging
             // rightwards from there.
             for (int i = startIndex; i <= endIndex; i++)
             {
-                double yValue = (double)percents[i];
+                double yValue = percents[i];
                 barchart.SetData(0, i - startIndex, i - startIndex + 0.2);      //      bar X position coordonates
                 barchart.SetData(1, i - startIndex, yValue);                           //      bar Height
             }

@@ -1545,7 +1545,7 @@ namespace PPimsCharting
 			{
 				periodID		= (int)periodIDOrder[n];
 				periodName		= (string)periodIDValueMap[periodID];
-				((ComboChart)chart).SetLegendText(n, periodName);
+				chart.SetLegendText(n, periodName);
 			}
 
 			this.sChartDisplay.LegendOption = LegendOptionType.LOTBottom;
