@@ -41,9 +41,9 @@ namespace FeedstockRanging
             get
             {
                 // Returns a copy, so changing the returned array does not change the group.
-                IDataCategory[] array = new IDataCategory[children.Count];
-                children.CopyTo( array );
-                return array;
+                IDataCategory[] childArray = new IDataCategory[children.Count];
+                children.CopyTo( childArray );
+                return childArray;
             }
         }
 

@@ -752,12 +752,12 @@ namespace FeedstockRanging {
             feedStockFormSetting.ShowDataLabelOption = mySetting.ShowDataLabelOption;
             feedStockFormSetting.DecimalPoints = mySetting.DecimalPoints;
             feedStockFormSetting.NumberOfScroll = mySetting.NumberOfScroll;
-            feedStockFormSetting.LegendOptionList = new LegendOptionType[10];
-            feedStockFormSetting.PrinterLegendOptionList = new LegendOptionType[10];
-            feedStockFormSetting.BarChartBlockWidths = new int[10];
-            feedStockFormSetting.LineChartLineWidths = new int[10];
-            feedStockFormSetting.BarchartHatchPattern2D = new HatchPattern2D[10][];
-            feedStockFormSetting.ShowBorders = new bool[10];
+            feedStockFormSetting.LegendOptionList = new LegendOptionType[(int)CHART_OPTION.COUNT];
+            feedStockFormSetting.PrinterLegendOptionList = new LegendOptionType[(int)CHART_OPTION.COUNT];
+            feedStockFormSetting.BarChartBlockWidths = new int[(int)CHART_OPTION.COUNT];
+            feedStockFormSetting.LineChartLineWidths = new int[(int)CHART_OPTION.COUNT];
+            feedStockFormSetting.BarchartHatchPattern2D = new HatchPattern2D[(int)CHART_OPTION.COUNT][];
+            feedStockFormSetting.ShowBorders = new bool[(int)CHART_OPTION.COUNT];
             // Defaults are written before the overlay loops. A shorter caller array replaces only
             // its first entries and keeps the defaults for the rest. For example, two caller
             // legend options replace slots 0 and 1 only.
@@ -782,7 +782,7 @@ namespace FeedstockRanging {
             feedStockFormSetting.ShowBorders[8] = false;
             feedStockFormSetting.ShowBorders[9] = false;
             // Printed charts default to a right-hand legend in all 10 slots.
-            for (int i = 0; i < 10; i++) {
+            for (int i = 0; i < (int)CHART_OPTION.COUNT; i++) {
                 feedStockFormSetting.PrinterLegendOptionList[i] = LegendOptionType.LOTRight;
             }
             feedStockFormSetting.BarChartBlockWidths[0] = 4;

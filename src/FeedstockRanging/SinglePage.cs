@@ -59,8 +59,7 @@ namespace FeedstockRanging
 				Hashtable rowTable = (Hashtable)valueTable[rowNum];
 				foreach (int colNum in rowTable.Keys)
 				{
-					Object val = rowTable[colNum];
-					valueArray[rowNum, colNum] = val;
+					valueArray[rowNum, colNum] = rowTable[colNum];
 				}
 			}
 			return valueArray;
@@ -88,8 +87,7 @@ namespace FeedstockRanging
 					{				
 						if (rowTable.ContainsKey(col))
 						{
-							Object val = rowTable[col];
-							valueArray[row - rowStart, col - colStart] = val;
+							valueArray[row - rowStart, col - colStart] = rowTable[col];
 						}
 					}
 				}
